@@ -2,7 +2,7 @@
 /// Events that can start an action. The Switch entries compare a switch value.
 /// </summary>
 public enum actionCondition{
-	Start,
+	OnStart,
 	TriggerEnter,
 	TriggerExit,
 	SwitchEqual,

@@ -126,9 +126,9 @@ public class HM_doorsMaster : MonoBehaviour {
 			}
 		}
 	
-		// OnEnter
-		if (_doorType == doorType.Manual_OnEnter) {
-			// OnEnter doors open as soon as the state reaches 2 and then close themselves after
+		// Automatic_full
+		if (_doorType == doorType.Automatic_full) {
+			// Automatic_full doors open as soon as the state reaches 2 and then close themselves after
 			// timeToClose seconds.
 			if (state == 2 && !working && !opened) {
 				working = true;

@@ -832,7 +832,7 @@ public class InputManager : MonoBehaviour
 					foreach(Touch touch in Input.touches)
 					{
 						//if the button is Down onlyOnce
-						if(input._buttonFrequency != buttonFrequency._Down)
+						if(input._buttonFrequency != buttonFrequency._Frame)
 						{
 							if(input._buttonFrequency == buttonFrequency._OnDown)
 							{	
@@ -874,7 +874,7 @@ public class InputManager : MonoBehaviour
 							Vector2 touchcalc = touch.position;
 							touchcalc.y = Screen.height-touchcalc.y;
 
-							// With _Down frequency the finger that starts the press is remembered
+							// With _Frame frequency the finger that starts the press is remembered
 							// in touchID, and only a press that begins while _value is 0 is
 							// recorded.
 							if(input.touchRect.Contains(touchcalc) && touch.phase == TouchPhase.Began && input._value == 0)
