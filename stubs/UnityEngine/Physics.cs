@@ -1,0 +1,261 @@
+// Stands in for the Unity engine (UnityEngine): colliders (boxes and spheres in world space), Rigidbody, Ray, raycasts, triggers, mouse-over, NavMeshAgent and NavMesh.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+public struct Ray {
+	public Vector3 origin, direction;
+	public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+	public Vector3 GetPoint (float distance) { return origin + direction * distance; }
+}
+
+public struct RaycastHit {
+	public Vector3 point, normal;
+	public float distance;
+	public Collider collider;
+	public Transform transform { get { return collider != null ? collider.transform : null; } }
+	public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+}
+
+// Boxes ignore rotation: their world box is axis-aligned around the transformed center, sized by lossyScale.
+public abstract class Collider : Component {
+	public bool enabled = true, isTrigger;
+	public Rigidbody attachedRigidbody {
+		get { for (Transform t = transform; t != null; t = t._parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
+	}
+	public abstract Bounds bounds { get; }
+	internal abstract bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal);
+	internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+}
+
+public class BoxCollider : Collider {
+	public Vector3 center, size = Vector3.one;
+	public override Bounds bounds {
+		get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+	}
+	internal override bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
+		Bounds b = bounds;
+		Vector3 mn = b.min, mx = b.max;
+		float tin = float.NegativeInfinity, tout = float.PositiveInfinity;
+		int axis = -1;
+		dist = 0f;
+		normal = Vector3.zero;
+		for (int i = 0; i < 3; i++) {
+			if (Mathf.Abs(d[i]) < 1e-8f) { if (o[i] < mn[i] || o[i] > mx[i]) return false; continue; }
+			float t1 = (mn[i] - o[i]) / d[i], t2 = (mx[i] - o[i]) / d[i];
+			if (t1 > t2) { float k = t1; t1 = t2; t2 = k; }
+			if (t1 > tin) { tin = t1; axis = i; }
+			if (t2 < tout) tout = t2;
+		}
+		if (tin > tout || tin < 0f || axis < 0) return false;
+		dist = tin;
+		Vector3 n = Vector3.zero;
+		n[axis] = d[axis] > 0f ? -1f : 1f;
+		normal = n;
+		return true;
+	}
+}
+
+public class SphereCollider : Collider {
+	public Vector3 center;
+	public float radius = 0.5f;
+	internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
+	public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * WorldRadius); } }
+	internal override bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
+		Vector3 c = transform.TransformPoint(center), m = o - c;
+		float r = WorldRadius, b = Vector3.Dot(m, d), q = Vector3.Dot(m, m) - r * r, disc = b * b - q;
+		dist = 0f;
+		normal = Vector3.zero;
+		if (q < 0f || disc < 0f || b > 0f) return false;
+		dist = -b - Mathf.Sqrt(disc);
+		normal = (o + d * dist - c).normalized;
+		return true;
+	}
+}
+
+public sealed class Rigidbody : Component {
+	public Vector3 velocity, angularVelocity;
+	public float mass = 1f, drag, angularDrag = 0.05f;
+	public bool useGravity = true, isKinematic, freezeRotation;
+	public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+	public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+	public void AddForce (Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
+	public void MovePosition (Vector3 p) { transform.position = p; }
+	public void MoveRotation (Quaternion r) { transform.rotation = r; }
+}
+
+public sealed class Physics {
+	public const int DefaultRaycastLayers = ~4, AllLayers = -1, IgnoreRaycastLayer = 4;
+	static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+	static GameObject mouseOver;
+
+	public static bool Raycast (Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+		RaycastHit h;
+		return Raycast(origin, direction, out h, distance, layerMask);
+	}
+	public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+		hitInfo = new RaycastHit();
+		Vector3 d = direction.normalized;
+		if (d == Vector3.zero) return false;
+		bool any = false;
+		foreach (Collider c in Colliders()) {
+			if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+			float t;
+			Vector3 n;
+			if (c.Ray(origin, d, out t, out n) && t <= distance && (!any || t < hitInfo.distance)) {
+				any = true;
+				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+			}
+		}
+		return any;
+	}
+	public static bool Raycast (Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, distance, layerMask); }
+	public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+		return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
+	}
+	public static bool Linecast (Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
+		RaycastHit h;
+		return Linecast(start, end, out h, layerMask);
+	}
+	public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
+		return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
+	}
+
+	static List<Collider> Colliders () {
+		List<Collider> l = new List<Collider>();
+		foreach (GameObject go in Engine.objects)
+			if (!go.destroyed && go.activeInHierarchy)
+				foreach (Component c in go.components) if (c is Collider k && k.enabled && !k.destroyed) l.Add(k);
+		return l;
+	}
+
+	internal static void Reset () { touching.Clear(); mouseOver = null; }
+
+	// The physics part of a frame: bodies and agents move, then trigger enter/exit.
+	internal static void Step (float dt) {
+		foreach (GameObject go in Engine.objects.ToArray())
+			if (!go.destroyed && go.activeInHierarchy)
+				foreach (Component c in go.components.ToArray()) {
+					if (c is Rigidbody r && !r.isKinematic) go.transform.position += r.velocity * dt;
+					else if (c is NavMeshAgent a && a.enabled) a.Walk(dt);
+				}
+		List<Collider> all = Colliders();
+		int n = all.Count;
+		Vector3[] mn = new Vector3[n], mx = new Vector3[n];
+		for (int i = 0; i < n; i++) { Bounds b = all[i].bounds; mn[i] = b.min; mx[i] = b.max; }
+		HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+		for (int i = 0; i < n; i++) {
+			if (!all[i].isTrigger) continue;
+			for (int j = 0; j < n; j++) {
+				if (j == i || (j < i && all[j].isTrigger)) continue;
+				if (mn[i].x > mx[j].x || mx[i].x < mn[j].x || mn[i].y > mx[j].y || mx[i].y < mn[j].y || mn[i].z > mx[j].z || mx[i].z < mn[j].z) continue;
+				Collider a = all[Math.Min(i, j)], b = all[Math.Max(i, j)];
+				if ((object)a.gameObject != b.gameObject && Overlap(a, b)) now.Add((a, b));
+			}
+		}
+		foreach ((Collider a, Collider b) in new List<(Collider, Collider)>(touching))
+			if (!now.Contains((a, b))) { touching.Remove((a, b)); Pair(a, b, "OnTriggerExit"); }
+		foreach ((Collider a, Collider b) in now)
+			if (touching.Add((a, b))) Pair(a, b, "OnTriggerEnter");
+	}
+	static void Pair (Collider a, Collider b, string msg) {
+		if (!a.destroyed) Engine.Send(a.gameObject, msg, b, true);
+		if (!b.destroyed) Engine.Send(b.gameObject, msg, a, true);
+	}
+	static bool Overlap (Collider a, Collider b) {
+		SphereCollider sa = a as SphereCollider, sb = b as SphereCollider;
+		if (sa != null && sb != null) {
+			float r = sa.WorldRadius + sb.WorldRadius;
+			return (sa.bounds.center - sb.bounds.center).sqrMagnitude <= r * r;
+		}
+		if (sa != null || sb != null) {
+			SphereCollider s = sa ?? sb;
+			Bounds box = (sa != null ? b : a).bounds;
+			Vector3 c = s.bounds.center, p = Vector3.Max(box.min, Vector3.Min(box.max, c));
+			return (p - c).sqrMagnitude <= s.WorldRadius * s.WorldRadius;
+		}
+		return a.bounds.Intersects(b.bounds);
+	}
+
+	// The main camera's centre ray: OnMouseOver every frame to the object hit, OnMouseExit when it stops being hit.
+	internal static void MouseOver () {
+		Camera cam = Camera.main;
+		GameObject hit = null;
+		RaycastHit h;
+		if (cam != null && Raycast(cam.transform.position, cam.transform.forward, out h, cam.farClipPlane)) hit = h.collider.gameObject;
+		if (mouseOver != null && mouseOver != hit) Engine.Send(mouseOver, "OnMouseExit", null, false);
+		if (hit != null && hit != mouseOver) Engine.Send(hit, "OnMouseEnter", null, false);
+		mouseOver = hit;
+		if (hit != null) Engine.Send(hit, "OnMouseOver", null, false);
+	}
+}
+
+public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+
+public sealed class NavMeshPath {
+	public NavMeshPathStatus status = NavMeshPathStatus.PathComplete;
+	public Vector3[] corners = new Vector3[0];
+}
+
+public struct NavMeshHit {
+	public Vector3 position, normal;
+	public float distance;
+	public int mask;
+	public bool hit;
+}
+
+public sealed class NavMesh {
+	public static bool SamplePosition (Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int allowedMask) {
+		hit = new NavMeshHit { position = sourcePosition, mask = allowedMask, hit = true };
+		return true;
+	}
+}
+
+// Walks straight toward its destination at its speed, stopping within stoppingDistance.
+public sealed class NavMeshAgent : Behaviour {
+	public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
+	public bool updatePosition = true, updateRotation = true, autoBraking = true;
+	public Vector3 velocity;
+	Vector3 dest;
+	bool has, stopped;
+	NavMeshPath _path = new NavMeshPath();
+
+	public Vector3 destination { get { return dest; } set { SetDestination(value); } }
+	public bool SetDestination (Vector3 target) {
+		dest = target;
+		has = true;
+		stopped = false;
+		_path = new NavMeshPath { corners = new[] { transform.position, target } };
+		return true;
+	}
+	public bool hasPath { get { return has; } }
+	public bool pathPending { get { return false; } }
+	public NavMeshPath path { get { return _path; } set { _path = value; } }
+	public float remainingDistance { get { return has ? Vector3.Distance(transform.position, dest) : 0f; } }
+	public void Stop () { stopped = true; velocity = Vector3.zero; }
+	public void Stop (bool stopUpdates) { Stop(); }
+	public void Resume () { stopped = false; }
+	public void ResetPath () { has = false; velocity = Vector3.zero; }
+	public bool Warp (Vector3 p) { transform.position = p; return true; }
+	public bool CalculatePath (Vector3 target, NavMeshPath p) {
+		p.status = NavMeshPathStatus.PathComplete;
+		p.corners = new[] { transform.position, target };
+		return true;
+	}
+
+	internal void Walk (float dt) {
+		velocity = Vector3.zero;
+		if (!has || stopped) return;
+		Vector3 d = dest - transform.position;
+		float left = d.magnitude - stoppingDistance;
+		if (left <= 1e-4f) return;
+		Vector3 dir = d / d.magnitude;
+		float step = Mathf.Min(speed * dt, left);
+		velocity = dir * (step / dt);
+		if (updatePosition) transform.position += dir * step;
+		Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+		if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+	}
+}
+}
