@@ -192,6 +192,7 @@ public static class Level {
 		GameObject crateC = B.Obj("crate_c", root, -7f, 0.5f, -5f);
 		GameObject fan = B.Obj("fan", root, -8f, 3f, -5f);
 		B.Clip(fan, "fan_spin", 1f, WrapMode.Loop);
+		B.Obj("fan_light", fan.transform).AddComponent<Light>();
 		GameObject trickPoint = GameObject.Find("trickPoint");
 
 		On(B.Obj("event_onStart", null), actionCondition.OnStart, "", Act(actionType.AddWeapon, 3, 0), Show(actionType.ShowIndication, "Find a way out.", "", 3f), Wait(2f), Act(actionType.SwitchAdd, 1, 1));
@@ -233,7 +234,7 @@ public static class Level {
 		On(B.Obj("event_objects", null), actionCondition.OnCall, "objects",
 			On(actionType.Disable, crateA), On(actionType.Enable, crateB), On(actionType.Destroy, crateC),
 			Call(GameObject.Find("event_callTarget"), "ring"), On(actionType.PlayAnimation, fan),
-			Speed(fan, 2f, 1f), On(actionType.StopAnimation, fan), Lamp(GameObject.Find("lamp_0"), Color.red, 2f));
+			Speed(fan, 2f, 1f), On(actionType.StopAnimation, fan), Lamp(fan, Color.red, 2f));
 		On(B.Obj("event_lightsOff", null), actionCondition.OnCall, "lightsOff", Light(false));
 		On(B.Obj("event_lightsOn", null), actionCondition.OnCall, "lightsOn", Light(true));
 		On(B.Obj("event_sounds", null), actionCondition.OnCall, "sounds",
@@ -247,6 +248,7 @@ public static class Level {
 			Act(actionType.AddWeapon, 2, 0), Act(actionType.AddItem, 8, 0), Act(actionType.AddItem, 8, 0), Act(actionType.AddFile, 0, 0), Act(actionType.AddFile, 1, 0));
 		On(B.Obj("event_removeItems", null), actionCondition.OnCall, "removeItems",
 			Act(actionType.RemoveItem, 8, 0), Act(actionType.RemoveFile, 1, 0), Act(actionType.RemoveWeapon, 2, 0));
+		On(B.Obj("event_note", null), actionCondition.OnCall, "note", Act(actionType.AddItem, 2, 0));
 		On(B.Obj("event_haunt", null), actionCondition.OnCall, "haunt", Act(actionType.StartHaunting, 0, 0));
 		On(B.Obj("event_unhaunt", null), actionCondition.OnCall, "unhaunt", Act(actionType.StopHaunting, 0, 0));
 		On(B.Obj("event_trick", null), actionCondition.OnCall, "trick", Trick("teleport", trickPoint));
@@ -390,7 +392,7 @@ public static class Level {
 	static void Props () {
 		GameObject desk = B.Obj("desk", root, 0f, 1f, -30f);
 		B.Box(desk, 1f, 1f, 1f, false);
-		B.Obj("lookTransform", desk.transform, 0f, 0.8f, -0.6f);
+		B.Obj("lookTransform", desk.transform, 0f, 0.2f, -0.5f);
 		desk.AddComponent<HM_usableItem>();
 
 		GameObject materials = B.Obj("materialManager", null);

@@ -58,8 +58,10 @@ public class HM_AI_generic : HM_healtObject
 	
 	public override void takeDamage(int dmg)
 	{
-		// Being hit makes the enemy chase this frame even when the player is out of sight.
+		// Being hit makes the enemy chase even when the player is out of sight: Update works out
+		// seePlayer again before it reads it, so the chase starts here.
 		seePlayer = true;
+		_agent.SetDestination(_playerTransform.position);
 		base.takeDamage(dmg);
 	}
 	

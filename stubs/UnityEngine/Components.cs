@@ -8,13 +8,10 @@ namespace UnityEngine {
 public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-public enum LightType { Spot, Directional, Point, Area }
-public enum LightShadows { None, Hard, Soft }
 
 public class AnimationClip : Object {
 	public float length;
 	public WrapMode wrapMode;
-	public float frameRate = 30f;
 }
 
 [Serializable]
@@ -35,7 +32,6 @@ public class AnimationState {
 		set { time = value * length; }
 	}
 	public void AddMixingTransform (Transform mix, bool recursive = true) { mixing.Add(mix); }
-	public void RemoveMixingTransform (Transform mix) { mixing.Remove(mix); }
 
 	internal void Stop () { enabled = false; time = 0f; fading = false; }
 	internal void FadeTo (float to, float fade, bool stop) {
@@ -56,8 +52,6 @@ public sealed class Animation : Behaviour, IEnumerable {
 		get { foreach (AnimationState s in states) if (s.name == name) return s; return null; }
 	}
 	public IEnumerator GetEnumerator () { return states.ToArray().GetEnumerator(); }
-	public int GetClipCount () { return states.Count; }
-	public AnimationClip GetClip (string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 
 	// Also how the host gives an object its clips.
 	public void AddClip (AnimationClip clip, string newName) {
@@ -66,7 +60,6 @@ public sealed class Animation : Behaviour, IEnumerable {
 		s.clip = clip;
 		s.wrapMode = clip.wrapMode;
 	}
-	public void RemoveClip (string name) { states.RemoveAll(s => s.name == name); }
 
 	public bool isPlaying { get { foreach (AnimationState s in states) if (s.enabled) return true; return false; } }
 	public bool IsPlaying (string name) { AnimationState s = this[name]; return s != null && s.enabled; }
@@ -106,9 +99,6 @@ public sealed class Animation : Behaviour, IEnumerable {
 	}
 	public void Stop () { foreach (AnimationState s in states) s.Stop(); }
 	public void Stop (string name) { AnimationState s = this[name]; if (s != null) s.Stop(); }
-	public void Rewind () { foreach (AnimationState s in states) s.time = 0f; }
-	public void Rewind (string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-	public void Sample () { }
 
 	internal void Advance (float dt) {
 		foreach (AnimationState s in states) {
@@ -130,8 +120,6 @@ public sealed class Animation : Behaviour, IEnumerable {
 
 public class AudioClip : Object {
 	public float length = 1f;
-	public int frequency = 44100, channels = 2;
-	public int samples { get { return (int)(length * frequency); } }
 }
 
 public sealed class AudioSource : Behaviour {
@@ -140,17 +128,13 @@ public sealed class AudioSource : Behaviour {
 	public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 	public float pitch = 1f, dopplerLevel = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, spread, pan, time;
 	public int priority = 128;
-	public bool loop, bypassEffects, mute, playOnAwake = true, ignoreListenerVolume;
+	public bool loop, bypassEffects, mute, playOnAwake = true;
 	public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 	[NonSerialized] bool playing;
 
 	public bool isPlaying { get { return playing && clip != null; } }
 	public void Play () { if (clip != null) { playing = true; time = 0f; } }
-	public void Play (ulong delay) { Play(); }
 	public void Stop () { playing = false; time = 0f; }
-	public void Pause () { playing = false; }
-	public void PlayOneShot (AudioClip clip, float volumeScale = 1f) { }
-	public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume = 1f) { }
 
 	// Scene-built and instantiated sources start as Unity's playOnAwake does.
 	internal void PlayOnAwake () { if (playOnAwake && enabled && gameObject.activeInHierarchy) Play(); }
@@ -163,19 +147,14 @@ public sealed class AudioSource : Behaviour {
 	}
 }
 
-public class Mesh : Object {
-	public Vector3[] vertices = new Vector3[0];
-	public int[] triangles = new int[0];
-	public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-}
+public class Mesh : Object { }
 
 public class MeshFilter : Component {
-	public Mesh sharedMesh;
-	public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+	public Mesh mesh;
 }
 
 public class Renderer : Component {
-	public bool enabled = true, castShadows = true, receiveShadows = true;
+	public bool enabled = true;
 	Material[] shared = new Material[0];
 	[NonSerialized] HashSet<Material> own = new HashSet<Material>();
 
@@ -222,10 +201,6 @@ public class MeshRenderer : Renderer { }
 
 public sealed class Camera : Behaviour {
 	public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-	public int cullingMask = -1;
-	public Color backgroundColor = Color.black;
-	public bool orthographic;
-	public float orthographicSize = 5f;
 	public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 	public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
@@ -240,19 +215,10 @@ public sealed class Camera : Behaviour {
 			return null;
 		}
 	}
-	public Ray ViewportPointToRay (Vector3 p) {
-		float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-		Vector3 d = new Vector3((p.x * 2f - 1f) * t * aspect, (p.y * 2f - 1f) * t, 1f);
-		return new Ray(transform.position, transform.rotation * d);
-	}
-	public Ray ScreenPointToRay (Vector3 p) { return ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0f)); }
 }
 
 public sealed class Light : Behaviour {
-	public LightType type = LightType.Point;
 	public Color color = Color.white;
-	public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
-	public LightShadows shadows = LightShadows.None;
-	public Texture cookie;
+	public float intensity = 1f, range = 10f, spotAngle = 30f;
 }
 }

@@ -41,7 +41,6 @@ public static class Engine {
 		frame = 0;
 		quit = false;
 		Time.fixedDeltaTime = 0.02f;
-		Time.timeScale = 1f;
 		Application.Reset(dataPath);
 		Input.Reset();
 		Screen.Reset();
@@ -328,8 +327,6 @@ public static class Engine {
 public class AsyncOperation : YieldInstruction {
 	public bool isDone { get; internal set; }
 	public float progress { get; internal set; }
-	public int priority { get; set; }
-	public bool allowSceneActivation { get; set; } = true;
 }
 
 public sealed class Application {
@@ -338,9 +335,7 @@ public sealed class Application {
 	public static string loadedLevelName { get; internal set; } = "";
 	public static int loadedLevel { get; internal set; } = -1;
 	public static string persistentDataPath { get; private set; } = "";
-	public static string dataPath { get { return persistentDataPath; } }
 	public static bool isPlaying { get { return true; } }
-	public static bool isEditor { get { return false; } }
 
 	public static void LoadLevel (string name) { Engine.LoadLevel(name, null); }
 	public static AsyncOperation LoadLevelAsync (string name) {
@@ -369,10 +364,8 @@ public sealed class Application {
 
 public sealed class Time {
 	public static float fixedDeltaTime { get; set; } = 0.02f;
-	public static float timeScale { get; set; } = 1f;
-	public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
+	public static float deltaTime { get { return fixedDeltaTime; } }
 	public static float time { get { return (float)Engine.time; } }
-	public static float realtimeSinceStartup { get { return (float)Engine.time; } }
 	public static int frameCount { get { return Engine.frame; } }
 }
 }

@@ -50,13 +50,11 @@ public class Object {
 	public override bool Equals (object o) { return o == null ? destroyed : o is Object x && this == x; }
 	public override int GetHashCode () { return base.GetHashCode(); }
 	public override string ToString () { return name + " (" + GetType().FullName + ")"; }
-	public int GetInstanceID () { return base.GetHashCode(); }
 	internal Object CloneShallow () { return (Object)MemberwiseClone(); }
 
 	public static void Destroy (Object obj, float t = 0f) {
 		if ((object)obj != null) Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Engine.time + t));
 	}
-	public static void DestroyImmediate (Object obj) { Engine.DestroyNow(obj); }
 	public static void DontDestroyOnLoad (Object obj) {
 		GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 		if (go != null) go.transform.root.gameObject.keep = true;
@@ -73,14 +71,6 @@ public class Object {
 		o.name = original.name + "(Clone)";
 		return o;
 	}
-	public static Object FindObjectOfType (Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-	public static Object[] FindObjectsOfType (Type type) {
-		List<Object> list = new List<Object>();
-		foreach (GameObject go in Engine.Objects())
-			if (go.activeInHierarchy) foreach (Component c in go.components) if (type.IsInstanceOfType(c)) list.Add(c);
-		return list.ToArray();
-	}
-	public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType(typeof(T)); }
 }
 
 public sealed class GameObject : Object {
@@ -99,7 +89,6 @@ public sealed class GameObject : Object {
 		components.Add(_transform);
 		Engine.objects.Add(this);
 	}
-	public GameObject (string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
 
 	public Transform transform { get { return _transform; } }
 	public GameObject gameObject { get { return this; } }
@@ -146,14 +135,7 @@ public sealed class GameObject : Object {
 		foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 		return null;
 	}
-	public Component GetComponent (string type) {
-		foreach (Component c in components) if (c.GetType().Name == type) return c;
-		return null;
-	}
 	public T[] GetComponents<T> () { List<T> l = new List<T>(); Collect(l, false, false); return l.ToArray(); }
-	public Component[] GetComponents (Type type) {
-		return components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-	}
 	public T GetComponentInChildren<T> () {
 		List<T> l = new List<T>();
 		Collect(l, true, false);
@@ -175,11 +157,6 @@ public sealed class GameObject : Object {
 		if (!Engine.Send(this, methodName, value, value != null) && options == SendMessageOptions.RequireReceiver)
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
 	}
-	public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-		bool any = false;
-		foreach (Transform t in GetComponentsInChildren<Transform>()) any |= Engine.Send(t.gameObject, methodName, value, value != null);
-		if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-	}
 
 	public static GameObject Find (string name) {
 		string[] parts = name.Trim('/').Split('/');
@@ -192,14 +169,9 @@ public sealed class GameObject : Object {
 		}
 		return null;
 	}
-	public static GameObject FindWithTag (string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-	public static GameObject FindGameObjectWithTag (string tag) { return FindWithTag(tag); }
-	public static GameObject[] FindGameObjectsWithTag (string tag) {
-		return Engine.objects.FindAll(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
-	}
 	public static GameObject CreatePrimitive (PrimitiveType type) {
 		GameObject go = new GameObject(type.ToString());
-		go.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+		go.AddComponent<MeshFilter>().mesh = new Mesh();
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 		if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
 		else go.AddComponent<BoxCollider>();
@@ -224,13 +196,11 @@ public class Component : Object {
 	public bool CompareTag (string t) { return _go.tag == t; }
 	public T GetComponent<T> () { return _go.GetComponent<T>(); }
 	public Component GetComponent (Type type) { return _go.GetComponent(type); }
-	public Component GetComponent (string type) { return _go.GetComponent(type); }
 	public T[] GetComponents<T> () { return _go.GetComponents<T>(); }
 	public T GetComponentInChildren<T> () { return _go.GetComponentInChildren<T>(); }
 	public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
 	public void SendMessage (string methodName, SendMessageOptions options) { _go.SendMessage(methodName, null, options); }
 	public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
-	public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.BroadcastMessage(methodName, value, options); }
 }
 
 public class Behaviour : Component {

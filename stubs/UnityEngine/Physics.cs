@@ -1,14 +1,8 @@
-// Stands in for the Unity engine (UnityEngine): colliders (boxes and spheres in world space), Rigidbody, Ray, raycasts, triggers, mouse-over, NavMeshAgent and NavMesh.
+// Stands in for the Unity engine (UnityEngine): colliders (boxes and spheres in world space), Rigidbody, raycasts, triggers, mouse-over, NavMeshAgent and NavMesh.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-
-public struct Ray {
-	public Vector3 origin, direction;
-	public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-	public Vector3 GetPoint (float distance) { return origin + direction * distance; }
-}
 
 public struct RaycastHit {
 	public Vector3 point, normal;
@@ -25,7 +19,7 @@ public abstract class Collider : Component {
 		get { for (Transform t = transform; t != null; t = t._parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
 	}
 	public abstract Bounds bounds { get; }
-	internal abstract bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal);
+	internal abstract bool Cast (Vector3 o, Vector3 d, out float dist, out Vector3 normal);
 	internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 }
 
@@ -34,7 +28,7 @@ public class BoxCollider : Collider {
 	public override Bounds bounds {
 		get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); }
 	}
-	internal override bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
+	internal override bool Cast (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
 		Bounds b = bounds;
 		Vector3 mn = b.min, mx = b.max;
 		float tin = float.NegativeInfinity, tout = float.PositiveInfinity;
@@ -62,7 +56,7 @@ public class SphereCollider : Collider {
 	public float radius = 0.5f;
 	internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 	public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * WorldRadius); } }
-	internal override bool Ray (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
+	internal override bool Cast (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
 		Vector3 c = transform.TransformPoint(center), m = o - c;
 		float r = WorldRadius, b = Vector3.Dot(m, d), q = Vector3.Dot(m, m) - r * r, disc = b * b - q;
 		dist = 0f;
@@ -75,18 +69,12 @@ public class SphereCollider : Collider {
 }
 
 public sealed class Rigidbody : Component {
-	public Vector3 velocity, angularVelocity;
-	public float mass = 1f, drag, angularDrag = 0.05f;
-	public bool useGravity = true, isKinematic, freezeRotation;
-	public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-	public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-	public void AddForce (Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
-	public void MovePosition (Vector3 p) { transform.position = p; }
-	public void MoveRotation (Quaternion r) { transform.rotation = r; }
+	public Vector3 velocity;
+	public bool useGravity = true, isKinematic;
 }
 
 public sealed class Physics {
-	public const int DefaultRaycastLayers = ~4, AllLayers = -1, IgnoreRaycastLayer = 4;
+	public const int DefaultRaycastLayers = ~4;
 	static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 	static GameObject mouseOver;
 
@@ -103,16 +91,12 @@ public sealed class Physics {
 			if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 			float t;
 			Vector3 n;
-			if (c.Ray(origin, d, out t, out n) && t <= distance && (!any || t < hitInfo.distance)) {
+			if (c.Cast(origin, d, out t, out n) && t <= distance && (!any || t < hitInfo.distance)) {
 				any = true;
 				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
 			}
 		}
 		return any;
-	}
-	public static bool Raycast (Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, distance, layerMask); }
-	public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-		return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
 	}
 	public static bool Linecast (Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
 		RaycastHit h;
@@ -199,23 +183,19 @@ public sealed class NavMeshPath {
 }
 
 public struct NavMeshHit {
-	public Vector3 position, normal;
-	public float distance;
-	public int mask;
-	public bool hit;
+	public Vector3 position;
 }
 
 public sealed class NavMesh {
 	public static bool SamplePosition (Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int allowedMask) {
-		hit = new NavMeshHit { position = sourcePosition, mask = allowedMask, hit = true };
+		hit = new NavMeshHit { position = sourcePosition };
 		return true;
 	}
 }
 
 // Walks straight toward its destination at its speed, stopping within stoppingDistance.
 public sealed class NavMeshAgent : Behaviour {
-	public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
-	public bool updatePosition = true, updateRotation = true, autoBraking = true;
+	public float speed = 3.5f, stoppingDistance;
 	public Vector3 velocity;
 	Vector3 dest;
 	bool has, stopped;
@@ -230,14 +210,10 @@ public sealed class NavMeshAgent : Behaviour {
 		return true;
 	}
 	public bool hasPath { get { return has; } }
-	public bool pathPending { get { return false; } }
 	public NavMeshPath path { get { return _path; } set { _path = value; } }
 	public float remainingDistance { get { return has ? Vector3.Distance(transform.position, dest) : 0f; } }
 	public void Stop () { stopped = true; velocity = Vector3.zero; }
-	public void Stop (bool stopUpdates) { Stop(); }
 	public void Resume () { stopped = false; }
-	public void ResetPath () { has = false; velocity = Vector3.zero; }
-	public bool Warp (Vector3 p) { transform.position = p; return true; }
 	public bool CalculatePath (Vector3 target, NavMeshPath p) {
 		p.status = NavMeshPathStatus.PathComplete;
 		p.corners = new[] { transform.position, target };
@@ -253,9 +229,9 @@ public sealed class NavMeshAgent : Behaviour {
 		Vector3 dir = d / d.magnitude;
 		float step = Mathf.Min(speed * dt, left);
 		velocity = dir * (step / dt);
-		if (updatePosition) transform.position += dir * step;
+		transform.position += dir * step;
 		Vector3 flat = new Vector3(dir.x, 0f, dir.z);
-		if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+		if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
 	}
 }
 }

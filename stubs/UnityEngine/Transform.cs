@@ -36,8 +36,6 @@ public class Transform : Component, IEnumerable {
 	public int childCount { get { return children.Count; } }
 	public Transform GetChild (int index) { return children[index]; }
 	public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
-	public void DetachChildren () { foreach (Transform c in children.ToArray()) c.parent = null; }
-	public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
 	public Transform Find (string name) {
 		Transform t = this;
@@ -49,7 +47,6 @@ public class Transform : Component, IEnumerable {
 		}
 		return t;
 	}
-	public Transform FindChild (string name) { return Find(name); }
 
 	public Vector3 localPosition { get { return lp; } set { lp = value; } }
 	public Quaternion localRotation { get { return lr; } set { lr = value; } }
@@ -81,7 +78,6 @@ public class Transform : Component, IEnumerable {
 		return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 	}
 	public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-	public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 	public void LookAt (Transform target) { LookAt(target.position, Vector3.up); }
 	public void LookAt (Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
@@ -93,11 +89,5 @@ public class Transform : Component, IEnumerable {
 	public void Translate (Vector3 t, Space relativeTo = Space.Self) {
 		position += relativeTo == Space.Self ? TransformDirection(t) : t;
 	}
-	public void Translate (float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-	public void Rotate (Vector3 eulers, Space relativeTo = Space.Self) {
-		if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
-		else rotation = Quaternion.Euler(eulers) * rotation;
-	}
-	public void Rotate (float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 }
 }

@@ -1,0 +1,325 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests {
+
+	const string UI = "send \"UI Root (2D)\" ";
+
+	static TMP_mainMenu menu { get { return TMP_mainMenu.instance; } }
+	static HM_ingameMenuNGUI pause { get { return HM_ingameMenuNGUI.instance; } }
+	static string level { get { return Application.loadedLevelName; } }
+
+	static string Menu () {
+		string data = Play.Start();
+		Play.Do("seconds 1.2");
+		return data;
+	}
+
+	static float Alpha (string panel) {
+		return Play.Get<UIPanel>(panel).alpha;
+	}
+
+	static AudioSource Music () {
+		return soundPlayer.instance.channels.Find(c => c != null && c.clip == Scenes.menuMusic && c.isPlaying);
+	}
+
+	static string Selected () {
+		return UICamera.selectedObject.name;
+	}
+
+	static List<saveStateRecord> Saves () {
+		HM_saveGameManager.instance.refreshSavedStatesList();
+		return HM_saveGameManager.instance.saveStates;
+	}
+
+	// From a new game into the pause menu's save list (the SaveGame action), saving under each name.
+	static void SaveAs (params string[] names) {
+		Play.NewGame();
+		Play.Do("send event_save callMe save", "frames 2");
+		foreach (string n in names)
+			Play.Do("set saveName UILabel text " + n, UI + "createNewSave");
+	}
+
+	static void QuitToMainMenu () {
+		Play.Do(UI + "quitYes");
+		Play.RunUntil(() => level == "00_mainMenu", 1f);
+		Play.Do("frames 2");
+	}
+
+	[Fact] // job 1: the preloader opens the main menu after a second (00_gameInit at once), with music, cursor and UI input
+	public void StartOpensTheMainMenu () {
+		Play.Start();
+		Screen.showCursor = false;
+		UICamera.allowInput = false;
+		Play.Do("seconds 0.9");
+		Assert.Equal("00_preloader", level);
+		Play.Do("seconds 0.2");
+		Assert.Equal("00_mainMenu", level);
+		Assert.True(Music().loop);
+		Assert.True(Screen.showCursor && UICamera.allowInput);
+		Play.Start("00_gameInit");
+		Play.Do("frames 1");
+		Assert.Equal("00_mainMenu", level);
+	}
+
+	[Fact] // job 2: a menu button sets currMenu and cross-fades: its group reaches 1 and the others 0 in about 1.7 s
+	public void MenuButtonCrossFadesPanelGroups () {
+		Menu();
+		Play.Do("click btn_options", "seconds 1.8");
+		Assert.Equal(1f, Alpha("panel_options"));
+		Play.Do("click btn_quit", "seconds 0.3");
+		Assert.Equal(3, menu.currMenu);
+		Assert.InRange(Alpha("panel_options"), 0.01f, 0.99f);
+		Assert.InRange(Alpha("panel_quit"), 0.01f, 0.99f);
+		Play.Do("seconds 1.4");
+		Assert.Equal(0f, Alpha("panel_options"));
+		Assert.Equal(1f, Alpha("panel_quit"));
+		Assert.Equal(1f, Alpha("panel_main"));
+	}
+
+	[Theory] // Pause or menuBack hides every group and selects selectIfCancel
+	[InlineData("Escape")]
+	[InlineData("Backspace")]
+	public void CancelKeyHidesEveryGroup (string key) {
+		Menu();
+		Play.Do("click btn_options", "seconds 1.8", "press " + key, "seconds 1.8");
+		Assert.Equal(-1, menu.currMenu);
+		Assert.All(menu.panelSockets, s => Assert.Equal(0f, s.panels[0].alpha));
+		Assert.Equal("btn_newGame", Selected());
+	}
+
+	[Fact] // quitNo hides the quit panel and stays; quitYes quits
+	public void QuitNoHidesAndQuitYesQuits () {
+		Menu();
+		Play.Do("click btn_quit", "seconds 1.8", "send mainMenu quitNo", "seconds 1.8");
+		Assert.Equal(0f, Alpha("panel_quit"));
+		Assert.False(Engine.quit);
+		Play.Do("send mainMenu quitYes");
+		Assert.True(Engine.quit);
+	}
+
+	[Fact] // job 3: the arrows cycle ep_01..ep_06 and wrap both ways
+	public void EpisodeArrowsWrapBothWays () {
+		Menu();
+		UICenterOnChild center = Play.Get<UICenterOnChild>("episodes");
+		Play.Do("click btn_newGame", "click arrow_prev");
+		Assert.Equal("ep_06", center.centeredObjectName);
+		Play.Do("click arrow_next");
+		Assert.Equal("ep_01", center.centeredObjectName);
+		Play.Do("click arrow_next");
+		Assert.Equal("ep_02", center.centeredObjectName);
+	}
+
+	[Theory] // Play: ep_01 opens the difficulties (4); ep_02 opens 5 as shipped, 4 only when this test's own call unlocks it
+	[InlineData(0, false, 4, "btn_normal")]
+	[InlineData(1, false, 5, "btn_unavailableBack")]
+	[InlineData(1, true, 4, "btn_normal")]
+	public void PlayOpensTheDifficultiesOnlyForAnAvailableEpisode (int next, bool unlock, int opened, string selected) {
+		Menu();
+		Assert.False(HM_DLCManager.instance.isEp02Available);
+		HM_DLCManager.instance.isEp02Available = unlock;
+		Play.Do("click btn_newGame");
+		for (int i = 0; i < next; i++)
+			Play.Do("click arrow_next");
+		Play.Do("click btn_play");
+		Assert.Equal(opened, menu.currMenu);
+		Assert.Equal(selected, Selected());
+		Assert.Equal("ep_0" + (next + 1), HM_settings.instance.levelToLoad);
+	}
+
+	[Fact] // job 4: a difficulty stores it, hides the panels, fades out with UI input off, loads 00_playerInit, then the level
+	public void DifficultyButtonStartsTheEpisode () {
+		Menu();
+		Play.Do("click btn_newGame", "click btn_play", "click btn_hard");
+		Assert.Equal(difficulty.Hard, HM_settings.instance._difficulty);
+		Assert.Equal(-1, menu.currMenu);
+		Assert.False(UICamera.allowInput);
+		Play.Do("click btn_easy", "seconds 0.5");
+		Assert.Equal(difficulty.Hard, HM_settings.instance._difficulty);
+		Assert.Equal("00_mainMenu", level);
+		Assert.InRange(HM_screenFader.instance.currentColor.a, 0.4f, 0.6f);
+		Play.RunUntil(() => level == "00_playerInit", 0.6f);
+		GameObject player = Play.Find("PLAYER");
+		Play.Do("seconds 0.9");
+		Assert.Equal("00_playerInit", level);
+		Assert.NotNull(Music());
+		Play.RunUntil(() => level == "01_haunt", 0.3f);
+		Assert.Same(player, Play.Find("PLAYER"));
+		Play.Do("seconds 1.1");
+		Assert.Null(Music());
+	}
+
+	[Theory] // job 5: setResolution applies it and shows 6; acceptRes keeps it; 10 s without an answer restores the saved one
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ResolutionCountdown (bool accept) {
+		string data = Menu();
+		Play.Do("click btn_options", "set HM_settings HM_settings _gameSettings.currentResolutonID 3", "send mainMenu setResolution");
+		Assert.Equal(1920, Screen.width);
+		Assert.Equal(6, menu.currMenu);
+		if (accept)
+			Play.Do("send mainMenu acceptRes");
+		Play.Do("seconds 9.9");
+		Assert.Equal(1920, Screen.width);
+		Assert.Equal(accept ? 1 : 6, menu.currMenu);
+		Play.Do("seconds 0.2");
+		Assert.Equal(accept ? 1920 : 1280, Screen.width);
+		Assert.Equal(1, menu.currMenu);
+		Assert.Equal(!accept, File.Exists(Path.Combine(data, "settings.json")));
+		if (!accept)
+			Assert.Equal("1280x720", Play.Get<UIPopupList>("resolutionList").selection);
+	}
+
+	[Fact] // leaving the main menu with the new resolution not yet accepted brings back the saved one
+	public void LeavingBeforeAcceptingRestoresTheResolution () {
+		Menu();
+		Play.Do("set HM_settings HM_settings _gameSettings.currentResolutonID 3", "send mainMenu setResolution",
+			"click btn_newGame", "click btn_play", "click btn_normal");
+		Play.RunUntil(() => level == "00_playerInit", 1.2f);
+		Assert.Equal(1280, Screen.width);
+		Assert.Equal(0, HM_settings.instance._gameSettings.currentResolutonID);
+	}
+
+	[Fact] // UIButton_StoreSettings writes the settings file, which the next start reads
+	public void StoredSettingsAreReadAtTheNextStart () {
+		string data = Menu();
+		Play.Do("click btn_options", "set HM_settings HM_settings _gameSettings.currentResolutonID 2",
+			"set HM_settings HM_settings _gameSettings.MusicVolume 0.5", "click btn_storeSettings");
+		Play.Start("00_preloader", data);
+		Play.Do("seconds 1.2");
+		Assert.Equal(2, HM_settings.instance._gameSettings.latestResolutionID);
+		Assert.Equal("1600x900", Play.Get<UIPopupList>("resolutionList").selection);
+		Assert.Equal(0.5f, Music().volume);
+	}
+
+	[Fact] // job 6: with no saves the load list opens menu 8
+	public void LoadListWithoutSavesOpensMenu8 () {
+		Menu();
+		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "seconds 1.8");
+		Assert.Equal(8, menu.currMenu);
+		Assert.Equal(1f, Alpha("panel_noSaves"));
+		Assert.Equal("btn_noSavesBack", Selected());
+	}
+
+	[Fact] // job 6: the load list reuses the first button, then state2, state3, linked up and down; askForLoad, loadNo
+	public void LoadListShowsSavesAndLoadNoClearsTheChoice () {
+		SaveAs("a", "b", "c");
+		QuitToMainMenu();
+		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "frames 1", "send mainMenu generateSaveStateButtons", "frames 1");
+		List<GameObject> b = menu.currentButtons;
+		Assert.Equal(new[] { "state1", "state2", "state3" }, b.ConvertAll(x => x.name));
+		Assert.Equal(new[] { "a", "b", "c" }, b.ConvertAll(x => x.transform.Find("bL").GetComponent<UILabel>().text));
+		Assert.Single(Engine.Objects().FindAll(g => g.name == "state3"));
+		UIButtonKeys[] k = b.ConvertAll(x => x.GetComponent<UIButtonKeys>()).ToArray();
+		Assert.True(k[0].selectOnUp == null && k[0].selectOnDown == k[1] && k[1].selectOnUp == k[0] && k[1].selectOnDown == k[2] && k[2].selectOnUp == k[1] && k[2].selectOnDown == null);
+		Assert.Equal("state1", Selected());
+		Play.Do("send mainMenu askForLoad b");
+		Assert.Equal(9, menu.currMenu);
+		Assert.Equal("b", HM_saveGameManager.instance.stateToLoad);
+		Play.Do("send mainMenu loadNo");
+		Assert.Equal(7, menu.currMenu);
+		Assert.Equal("", HM_saveGameManager.instance.stateToLoad);
+	}
+
+	[Fact] // job 6: a save made in a first game, loaded from the main menu, gives back switches, items, battery, position, difficulty
+	public void LoadYesRestoresTheSave () {
+		Play.NewGame("btn_hard");
+		Play.Do("set PLAYER HM_playerManager currentItem 3", "send PLAYER setItem", "seconds 1.5", "send event_switches callMe switches",
+			"send event_inventory callMe inventory", "seconds 0.5", "move PLAYER 3 0.9 4", "set flashlightPawn HM_flashlight currentBatteryCapacity 42",
+			"send event_save callMe save", "frames 2", UI + "createNewSave");
+		QuitToMainMenu();
+		HM_settings.instance._difficulty = difficulty.Easy;
+		int loaded = 0;
+		HM_saveGameManager.instance.OnGameLoaded += () => loaded++;
+		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "send mainMenu askForLoad save", "send mainMenu loadYes");
+		Assert.False(UICamera.allowInput);
+		Play.RunUntil(() => !HM_saveGameManager.instance.isLoading, 2f);
+		Assert.Equal("01_haunt", level);
+		Assert.Equal(42, HM_flashlight.instance.currentBatteryCapacity);
+		Assert.Equal(difficulty.Hard, HM_settings.instance._difficulty);
+		Assert.Equal(new Vector3(3f, 0.9f, 4f), Play.Find("PLAYER").transform.position);
+		Assert.Equal(new[] { 1, 1, -1 }, new List<int> { 2, 4, 6 }.ConvertAll(i => switchManager.instance.getSwitchValue(i)));
+		HM_playerManager p = HM_playerManager.instance;
+		Assert.Equal(2, p.availableAdventureItems[8].count);
+		Assert.True(p.availableWeaponItems.ContainsKey(2) && p.availableFileItems.Count == 2);
+		Assert.False(p.isPaused);
+		Play.Do("seconds 0.5");
+		Assert.Equal(1, loaded);
+	}
+
+	[Theory] // job 7: Pause shows panel 0 with cursor and overlay; askForQuit/quitNo switch panels; Pause again or resumeGame resumes
+	[InlineData("press Escape")]
+	[InlineData(UI + "resumeGame")]
+	public void PauseMenuOpensAndResumes (string resume) {
+		Play.NewGame();
+		Play.Do("press Escape", "seconds 0.6");
+		Assert.True(HM_playerManager.instance.isPaused);
+		Assert.Equal(1f, Alpha("pause"));
+		Assert.True(Screen.showCursor && pause.soFX.enabled && UICamera.allowInput);
+		Assert.Equal("resume", Selected());
+		Play.Do(UI + "askForQuit", "seconds 0.6");
+		Assert.Equal(new[] { 0f, 1f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
+		Play.Do(UI + "quitNo", "seconds 0.6");
+		Assert.Equal(new[] { 1f, 0f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
+		Play.Do(resume, "seconds 0.6");
+		Assert.False(HM_playerManager.instance.isPaused);
+		Assert.Equal(0f, Alpha("pause"));
+		Assert.False(Screen.showCursor || pause.soFX.enabled || UICamera.allowInput);
+	}
+
+	[Fact] // job 7: quitYes goes through 00_reset (persistent objects destroyed) and 00_gameInit back to the main menu
+	public void QuitYesGoesBackToTheMainMenu () {
+		Play.NewGame();
+		Object[] kept = { Play.Find("PLAYER"), Play.Find("UI Root (2D)"), Play.Find("crosshair"), HM_DATA.instance, HM_screenFader.instance,
+			soundPlayer.instance, InputManager.instance, HM_3DHUD.instance };
+		List<string> scenes = new List<string>();
+		Play.Do("press Escape", UI + "askForQuit", UI + "quitYes");
+		Play.RunUntil(() => {
+			if (scenes.Count == 0 || scenes[scenes.Count - 1] != level)
+				scenes.Add(level);
+			return level == "00_mainMenu";
+		}, 1f);
+		Assert.Equal(new[] { "01_haunt", "00_reset", "00_gameInit", "00_mainMenu" }, scenes);
+		Assert.All(kept, o => Assert.True(o == null));
+		Assert.True(Play.Find("PLAYER") == null && HM_DATA.instance != null);
+		Play.Do("frames 1");
+		Assert.NotNull(Music());
+	}
+
+	[Fact] // job 8: the SaveGame action pauses and opens the save list; createNewSave saves under the label; keys walk the list
+	public void SaveActionOpensTheListAndCreatesSaves () {
+		Play.NewGame();
+		Play.Do("send event_save callMe save", "seconds 0.6");
+		Assert.True(HM_playerManager.instance.isPaused);
+		Assert.Equal(3, pause.currMenu);
+		Assert.Equal(1f, Alpha("saveList"));
+		Assert.False(pause.firstButton.activeSelf);
+		Play.Do("set saveName UILabel text slot A", UI + "createNewSave", "set saveName UILabel text slot B", UI + "createNewSave", "frames 1");
+		Assert.Equal(new[] { "slot A", "slot B" }, Saves().ConvertAll(s => s.name));
+		Assert.True(pause.firstButton.activeSelf);
+		Assert.Equal("slot B", Play.Find("state2").transform.Find("bL").GetComponent<UILabel>().text);
+		Assert.Equal("state1", Selected());
+		Play.Do("press DownArrow");
+		Assert.Equal("state2", Selected());
+		Play.Do("press UpArrow");
+		Assert.Equal("state1", Selected());
+		Play.Do("press DownArrow", "press DownArrow");
+		Assert.Equal("back", Selected());
+	}
+
+	[Fact] // job 8: askForOverwrite opens 2; overwriteNo (and then overwriteYes with no name) saves nothing; overwriteYes replaces it
+	public void OverwriteReplacesTheSaveOnlyWhenAsked () {
+		SaveAs("save");
+		HM_settings.instance._difficulty = difficulty.Paranormal;
+		Play.Do(UI + "askForOverwrite save");
+		Assert.Equal(2, pause.currMenu);
+		Play.Do(UI + "overwriteNo", UI + "overwriteYes");
+		Assert.Equal(3, pause.currMenu);
+		Assert.Equal(difficulty.Normal, Assert.Single(Saves())._difficulty);
+		Play.Do(UI + "askForOverwrite save", UI + "overwriteYes");
+		Assert.Equal(3, pause.currMenu);
+		Assert.Equal(difficulty.Paranormal, Assert.Single(Saves())._difficulty);
+	}
+}
