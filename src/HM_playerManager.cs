@@ -46,13 +46,6 @@ public class HM_playerManager : MonoBehaviour {
 			HM_saveGameManager.instance.OnGameLoaded -= updateWeaponPawn;
 	}
 
-	/// <summary>
-	/// A save is made from the pause menu, so the loaded game starts unpaused.
-	/// </summary>
-	void OnDeserialized () {
-		isPaused = false;
-	}
-
 	void Update () {
 		settingsVolumeMultiplier = HM_settings.instance.getFloatSetting("SFXVolume");
 

@@ -98,7 +98,6 @@ public sealed class Animation : Behaviour, IEnumerable {
 		return s;
 	}
 	public void Stop () { foreach (AnimationState s in states) s.Stop(); }
-	public void Stop (string name) { AnimationState s = this[name]; if (s != null) s.Stop(); }
 
 	internal void Advance (float dt) {
 		foreach (AnimationState s in states) {
@@ -128,7 +127,7 @@ public sealed class AudioSource : Behaviour {
 	public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 	public float pitch = 1f, dopplerLevel = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, spread, pan, time;
 	public int priority = 128;
-	public bool loop, bypassEffects, mute, playOnAwake = true;
+	public bool loop, bypassEffects, playOnAwake = true;
 	public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 	[NonSerialized] bool playing;
 
@@ -200,7 +199,7 @@ public class Renderer : Component {
 public class MeshRenderer : Renderer { }
 
 public sealed class Camera : Behaviour {
-	public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+	public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
 	public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 	public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
@@ -219,6 +218,6 @@ public sealed class Camera : Behaviour {
 
 public sealed class Light : Behaviour {
 	public Color color = Color.white;
-	public float intensity = 1f, range = 10f, spotAngle = 30f;
+	public float intensity = 1f;
 }
 }

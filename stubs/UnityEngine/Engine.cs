@@ -335,7 +335,6 @@ public sealed class Application {
 	public static string loadedLevelName { get; internal set; } = "";
 	public static int loadedLevel { get; internal set; } = -1;
 	public static string persistentDataPath { get; private set; } = "";
-	public static bool isPlaying { get { return true; } }
 
 	public static void LoadLevel (string name) { Engine.LoadLevel(name, null); }
 	public static AsyncOperation LoadLevelAsync (string name) {
@@ -366,6 +365,5 @@ public sealed class Time {
 	public static float fixedDeltaTime { get; set; } = 0.02f;
 	public static float deltaTime { get { return fixedDeltaTime; } }
 	public static float time { get { return (float)Engine.time; } }
-	public static int frameCount { get { return Engine.frame; } }
 }
 }

@@ -32,9 +32,8 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
-		public int fingerId, tapCount;
+		public int fingerId;
 		public Vector2 position, deltaPosition;
-		public float deltaTime;
 		public TouchPhase phase;
 	}
 
@@ -61,7 +60,6 @@ namespace UnityEngine {
 		}
 		public static Touch[] touches { get { return (Touch[])mTouches.Clone(); } }
 		public static int touchCount { get { return mTouches.Length; } }
-		public static Touch GetTouch (int i) { return mTouches[i]; }
 
 		// stand-in's own: fed by the host
 		public static void SetKey (KeyCode k, bool isHeld) {
@@ -78,10 +76,6 @@ namespace UnityEngine {
 		// stand-in's own: fed by the host. As on a device, Began/Moved touches turn Stationary after
 		// their frame and Ended/Canceled ones are gone the frame after.
 		public static void SetTouches (params Touch[] t) { mTouches = t ?? new Touch[0]; }
-		// stand-in's own: fed by the host
-		public static void SetAcceleration (Vector3 a) { acceleration = a; }
-		// stand-in's own: fed by the host
-		public static void SetMousePosition (Vector3 p) { mousePosition = p; }
 
 		// Called by Engine at the end of each frame.
 		internal static void EndFrame () {
@@ -110,7 +104,6 @@ namespace UnityEngine {
 		public static int height { get; private set; } = 720;
 		public static bool fullScreen, showCursor = true, lockCursor;
 		public static void SetResolution (int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-		public static void SetResolution (int w, int h, bool full, int refreshRate) { SetResolution(w, h, full); }
 		internal static void Reset () { width = 1280; height = 720; fullScreen = false; showCursor = true; lockCursor = false; }
 	}
 }

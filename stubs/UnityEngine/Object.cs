@@ -11,10 +11,8 @@ public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public class RequireComponent : Attribute {
-	public Type m_Type0, m_Type1, m_Type2;
+	public Type m_Type0;
 	public RequireComponent (Type a) { m_Type0 = a; }
-	public RequireComponent (Type a, Type b) { m_Type0 = a; m_Type1 = b; }
-	public RequireComponent (Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
 }
 
 public class YieldInstruction { }
@@ -95,15 +93,12 @@ public sealed class GameObject : Object {
 	public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	public Animation animation { get { return GetComponent<Animation>(); } }
 	public Camera camera { get { return GetComponent<Camera>(); } }
-	public Light light { get { return GetComponent<Light>(); } }
 	public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-	public Collider collider { get { return GetComponent<Collider>(); } }
 	public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 	public bool activeInHierarchy {
 		get { return activeSelf && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy); }
 	}
-	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 	public void SetActive (bool value) {
 		if (activeSelf == value) return;
@@ -116,12 +111,11 @@ public sealed class GameObject : Object {
 		foreach (KeyValuePair<GameObject, bool> p in before) p.Key.activeSelf = state;
 		Engine.ActivationChanged(before);
 	}
-	public bool CompareTag (string t) { return tag == t; }
 
 	public T AddComponent<T> () where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent (Type type) {
 		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+			foreach (Type t in new[] { r.m_Type0 })
 				if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
 		Component c = (Component)Activator.CreateInstance(type, true);
 		c.gameObject = this;
@@ -188,19 +182,11 @@ public class Component : Object {
 	public Renderer renderer { get { return _go.renderer; } }
 	public Animation animation { get { return _go.animation; } }
 	public Camera camera { get { return _go.camera; } }
-	public Light light { get { return _go.light; } }
 	public Rigidbody rigidbody { get { return _go.rigidbody; } }
-	public Collider collider { get { return _go.collider; } }
-	public AudioSource audio { get { return _go.audio; } }
 
-	public bool CompareTag (string t) { return _go.tag == t; }
 	public T GetComponent<T> () { return _go.GetComponent<T>(); }
-	public Component GetComponent (Type type) { return _go.GetComponent(type); }
-	public T[] GetComponents<T> () { return _go.GetComponents<T>(); }
 	public T GetComponentInChildren<T> () { return _go.GetComponentInChildren<T>(); }
 	public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-	public void SendMessage (string methodName, SendMessageOptions options) { _go.SendMessage(methodName, null, options); }
-	public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
 }
 
 public class Behaviour : Component {

@@ -8,19 +8,13 @@ public struct RaycastHit {
 	public Vector3 point, normal;
 	public float distance;
 	public Collider collider;
-	public Transform transform { get { return collider != null ? collider.transform : null; } }
-	public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 }
 
 // Boxes ignore rotation: their world box is axis-aligned around the transformed center, sized by lossyScale.
 public abstract class Collider : Component {
 	public bool enabled = true, isTrigger;
-	public Rigidbody attachedRigidbody {
-		get { for (Transform t = transform; t != null; t = t._parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
-	}
 	public abstract Bounds bounds { get; }
 	internal abstract bool Cast (Vector3 o, Vector3 d, out float dist, out Vector3 normal);
-	internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 }
 
 public class BoxCollider : Collider {
@@ -70,7 +64,7 @@ public class SphereCollider : Collider {
 
 public sealed class Rigidbody : Component {
 	public Vector3 velocity;
-	public bool useGravity = true, isKinematic;
+	public bool isKinematic;
 }
 
 public sealed class Physics {
@@ -78,10 +72,6 @@ public sealed class Physics {
 	static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 	static GameObject mouseOver;
 
-	public static bool Raycast (Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-		RaycastHit h;
-		return Raycast(origin, direction, out h, distance, layerMask);
-	}
 	public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
 		hitInfo = new RaycastHit();
 		Vector3 d = direction.normalized;
@@ -209,16 +199,8 @@ public sealed class NavMeshAgent : Behaviour {
 		_path = new NavMeshPath { corners = new[] { transform.position, target } };
 		return true;
 	}
-	public bool hasPath { get { return has; } }
 	public NavMeshPath path { get { return _path; } set { _path = value; } }
-	public float remainingDistance { get { return has ? Vector3.Distance(transform.position, dest) : 0f; } }
 	public void Stop () { stopped = true; velocity = Vector3.zero; }
-	public void Resume () { stopped = false; }
-	public bool CalculatePath (Vector3 target, NavMeshPath p) {
-		p.status = NavMeshPathStatus.PathComplete;
-		p.corners = new[] { transform.position, target };
-		return true;
-	}
 
 	internal void Walk (float dt) {
 		velocity = Vector3.zero;

@@ -51,7 +51,6 @@ public class Transform : Component, IEnumerable {
 	public Vector3 localPosition { get { return lp; } set { lp = value; } }
 	public Quaternion localRotation { get { return lr; } set { lr = value; } }
 	public Vector3 localScale { get { return ls; } set { ls = value; } }
-	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
 	public Vector3 position {
 		get { return _parent == null ? lp : _parent.TransformPoint(lp); }
@@ -65,8 +64,6 @@ public class Transform : Component, IEnumerable {
 	public Vector3 lossyScale { get { return _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls); } }
 
 	public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-	public Vector3 right { get { return rotation * Vector3.right; } }
-	public Vector3 up { get { return rotation * Vector3.up; } }
 
 	public Vector3 TransformPoint (Vector3 p) {
 		Vector3 v = lp + lr * Vector3.Scale(ls, p);
@@ -80,7 +77,6 @@ public class Transform : Component, IEnumerable {
 	public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 
 	public void LookAt (Transform target) { LookAt(target.position, Vector3.up); }
-	public void LookAt (Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 	public void LookAt (Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 	public void LookAt (Vector3 worldPosition, Vector3 worldUp) {
 		Vector3 d = worldPosition - position;
