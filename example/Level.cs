@@ -195,6 +195,8 @@ public static class Level {
 		B.Obj("fan_light", fan.transform).AddComponent<Light>();
 		GameObject trickPoint = GameObject.Find("trickPoint");
 
+		// The main menu leaves the screen black: the level fades in.
+		On(B.Obj("event_fadeIn", null), actionCondition.OnStart, "", Fade(new Color(0f, 0f, 0f, 0f), 1f));
 		On(B.Obj("event_onStart", null), actionCondition.OnStart, "", Act(actionType.AddWeapon, 3, 0), Show(actionType.ShowIndication, "Find a way out.", "", 3f), Wait(2f), Act(actionType.SwitchAdd, 1, 1));
 		On(Area("event_trigger", 0f, -10f), actionCondition.TriggerEnter, "", Dialog("Something moved in the dark."), Sound(actionType.PlaySound, whisper, 1f, false));
 		On(Area("event_leave", 0f, -20f), actionCondition.TriggerExit, "", Show(actionType.ShowHint, "to run", "Sprint", 2f));

@@ -149,6 +149,8 @@ public class MenuTests {
 		Assert.Same(player, Play.Find("PLAYER"));
 		Play.Do("seconds 1.1");
 		Assert.Null(Music());
+		Play.Do("seconds 0.1");
+		Assert.Equal(0f, HM_screenFader.instance.currentColor.a);
 	}
 
 	[Theory] // job 5: setResolution applies it and shows 6; acceptRes keeps it; 10 s without an answer restores the saved one

@@ -90,7 +90,7 @@ namespace Serialization {
 			List<FieldInfo> fields = new List<FieldInfo>();
 			for (; t != null && (Game(t) || t.Assembly == engine && t.IsValueType); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((all || f.IsPublic) && !f.IsNotSerialized && !f.IsInitOnly && !f.IsDefined(typeof(DoNotSerializeAttribute), true) && Saveable(f.FieldType))
+					if ((all || f.IsPublic) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && !f.IsDefined(typeof(DoNotSerializeAttribute), true) && Saveable(f.FieldType))
 						fields.Add(f);
 			return fields;
 		}
