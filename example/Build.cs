@@ -1,5 +1,6 @@
 // The host's scene-building helpers: they stand in for the Unity editor's scenes (objects made in code).
 using UnityEngine;
+using System.Collections.Generic;
 
 public static class Build {
 
@@ -42,5 +43,39 @@ public static class Build {
 		box.size = new Vector3(x, y, z);
 		box.isTrigger = trigger;
 		return box;
+	}
+
+	// A menu button at a height in its panel.
+	public static UIButtonKeys Button (string name, Transform parent, float y) {
+		return Obj(name, parent, 0f, y, 0f).AddComponent<UIButtonKeys>();
+	}
+
+	// Up and down arrows move through the buttons in this order.
+	public static void Link (params UIButtonKeys[] b) {
+		for (int i = 1; i < b.Length; i++) {
+			b[i - 1].selectOnDown = b[i];
+			b[i].selectOnUp = b[i - 1];
+		}
+	}
+
+	// A menu panel, faded in as the group of that id.
+	public static Transform Panel (List<panelSocket> sockets, Transform parent, string name, int id) {
+		GameObject go = Obj(name, parent);
+		panelSocket socket = new panelSocket();
+		socket.relatedID = id;
+		socket.panels.Add(go.AddComponent<UIPanel>());
+		sockets.Add(socket);
+		return go.transform;
+	}
+
+	// A save list: its grid and first button (labels bL and date), which the menu reuses for the first save and copies for the others.
+	public static UIButtonKeys SaveList (string name, Transform parent, out UIGrid grid) {
+		GameObject go = Obj(name, parent);
+		grid = go.AddComponent<UIGrid>();
+		go.AddComponent<UICenterOnChild>();
+		UIButtonKeys first = Button("state1", go.transform, 0f);
+		Obj("bL", first.transform).AddComponent<UILabel>();
+		Obj("date", first.transform).AddComponent<UILabel>();
+		return first;
 	}
 }

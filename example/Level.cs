@@ -467,11 +467,12 @@ public static class Level {
 		console.AddComponent<Console>();
 
 		GameObject hints = B.Obj("inputHints", null);
-		B.Obj("hint_pc", hints.transform).SetActive(false);
-		B.Obj("hint_xbox", hints.transform).SetActive(false);
+		GameObject pc = B.Obj("hint_pc", hints.transform), xbox = B.Obj("hint_xbox", hints.transform);
+		pc.SetActive(false);
+		xbox.SetActive(false);
 		HM_displayIfInput display = hints.AddComponent<HM_displayIfInput>();
-		display.displayIfPC = hints.transform.Find("hint_pc").gameObject;
-		display.displayIfXbox = hints.transform.Find("hint_xbox").gameObject;
+		display.displayIfPC = pc;
+		display.displayIfXbox = xbox;
 	}
 
 	static materialDefinition Surface (string name) {

@@ -130,45 +130,23 @@ public static class Player {
 
 		string[] panels = { "pause", "quitConfirm", "overwriteConfirm", "saveList", "episodeFinished" };
 		Transform[] p = new Transform[panels.Length];
-		for (int i = 0; i < panels.Length; i++) {
-			p[i] = B.Obj(panels[i], menuRoot.transform).transform;
-			panelSocket socket = new panelSocket();
-			socket.relatedID = i;
-			socket.panels.Add(p[i].gameObject.AddComponent<UIPanel>());
-			menu.panelSockets.Add(socket);
-		}
+		for (int i = 0; i < panels.Length; i++)
+			p[i] = B.Panel(menu.panelSockets, menuRoot.transform, panels[i], i);
 
-		UIButtonKeys resume = Button("resume", p[0], 0f);
-		Link(resume, Button("save", p[0], -50f), Button("quit", p[0], -100f));
-		Link(Button("quitYes", p[1], 0f), Button("quitNo", p[1], -50f));
-		Link(Button("overwriteYes", p[2], 0f), Button("overwriteNo", p[2], -50f));
+		UIButtonKeys resume = B.Button("resume", p[0], 0f);
+		B.Link(resume, B.Button("save", p[0], -50f), B.Button("quit", p[0], -100f));
+		B.Link(B.Button("quitYes", p[1], 0f), B.Button("quitNo", p[1], -50f));
+		B.Link(B.Button("overwriteYes", p[2], 0f), B.Button("overwriteNo", p[2], -50f));
 		menu.selectOnStart = resume;
-		menu.selectOnEpisodeFinished = Button("toMainMenu", p[4], 0f);
+		menu.selectOnEpisodeFinished = B.Button("toMainMenu", p[4], 0f);
 
 		menu.saveGameLabel = B.Obj("saveName", p[3], 0f, 150f, 0f).AddComponent<UILabel>();
 		menu.saveGameLabel.text = "save";
-		UIButtonKeys newSave = Button("newSave", p[3], 100f);
-		GameObject grid = B.Obj("saveGrid", p[3]);
-		menu.loadButtonsGrid = grid.AddComponent<UIGrid>();
-		grid.AddComponent<UICenterOnChild>();
-		UIButtonKeys first = Button("state1", grid.transform, 0f);
-		B.Obj("bL", first.transform).AddComponent<UILabel>();
-		B.Obj("date", first.transform).AddComponent<UILabel>();
+		UIButtonKeys newSave = B.Button("newSave", p[3], 100f);
+		UIButtonKeys first = B.SaveList("saveGrid", p[3], out menu.loadButtonsGrid);
 		menu.firstButton = first.gameObject;
 		menu.selectIfGameStates = first;
-		menu.resumeSaveGameMenu = Button("back", p[3], -400f);
-		Link(newSave, first);
-	}
-
-	static UIButtonKeys Button (string name, Transform parent, float y) {
-		return B.Obj(name, parent, 0f, y, 0f).AddComponent<UIButtonKeys>();
-	}
-
-	// Up and down arrows move through the buttons in this order.
-	static void Link (params UIButtonKeys[] b) {
-		for (int i = 1; i < b.Length; i++) {
-			b[i - 1].selectOnDown = b[i];
-			b[i].selectOnUp = b[i - 1];
-		}
+		menu.resumeSaveGameMenu = B.Button("back", p[3], -400f);
+		B.Link(newSave, first);
 	}
 }

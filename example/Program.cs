@@ -327,31 +327,20 @@ public static class Host {
 		return "{" + string.Join(", ", parts) + "}";
 	}
 
-	// SendMessage to the object; the argument's type follows the receiving method's parameter.
+	// SendMessage to the object; the engine converts the text argument to each receiving method's parameter type.
 	static void Send (GameObject go, string method, string arg) {
-		MethodInfo m = null;
+		bool found = false;
 		foreach (Component c in go.GetComponents<Component>())
-			for (Type t = c.GetType(); t != null && m == null; t = t.BaseType)
+			for (Type t = c.GetType(); t != null && !found; t = t.BaseType)
 				foreach (MethodInfo mi in t.GetMethods(all | BindingFlags.DeclaredOnly))
-					if (mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1))
-						m = mi;
-		if (m == null) {
+					found |= mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1);
+		if (!found) {
 			Print("error: no " + method + (arg == null ? "()" : "(arg)") + " on " + go.name);
 			return;
 		}
 		if (!go.activeInHierarchy)
 			Print("error: " + go.name + " is inactive");
-		if (arg == null) {
-			go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-			return;
-		}
-		Type pt = m.GetParameters()[0].ParameterType;
-		int n;
-		float x;
-		object value = arg;
-		if (pt == typeof(int) && int.TryParse(arg, NumberStyles.Integer, inv, out n)) value = n;
-		else if (pt == typeof(float) && float.TryParse(arg, NumberStyles.Float, inv, out x)) value = x;
-		go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Writes to the console and to the command's log.

@@ -282,12 +282,12 @@ public static class Scenes {
 		Transform main = Build.Obj("panel_main", root).transform;
 		main.gameObject.AddComponent<UIPanel>();
 		UIButtonKeys newGame = SetMenu("btn_newGame", main, 0f, 2);
-		Link(newGame, SetMenu("btn_loadGame", main, -50f, 7), SetMenu("btn_options", main, -100f, 1), SetMenu("btn_quit", main, -150f, 3));
+		Build.Link(newGame, SetMenu("btn_loadGame", main, -50f, 7), SetMenu("btn_options", main, -100f, 1), SetMenu("btn_quit", main, -150f, 3));
 		menu.selectIfCancel = newGame;
 		UICamera.selectedObject = newGame.gameObject;
 
 		// 1: options, with the resolution list (set _gameSettings.currentResolutonID, then send setResolution)
-		Transform options = Panel(menu, root, "panel_options", 1);
+		Transform options = Build.Panel(menu.panelSockets, root, "panel_options", 1);
 		UIPopupList popup = Build.Obj("resolutionList", options).AddComponent<UIPopupList>();
 		popup.textLabel = Build.Obj("label", popup.transform).AddComponent<UILabel>();
 		if (HM_settings.instance != null) {
@@ -296,94 +296,67 @@ public static class Scenes {
 			popup.setSelection(HM_settings.instance._gameSettings.currentResolutonID);
 		}
 		menu.resPopupList = popup;
-		Link(Button("btn_applyRes", options, -50f), Button("btn_storeSettings", options, -100f), SetMenu("btn_optionsBack", options, -150f, -1));
+		Build.Link(Build.Button("btn_applyRes", options, -50f), Build.Button("btn_storeSettings", options, -100f), SetMenu("btn_optionsBack", options, -150f, -1));
 		options.Find("btn_storeSettings").gameObject.AddComponent<UIButton_StoreSettings>();
 
 		// 2: the episode carousel
-		Transform episodes = Panel(menu, root, "panel_episodes", 2);
+		Transform episodes = Build.Panel(menu.panelSockets, root, "panel_episodes", 2);
 		UICenterOnChild center = Build.Obj("episodes", episodes).AddComponent<UICenterOnChild>();
 		for (int i = 1; i <= 6; i++)
 			Build.Obj("ep_0" + i, center.transform, 300f * (i - 1), 0f, 0f);
-		UIButtonKeys prev = Button("arrow_prev", episodes, -100f);
-		UIButtonKeys next = Button("arrow_next", episodes, -100f);
-		UIButtonKeys play = Button("btn_play", episodes, -150f);
+		UIButtonKeys prev = Build.Button("arrow_prev", episodes, -100f);
+		UIButtonKeys next = Build.Button("arrow_next", episodes, -100f);
+		UIButtonKeys play = Build.Button("btn_play", episodes, -150f);
 		prev.gameObject.AddComponent<UIButton_iterateSelectedItem>().center = center;
 		next.gameObject.AddComponent<UIButton_iterateSelectedItem>().center = center;
 		prev.GetComponent<UIButton_iterateSelectedItem>().isPlus = false;
-		Link(prev, next, play, SetMenu("btn_episodesBack", episodes, -200f, -1));
+		Build.Link(prev, next, play, SetMenu("btn_episodesBack", episodes, -200f, -1));
 		UIButton_Play playButton = play.gameObject.AddComponent<UIButton_Play>();
 		playButton.center = center;
 
 		// 3: quit (send mainMenu quitYes / quitNo)
-		Transform quit = Panel(menu, root, "panel_quit", 3);
-		Link(Button("btn_quitYes", quit, 0f), Button("btn_quitNo", quit, -50f));
+		Transform quit = Build.Panel(menu.panelSockets, root, "panel_quit", 3);
+		Build.Link(Build.Button("btn_quitYes", quit, 0f), Build.Button("btn_quitNo", quit, -50f));
 
 		// 4: difficulty, which starts the new game
-		Transform diff = Panel(menu, root, "panel_difficulty", 4);
+		Transform diff = Build.Panel(menu.panelSockets, root, "panel_difficulty", 4);
 		UIButtonKeys[] d = new UIButtonKeys[4];
 		for (int i = 0; i < 4; i++) {
 			difficulty level = (difficulty)i;
-			d[i] = Button("btn_" + level.ToString().ToLower(), diff, -50f * i);
+			d[i] = Build.Button("btn_" + level.ToString().ToLower(), diff, -50f * i);
 			d[i].gameObject.AddComponent<UIButton_Difficulty>()._d = level;
 		}
-		Link(d);
+		Build.Link(d);
 		playButton.selectIfAvailable = d[1];
 
 		// 5: the episode is not available
-		Transform na = Panel(menu, root, "panel_unavailable", 5);
+		Transform na = Build.Panel(menu.panelSockets, root, "panel_unavailable", 5);
 		playButton.selectIfNoEpisode = SetMenu("btn_unavailableBack", na, 0f, 2);
 
 		// 6: keep the new resolution? (send mainMenu acceptRes / restoreResolution)
-		Transform accept = Panel(menu, root, "panel_acceptRes", 6);
+		Transform accept = Build.Panel(menu.panelSockets, root, "panel_acceptRes", 6);
 		menu.resAcceptMenu = accept.gameObject.AddComponent<HM_resolutionAcceptMenu>();
-		Link(Button("btn_acceptRes", accept, 0f), Button("btn_restoreRes", accept, -50f));
+		Build.Link(Build.Button("btn_acceptRes", accept, 0f), Build.Button("btn_restoreRes", accept, -50f));
 
 		// 7: the save list (send mainMenu generateSaveStateButtons; send mainMenu askForLoad NAME)
-		Transform load = Panel(menu, root, "panel_load", 7);
-		GameObject grid = Build.Obj("loadGrid", load);
-		menu.loadButtonsGrid = grid.AddComponent<UIGrid>();
-		grid.AddComponent<UICenterOnChild>();
-		UIButtonKeys first = Button("state1", grid.transform, 0f);
-		Build.Obj("bL", first.transform).AddComponent<UILabel>();
-		Build.Obj("date", first.transform).AddComponent<UILabel>();
+		Transform load = Build.Panel(menu.panelSockets, root, "panel_load", 7);
+		UIButtonKeys first = Build.SaveList("loadGrid", load, out menu.loadButtonsGrid);
 		menu.firstButton = first.gameObject;
 		menu.selectIfGameStates = first;
 		SetMenu("btn_loadBack", load, -300f, -1);
 
 		// 8: no saves
-		Transform none = Panel(menu, root, "panel_noSaves", 8);
+		Transform none = Build.Panel(menu.panelSockets, root, "panel_noSaves", 8);
 		menu.selectIfNoGameStates = SetMenu("btn_noSavesBack", none, 0f, -1);
 
 		// 9: load this save? (send mainMenu loadYes / loadNo)
-		Transform ask = Panel(menu, root, "panel_loadAsk", 9);
-		Link(Button("btn_loadYes", ask, 0f), Button("btn_loadNo", ask, -50f));
-	}
-
-	// A panel faded as group id.
-	static Transform Panel (TMP_mainMenu menu, Transform root, string name, int id) {
-		GameObject go = Build.Obj(name, root);
-		panelSocket socket = new panelSocket();
-		socket.relatedID = id;
-		socket.panels.Add(go.AddComponent<UIPanel>());
-		menu.panelSockets.Add(socket);
-		return go.transform;
-	}
-
-	static UIButtonKeys Button (string name, Transform parent, float y) {
-		return Build.Obj(name, parent, 0f, y, 0f).AddComponent<UIButtonKeys>();
+		Transform ask = Build.Panel(menu.panelSockets, root, "panel_loadAsk", 9);
+		Build.Link(Build.Button("btn_loadYes", ask, 0f), Build.Button("btn_loadNo", ask, -50f));
 	}
 
 	static UIButtonKeys SetMenu (string name, Transform parent, float y, int id) {
-		UIButtonKeys b = Button(name, parent, y);
+		UIButtonKeys b = Build.Button(name, parent, y);
 		b.gameObject.AddComponent<UIButtonSetMenu>().menuID = id;
 		return b;
-	}
-
-	// Up and down arrows move through the buttons in this order.
-	static void Link (params UIButtonKeys[] b) {
-		for (int i = 1; i < b.Length; i++) {
-			b[i - 1].selectOnDown = b[i];
-			b[i].selectOnUp = b[i - 1];
-		}
 	}
 }

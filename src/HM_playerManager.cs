@@ -28,22 +28,10 @@ public class HM_playerManager : MonoBehaviour {
 	public Dictionary<int, adventureItem> availableAdventureItems = new Dictionary<int, adventureItem>();
 	public List<fileItem> availableFileItems = new List<fileItem>();
 
-	private bool dead = false;
-
 	// Awake, not Start: HM_fileBook reads the inventory in its own Start in the same scene.
 	void Awake () {
 		instance = this;
 		DontDestroyOnLoad(this);
-	}
-
-	void OnEnable () {
-		if (HM_saveGameManager.instance != null)
-			HM_saveGameManager.instance.OnGameLoaded += updateWeaponPawn;
-	}
-
-	void OnDisable () {
-		if (HM_saveGameManager.instance != null)
-			HM_saveGameManager.instance.OnGameLoaded -= updateWeaponPawn;
 	}
 
 	void Update () {
@@ -98,14 +86,8 @@ public class HM_playerManager : MonoBehaviour {
 	}
 
 	public void removeWeaponItem (weaponItem item) {
-		weaponItem held;
-		if (!availableWeaponItems.TryGetValue(item.ID, out held)) {
+		if (!availableWeaponItems.Remove(item.ID)) {
 			return;
-		}
-		availableWeaponItems.Remove(item.ID);
-		// A weapon taken away leaves the hands.
-		if (held.weaponPawn != null) {
-			held.weaponPawn.SetActiveRecursively(false);
 		}
 		setSwitch(item.whenUsed_switchID, item.whenUsed_switchValue);
 	}
@@ -164,14 +146,8 @@ public class HM_playerManager : MonoBehaviour {
 	/// 00_reset. The player stays in cinematic mode meanwhile.
 	/// </summary>
 	public void killPlayer (string text, float delay) {
-		if (dead) {
-			return;
-		}
-		dead = true;
 		cinematicMode = true;
-		if (!string.IsNullOrEmpty(text)) {
-			HM_3DHUD.instance.displayDialog(text);
-		}
+		HM_3DHUD.instance.displayDialog(text);
 		HM_screenFader.instance.setDamageMask(Color.black, delay);
 		StartCoroutine(backToMenu(delay));
 	}

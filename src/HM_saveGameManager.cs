@@ -85,16 +85,11 @@ public class HM_saveGameManager : MonoBehaviour {
 
 	// Loads 00_playerInit, then the saved level, applies the saved state and raises OnGameLoaded.
 	public void QuickLoadGame (string name) {
-		if (!File.Exists(fileOf(name))) {
-			Debug.LogWarning("Can't load save state: " + name);
-			return;
-		}
 		saveStateRecord record = UnitySerializer.JSONDeserialize<saveStateRecord>(File.ReadAllText(fileOf(name)));
 		isLoading = true;
 		HM_settings.instance._difficulty = record._difficulty;
 		localBatteryCurrentCapacity = record.battery;
-		if (TMP_mainMenu.instance != null && soundPlayer.instance != null)
-			soundPlayer.instance.stopSoundSmoothly(TMP_mainMenu.instance.mainMenuBG);
+		soundPlayer.instance.stopSoundSmoothly(TMP_mainMenu.instance.mainMenuBG);
 		StartCoroutine(loadGame(record));
 	}
 
@@ -106,14 +101,8 @@ public class HM_saveGameManager : MonoBehaviour {
 		// OnLevelWasLoaded applies the state as soon as the level's objects exist, before their Start.
 		pending = record;
 		Application.LoadLevel(record.level);
-		for (int frames = 0; pending != null && frames < 10; frames++)
+		while (pending != null)
 			yield return null;
-		if (pending != null) {
-			Debug.LogError("Can't load level " + record.level + " of save state " + record.name);
-			pending = null;
-			isLoading = false;
-			yield break;
-		}
 		// The level's Start methods have run (skipping their set-up); the saved game does not resume paused.
 		if (HM_flashlight.instance != null)
 			HM_flashlight.instance.currentBatteryCapacity = localBatteryCurrentCapacity;

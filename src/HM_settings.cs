@@ -9,7 +9,6 @@ public class resolutionSetting {
 	public int screenWidth;
 	public int screenHeight;
 
-	public resolutionSetting () {}
 	public resolutionSetting (int w, int h) {
 		screenWidth = w;
 		screenHeight = h;

@@ -29,7 +29,7 @@ public class soundPlayer : MonoBehaviour {
 		if (settings == null)
 			settings = defaultSettings;
 
-		AudioSource channel = channels.Find(c => c != null && !c.isPlaying);
+		AudioSource channel = channels.Find(c => !c.isPlaying);
 		if (channel == null) {
 			GameObject go = new GameObject("channel" + channels.Count);
 			go.transform.parent = transform;
@@ -57,7 +57,7 @@ public class soundPlayer : MonoBehaviour {
 
 	public void stopSound (AudioClip clip) {
 		foreach (AudioSource c in channels) {
-			if (c != null && c.clip == clip)
+			if (c.clip == clip)
 				c.Stop();
 		}
 	}
@@ -67,7 +67,7 @@ public class soundPlayer : MonoBehaviour {
 	/// </summary>
 	public void stopSoundSmoothly (AudioClip clip) {
 		foreach (AudioSource c in channels) {
-			if (c != null && c.clip == clip && c.isPlaying && !fadingChannels.Contains(c))
+			if (c.clip == clip && c.isPlaying && !fadingChannels.Contains(c))
 				fadingChannels.Add(c);
 		}
 	}

@@ -90,10 +90,7 @@ public class InputTests {
 	[InlineData(1, true)]
 	[InlineData(2, false)]
 	public void InputHintsFollowTheInputType (int type, bool xbox) {
-		string data = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "settings.json"), "{\"InputType\": " + type + "}");
-		Play.NewGame(data: data);
+		Play.NewGame(data: Play.Settings("{\"InputType\": " + type + "}"));
 		Assert.Equal(xbox, Play.Find("hint_xbox").activeSelf);
 		Assert.False(Play.Find("hint_pc").activeSelf);
 	}
@@ -135,7 +132,7 @@ public class InputTests {
 		Assert.Equal(0.98f * 0.16f, V("moveX"), 3);
 	}
 
-	// Axes: values inside the dead zone are 0 and outside it unscaled; then times the sensitivity; flipped negates only the value read; the triggers' halves.
+	// Axes: values inside the dead zone are 0 and outside it unscaled; then times the sensitivity; flipped negates only the value read; the left trigger's half (the right one's: the presets test's Fire).
 	[Theory]
 	[InlineData(axisType._ControllerLeftJoystickX, "ControllerLS_X", 0.15f, 0.2f, 1f, false, 0f)]
 	[InlineData(axisType._ControllerLeftJoystickX, "ControllerLS_X", -0.15f, 0.2f, 1f, false, 0f)]
@@ -144,7 +141,6 @@ public class InputTests {
 	[InlineData(axisType._MouseX, "Mouse_X", 0.5f, 0f, 1f, true, -0.5f)]
 	[InlineData(axisType._ControllerTrigger_Left, "ControllerTriggers", -0.6f, 0f, 1f, false, 0.6f)]
 	[InlineData(axisType._ControllerTrigger_Left, "ControllerTriggers", 0.6f, 0f, 1f, false, 0f)]
-	[InlineData(axisType._ControllerTrigger_Right, "ControllerTriggers", -0.6f, 0f, 1f, false, 0f)]
 	public void AxisDeadZoneSensitivityAndFlip (axisType type, string axis, float raw, float deadZone, float sensitivity, bool flipped, float value) {
 		inputDefinition d = Def("x", inputType._Axis);
 		d._axisType = type;

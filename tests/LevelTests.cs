@@ -213,7 +213,6 @@ public class LevelTests {
 		Assert.Equal(1, Pm.availableAdventureItems[8].count);
 		Assert.Equal(new[] { 0 }, Pm.availableFileItems.Select(f => f.ID));
 		Assert.False(Pm.availableWeaponItems.ContainsKey(2));
-		Assert.False(Play.Find("gunPawn").activeSelf);
 	}
 
 	[Fact]

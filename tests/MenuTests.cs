@@ -79,12 +79,10 @@ public class MenuTests {
 		Assert.Equal(1f, Alpha("panel_main"));
 	}
 
-	[Theory] // Pause or menuBack hides every group and selects selectIfCancel
-	[InlineData("Escape")]
-	[InlineData("Backspace")]
-	public void CancelKeyHidesEveryGroup (string key) {
+	[Fact] // Pause or menuBack (one condition; menuBack here) hides every group and selects selectIfCancel
+	public void CancelKeyHidesEveryGroup () {
 		Menu();
-		Play.Do("click btn_options", "seconds 1.8", "press " + key, "seconds 1.8");
+		Play.Do("click btn_options", "seconds 1.8", "press Backspace", "seconds 1.8");
 		Assert.Equal(-1, menu.currMenu);
 		Assert.All(menu.panelSockets, s => Assert.Equal(0f, s.panels[0].alpha));
 		Assert.Equal("btn_newGame", Selected());

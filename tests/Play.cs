@@ -15,6 +15,14 @@ public static class Play {
 		return data;
 	}
 
+	// A new data folder holding a settings file.
+	public static string Settings (string json) {
+		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "settings.json"), json);
+		return data;
+	}
+
 	// Runs host commands, one a line; returns what they printed.
 	public static string Do (params string[] commands) {
 		string output = "";

@@ -1,5 +1,4 @@
 // Jobs 20 to 25 and 27 to 34 (flashlight, stalker, fear, weather, ambient, episode end, hands, health, decals, agents, quality, console, item data), played through the host.
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -52,14 +51,6 @@ public class SystemTests {
 		}
 	}
 
-	// A new data folder holding a settings file.
-	static string Settings (string json) {
-		string d = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(d);
-		File.WriteAllText(Path.Combine(d, "settings.json"), json);
-		return d;
-	}
-
 	// Job 20: the scroll steps the power, intensity follows power and battery, no drain in pause; low-battery hint only with a battery held; Reload.
 	[Fact]
 	public void FlashlightPowerBatteryAndReload () {
@@ -76,18 +67,20 @@ public class SystemTests {
 		Assert.Contains("Can't reload! No batteries!", Play.Do("press R"));
 		f.currentBatteryCapacity = 15;
 		Play.RunUntil(() => f.currentBatteryCapacity == 14, 5f);
+		float t = Time.time;
 		Assert.NotEqual("to change batteries", HM_3DHUD.instance.hintText.text);
 		Ev("inventory");
 		Play.RunUntil(() => f.currentBatteryCapacity == 13, 5f);
+		Eq(4f, Time.time - t, 0.03f);
 		Assert.Equal("to change batteries", HM_3DHUD.instance.hintText.text);
 		Play.Do("press R", "seconds 1.6");
 		Assert.Equal(100, f.currentBatteryCapacity);
 		Assert.Equal(1, Pm.availableAdventureItems[8].count);
 	}
 
+	// Normal's 4 s: the test above.
 	[Theory]
 	[InlineData("btn_easy", 5f)]
-	[InlineData("btn_normal", 4f)]
 	[InlineData("btn_hard", 3f)]
 	[InlineData("btn_paranormal", 1f)]
 	public void BatteryDrainsEverySecondsByDifficulty (string button, float seconds) {
@@ -303,14 +296,17 @@ public class SystemTests {
 		Assert.Null(once.GetComponent<TMP_realitimeVolumeAdjust>());
 	}
 
-	// Job 25: UnlockAchivement once; FinishEpisode pauses, fades to white and opens panel 4; killPlayer.
+	// Job 25: UnlockAchivement once; FinishEpisode (Normal at 0:30: achievements 2, 6 and 5) pauses, fades to white and opens panel 4; killPlayer.
 	[Fact]
 	public void EpisodeEndAchievementsAndKill () {
 		Play.NewGame();
 		Assert.Contains("Achievement unlocked: 7", Ev("achievement"));
 		Assert.DoesNotContain("Achievement", Ev("achievement"));
 		Assert.Equal(1, PlayerPrefs.GetInt("achievement_7"));
-		Assert.Contains("Episode finished!", Ev("finish"));
+		HM_timeCounter.instance.minutes = 30;
+		string o = Ev("finish");
+		Assert.Contains("Episode finished!", o);
+		Assert.Equal("2 6 5", Achievements(o));
 		Play.Do("seconds 1");
 		Assert.True(Pm.isPaused);
 		Assert.Equal(Color.white, HM_screenFader.instance.currentColor);
@@ -323,9 +319,12 @@ public class SystemTests {
 		Assert.True(Pm.cinematicMode);
 	}
 
-	// FinishEpisode's achievements: the difficulty's, 6 within 30 minutes, 5 within 2 hours.
+	static string Achievements (string log) {
+		return string.Join(" ", Regex.Matches(log, @"Achievement unlocked: (\d+)").Select(m => m.Groups[1].Value));
+	}
+
+	// FinishEpisode's achievements: the difficulty's, 6 within 30 minutes, 5 within 2 hours (Normal at 0:30: the test above).
 	[Theory]
-	[InlineData("btn_normal", 0, 30, "2 6 5")]
 	[InlineData("btn_normal", 0, 31, "2 5")]
 	[InlineData("btn_hard", 1, 59, "3 5")]
 	[InlineData("btn_paranormal", 2, 0, "4")]
@@ -333,8 +332,7 @@ public class SystemTests {
 		Play.NewGame(button);
 		HM_timeCounter.instance.hours = hours;
 		HM_timeCounter.instance.minutes = minutes;
-		string o = Ev("finish");
-		Assert.Equal(ids, string.Join(" ", Regex.Matches(o, @"Achievement unlocked: (\d+)").Select(m => m.Groups[1].Value)));
+		Assert.Equal(ids, Achievements(Ev("finish")));
 	}
 
 	// Job 27: walking blends the run clip by speed (more when sprinting); steps at the middle and end of each cycle, none standing.
@@ -528,19 +526,16 @@ public class SystemTests {
 	[InlineData(1, WaterQuality.Medium)]
 	[InlineData(2, WaterQuality.Low)]
 	public void WaterQualityFollowsTheSetting (int setting, WaterQuality quality) {
-		Play.NewGame(data: Settings("{\"WaterQuality\": " + setting + "}"));
+		Play.NewGame(data: Play.Settings("{\"WaterQuality\": " + setting + "}"));
 		Assert.Equal(quality, Play.Get<WaterBase>("water").waterQuality);
 	}
 
-	// Job 32: difficulty-only objects hide unless the difficulty is listed.
-	[Theory]
-	[InlineData("btn_easy", false, true)]
-	[InlineData("btn_normal", false, false)]
-	[InlineData("btn_hard", true, false)]
-	public void DifficultyOnlyObjects (string button, bool hard, bool easy) {
-		Play.NewGame(button);
-		Assert.Equal(hard, Play.Find("hardOnly").activeSelf);
-		Assert.Equal(easy, Play.Find("easyOnly").activeSelf);
+	// Job 32: difficulty-only objects hide unless the difficulty is listed (on Hard after a load: the last test).
+	[Fact]
+	public void DifficultyOnlyObjects () {
+		Play.NewGame("btn_easy");
+		Assert.False(Play.Find("hardOnly").activeSelf);
+		Assert.True(Play.Find("easyOnly").activeSelf);
 	}
 
 	// Job 33: the level's console removes itself at Start; one added now runs each command on its object before its own Start; unknown ones warn.

@@ -159,7 +159,7 @@ public class Renderer : Component {
 
 	public Material sharedMaterial {
 		get { return shared.Length > 0 ? shared[0] : null; }
-		set { if (shared.Length == 0) shared = new Material[1]; else shared = (Material[])shared.Clone(); shared[0] = value; }
+		set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
 	}
 	public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
 	// A renderer's own copy, made on first use as Unity does.

@@ -116,8 +116,7 @@ public static class Engine {
 
 	static void Load (string name) {
 		foreach (GameObject go in objects.ToArray())
-			if (!go.destroyed && go.transform._parent == null && !go.keep) DestroyNow(go);
-		objects.RemoveAll(g => g.destroyed);
+			if (go.transform._parent == null && !go.keep) DestroyNow(go);
 		int start = objects.Count;
 		Application.loadedLevelName = name;
 		Application.loadedLevel = sceneNames.IndexOf(name);
@@ -320,7 +319,6 @@ public static class Engine {
 		if (y is WaitForSeconds w) c.waitTime = time + w.seconds;
 		else if (y is Coroutine k) c.waitCo = k;
 		else if (y is AsyncOperation op) c.waitOp = op;
-		else if (y is IEnumerator e) c.waitCo = c.owner.StartCoroutine(e);
 	}
 }
 

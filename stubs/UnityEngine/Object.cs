@@ -53,17 +53,20 @@ public class Object {
 	public static void Destroy (Object obj, float t = 0f) {
 		if ((object)obj != null) Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Engine.time + t));
 	}
+	// The object itself, or a component's object; null for assets.
+	static GameObject GameObjectOf (Object o) { return o as GameObject ?? (o as Component)?.gameObject; }
+
 	public static void DontDestroyOnLoad (Object obj) {
-		GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+		GameObject go = GameObjectOf(obj);
 		if (go != null) go.transform.root.gameObject.keep = true;
 	}
 	public static Object Instantiate (Object original) {
-		GameObject go = original as GameObject ?? (original as Component)?.gameObject;
+		GameObject go = GameObjectOf(original);
 		return go != null ? Instantiate(original, go.transform.position, go.transform.rotation) : Instantiate(original, Vector3.zero, Quaternion.identity);
 	}
 	public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 		if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
-		GameObject go = original as GameObject ?? (original as Component)?.gameObject;
+		GameObject go = GameObjectOf(original);
 		if (go != null) return Engine.Clone(go, original, position, rotation);
 		Object o = original is Material mt ? new Material(mt) : original.CloneShallow();
 		o.name = original.name + "(Clone)";
@@ -115,8 +118,7 @@ public sealed class GameObject : Object {
 	public T AddComponent<T> () where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent (Type type) {
 		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			foreach (Type t in new[] { r.m_Type0 })
-				if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+			if (r.m_Type0 != null && !r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 		Component c = (Component)Activator.CreateInstance(type, true);
 		c.gameObject = this;
 		components.Add(c);

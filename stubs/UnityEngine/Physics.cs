@@ -115,15 +115,12 @@ public sealed class Physics {
 					else if (c is NavMeshAgent a && a.enabled) a.Walk(dt);
 				}
 		List<Collider> all = Colliders();
-		int n = all.Count;
-		Vector3[] mn = new Vector3[n], mx = new Vector3[n];
-		for (int i = 0; i < n; i++) { Bounds b = all[i].bounds; mn[i] = b.min; mx[i] = b.max; }
+		Bounds[] bounds = all.ConvertAll(c => c.bounds).ToArray();
 		HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-		for (int i = 0; i < n; i++) {
+		for (int i = 0; i < all.Count; i++) {
 			if (!all[i].isTrigger) continue;
-			for (int j = 0; j < n; j++) {
-				if (j == i || (j < i && all[j].isTrigger)) continue;
-				if (mn[i].x > mx[j].x || mx[i].x < mn[j].x || mn[i].y > mx[j].y || mx[i].y < mn[j].y || mn[i].z > mx[j].z || mx[i].z < mn[j].z) continue;
+			for (int j = 0; j < all.Count; j++) {
+				if (j == i || (j < i && all[j].isTrigger) || !bounds[i].Intersects(bounds[j])) continue;
 				Collider a = all[Math.Min(i, j)], b = all[Math.Max(i, j)];
 				if ((object)a.gameObject != b.gameObject && Overlap(a, b)) now.Add((a, b));
 			}
@@ -137,6 +134,7 @@ public sealed class Physics {
 		if (!a.destroyed) Engine.Send(a.gameObject, msg, b, true);
 		if (!b.destroyed) Engine.Send(b.gameObject, msg, a, true);
 	}
+	// Called once their bounds meet: two boxes then touch, a sphere is tested against the other's shape.
 	static bool Overlap (Collider a, Collider b) {
 		SphereCollider sa = a as SphereCollider, sb = b as SphereCollider;
 		if (sa != null && sb != null) {
@@ -149,7 +147,7 @@ public sealed class Physics {
 			Vector3 c = s.bounds.center, p = Vector3.Max(box.min, Vector3.Min(box.max, c));
 			return (p - c).sqrMagnitude <= s.WorldRadius * s.WorldRadius;
 		}
-		return a.bounds.Intersects(b.bounds);
+		return true;
 	}
 
 	// The main camera's centre ray: OnMouseOver every frame to the object hit, OnMouseExit when it stops being hit.
