@@ -192,7 +192,7 @@ public static class Scenes {
 		load.XBOX_presetName = "XBOX";
 	}
 
-	static inputDefinition Def (string name, inputType type) {
+	public static inputDefinition Def (string name, inputType type) {
 		inputDefinition d = new inputDefinition();
 		d._inputName = name;
 		d._inputType = type;

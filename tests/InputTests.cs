@@ -13,15 +13,8 @@ public class InputTests {
 		return Im.GetInputValue(name);
 	}
 
-	static inputDefinition Def (string name, inputType type) {
-		inputDefinition d = new inputDefinition();
-		d._inputName = name;
-		d._inputType = type;
-		return d;
-	}
-
 	static inputDefinition Button (string name, buttonType type, buttonFrequency f) {
-		inputDefinition d = Def(name, inputType._Button);
+		inputDefinition d = Scenes.Def(name, inputType._Button);
 		d._buttonType = type;
 		d._buttonFrequency = f;
 		d.primaryKeyCode = KeyCode.K;
@@ -142,7 +135,7 @@ public class InputTests {
 	[InlineData(axisType._ControllerTrigger_Left, "ControllerTriggers", -0.6f, 0f, 1f, false, 0.6f)]
 	[InlineData(axisType._ControllerTrigger_Left, "ControllerTriggers", 0.6f, 0f, 1f, false, 0f)]
 	public void AxisDeadZoneSensitivityAndFlip (axisType type, string axis, float raw, float deadZone, float sensitivity, bool flipped, float value) {
-		inputDefinition d = Def("x", inputType._Axis);
+		inputDefinition d = Scenes.Def("x", inputType._Axis);
 		d._axisType = type;
 		d.deadZone = deadZone;
 		d.sensitivity = sensitivity;
@@ -164,7 +157,7 @@ public class InputTests {
 			d.touchRegion = new Rect(0.5f, 0.5f, 0.2f, 0.2f);
 			d.touchTexture = new Texture2D(4, 4);
 		}
-		inputDefinition joy = Def("joyX", inputType._Axis);
+		inputDefinition joy = Scenes.Def("joyX", inputType._Axis);
 		joy._axisType = axisType._VirtualJoystickX;
 		joy._virtualJoystickType = virtualJoystickType._Joystick;
 		joy._touchType = touchType._Region;
