@@ -36,14 +36,12 @@ public static class Scenes {
 		Build.Obj("gameInit", null).AddComponent<TMP_initGame>();
 	}
 
-	// The managers kept across scenes; one still alive is not built again (but for the switches).
+	// The managers kept across scenes; one still alive is not built again.
 	static void Managers () {
 		if (HM_settings.instance == null)
 			Build.Obj("HM_settings", null).AddComponent<HM_settings>();
 		if (HM_saveGameManager.instance == null)
 			Build.Obj("HM_saveGameManager", null).AddComponent<HM_saveGameManager>();
-		// Always: a new switchManager replaces the old one, so a game after a reset starts with no switches set.
-		Build.Obj("switchManager", null).AddComponent<switchManager>();
 		if (HM_communityManager.instance == null)
 			Build.Obj("HM_communityManager", null).AddComponent<HM_communityManager>();
 		if (HM_DLCManager.instance == null) {
@@ -63,9 +61,10 @@ public static class Scenes {
 			Hud();
 	}
 
-	// Item data: each id is the item's index. Weapon 0 is the empty hands, 2 the gun, 3 the flashlight; item 8 the battery.
+	// Item data and the switches: each id is the item's index. Weapon 0 is the empty hands, 2 the gun, 3 the flashlight; item 8 the battery.
 	static void Data () {
 		HM_DATA data = Build.Obj("HM_DATA", null).AddComponent<HM_DATA>();
+		data.gameObject.AddComponent<switchManager>();
 		data.weaponItems = new weaponItem[] {
 			Weapon(0, "NONE", "", "_hands", "", ""),
 			Weapon(1, "Crowbar", "Heavy and cold.", "_crowbar", "", "Icons/ico_crowbar"),

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On the main camera: turns with the look axes (the player's body takes the yaw), follows _camPos
-/// and turns toward alternateCamPos while one is set.
+/// and turns toward alternateCamPos while one is set and the hands can use or are using.
 /// </summary>
 public class HM_MouseLook : MonoBehaviour {
 
@@ -56,7 +56,9 @@ public class HM_MouseLook : MonoBehaviour {
 		if (e.x < -180f) e.x += 360f;
 		Quaternion rot = Quaternion.Euler(Mathf.Clamp(e.x, minPitch, maxPitch), e.y, 0f);
 
-		if (alternateCamPos != null && alternateCamPos.position != transform.position) {
+		// HM_usableItem keeps alternateCamPos when looked away from within 2 m; only canUse is cleared.
+		bool handsOnItem = HM_pawnInterpolate.instance.canUse || HM_pawnInterpolate.instance.isUsing;
+		if (handsOnItem && alternateCamPos != null && alternateCamPos.position != transform.position) {
 			rot = Quaternion.Slerp(rot, Quaternion.LookRotation(alternateCamPos.position - transform.position), Time.deltaTime * followSpeed * 0.5f);
 		}
 

@@ -1,6 +1,9 @@
-// The platform's achievement service is not rebuilt here: an achievement is recorded once in PlayerPrefs and logged.
 using UnityEngine;
 
+/// <summary>
+/// Stands in for the platform's achievement service, which is not rebuilt here: an achievement is
+/// recorded once in PlayerPrefs and logged.
+/// </summary>
 public class HM_communityManager : MonoBehaviour {
 
 	public static HM_communityManager instance;

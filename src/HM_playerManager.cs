@@ -78,8 +78,17 @@ public class HM_playerManager : MonoBehaviour {
 		setSwitch(item.whenCollected_switchID, item.whenCollected_switchValue);
 	}
 
+	int fileIndex (int id) {
+		for (int i = 0; i < availableFileItems.Count; i++) {
+			if (availableFileItems[i].ID == id) {
+				return i;
+			}
+		}
+		return -1;
+	}
+
 	public void addFileItem (fileItem item) {
-		if (!availableFileItems.Exists(f => f.ID == item.ID)) {
+		if (fileIndex(item.ID) == -1) {
 			availableFileItems.Add(item);
 		}
 		setSwitch(item.whenCollected_switchID, item.whenCollected_switchValue);
@@ -105,9 +114,11 @@ public class HM_playerManager : MonoBehaviour {
 	}
 
 	public void removeFileItem (fileItem item) {
-		if (availableFileItems.RemoveAll(f => f.ID == item.ID) == 0) {
+		int index = fileIndex(item.ID);
+		if (index == -1) {
 			return;
 		}
+		availableFileItems.RemoveAt(index);
 		setSwitch(item.whenUsed_switchID, item.whenUsed_switchValue);
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Newtonsoft.Json;
+using Serialization;
 
 [Serializable]
 public class resolutionSetting {
@@ -54,7 +54,7 @@ public class HM_settings : MonoBehaviour {
 		DontDestroyOnLoad(this);
 
 		if (File.Exists(filePath))
-			_gameSettings = JsonConvert.DeserializeObject<gameSettings>(File.ReadAllText(filePath));
+			_gameSettings = UnitySerializer.JSONDeserialize<gameSettings>(File.ReadAllText(filePath));
 	}
 
 	public resolutionSetting getResolution (int id) {
@@ -82,7 +82,7 @@ public class HM_settings : MonoBehaviour {
 	public void save () {
 		_gameSettings.latestResolutionID = _gameSettings.currentResolutonID;
 		Directory.CreateDirectory(Application.persistentDataPath);
-		File.WriteAllText(filePath, JsonConvert.SerializeObject(_gameSettings, Formatting.Indented));
+		File.WriteAllText(filePath, UnitySerializer.JSONSerialize(_gameSettings));
 		dirtyValues = false;
 	}
 }

@@ -29,7 +29,13 @@ public class soundPlayer : MonoBehaviour {
 		if (settings == null)
 			settings = defaultSettings;
 
-		AudioSource channel = channels.Find(c => !c.isPlaying);
+		AudioSource channel = null;
+		foreach (AudioSource c in channels) {
+			if (!c.isPlaying) {
+				channel = c;
+				break;
+			}
+		}
 		if (channel == null) {
 			GameObject go = new GameObject("channel" + channels.Count);
 			go.transform.parent = transform;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Integer switches by id; a switch never set reads 0. The public dictionary is saved with the game.
+/// It lives on HM_DATA's object, which TMP_gameReset destroys, so a game after a reset starts with none set.
 /// </summary>
 public class switchManager : MonoBehaviour {
 
@@ -12,9 +13,6 @@ public class switchManager : MonoBehaviour {
 
 	// Awake, not Start: actionInterface reads switches in its own Start (the OnStart gate).
 	void Awake () {
-		// The newest one wins, so a new game after a reset starts with no switches set.
-		if (instance != null && instance != this)
-			Destroy(instance.gameObject);
 		instance = this;
 
 		DontDestroyOnLoad(this);

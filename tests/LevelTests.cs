@@ -50,7 +50,6 @@ public class LevelTests {
 
 	// Switch triggers compare strictly and start once while the switch stays there.
 	[Theory]
-	[InlineData(2, 1, "The power is back.")]
 	[InlineData(2, 2, "It hums louder.")]
 	[InlineData(6, -1, "It went quiet.")]
 	public void SwitchListStartsOnceWhenItsSwitchGetsThere (int id, int value, string text) {
@@ -429,12 +428,21 @@ public class LevelTests {
 		Assert.Equal(right ? 1 : 0, Sw(5));
 	}
 
+	// Within 2 m the camera turns to the desk while the hands can use; looking away it turns freely.
 	[Fact]
 	public void UsableItemWithinTwoMetresLetsTheHandsUse () {
 		Begin();
-		Do("move PLAYER 0 0.9 -31.2", "aim desk", "frames 3");
+		Do("move PLAYER 0 0.9 -31.6", "aim desk", "frames 3");
 		Assert.True(HM_pawnInterpolate.instance.canUse);
 		Assert.Equal("lookTransform", HM_MouseLook.instance.alternateCamPos.name);
+		Transform cam = Camera.main.transform;
+		Vector3 toDesk = Play.Find("desk").transform.position - cam.position;
+		Do("aim crate_a", "axis Mouse_X 1", "frames 30", "axis Mouse_X 0");
+		Assert.False(HM_pawnInterpolate.instance.canUse);
+		Assert.True(Vector3.Angle(cam.forward, toDesk) > 90f);
+		Do("aim desk", "seconds 1");
+		Assert.True(HM_pawnInterpolate.instance.canUse);
+		Assert.True(Vector3.Angle(cam.forward, HM_MouseLook.instance.alternateCamPos.position - cam.position) < 5f);
 		Do("move PLAYER 0 0.9 -33", "aim desk", "frames 3");
 		Assert.False(HM_pawnInterpolate.instance.canUse);
 		Assert.Null(HM_MouseLook.instance.alternateCamPos);

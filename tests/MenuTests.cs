@@ -223,21 +223,23 @@ public class MenuTests {
 		Assert.Equal("", HM_saveGameManager.instance.stateToLoad);
 	}
 
-	[Fact] // job 6: a save made in a first game, loaded from the main menu, gives back switches, items, battery, position, difficulty
+	[Fact] // jobs 6 and 34: a save made on Hard with the gun in hand, loaded from the main menu, gives back switches, items, battery,
+	// position, difficulty, and relinks the level (difficulty-only objects, weapon pawns, the sun, the SFX volume)
 	public void LoadYesRestoresTheSave () {
 		Play.NewGame("btn_hard");
-		Play.Do("set PLAYER HM_playerManager currentItem 3", "send PLAYER setItem", "seconds 1.5", "send event_switches callMe switches",
-			"send event_inventory callMe inventory", "seconds 0.5", "move PLAYER 3 0.9 4", "set flashlightPawn HM_flashlight currentBatteryCapacity 42",
-			"send event_save callMe save", "frames 2", UI + "createNewSave");
+		Play.Do("send event_switches callMe switches", "send event_inventory callMe inventory", "seconds 0.5", "set PLAYER HM_playerManager currentItem 3",
+			"send PLAYER setItem", "seconds 1.5", "set PLAYER HM_playerManager currentItem 2", "send PLAYER setItem", "seconds 1.5",
+			"set flashlightPawn HM_flashlight currentBatteryCapacity 42", "move PLAYER 3 0.9 4", "send event_save callMe save", "frames 2", UI + "createNewSave");
 		QuitToMainMenu();
 		HM_settings.instance._difficulty = difficulty.Easy;
+		HM_settings.instance._gameSettings.SFXVolume = 0.5f;
 		int loaded = 0;
 		HM_saveGameManager.instance.OnGameLoaded += () => loaded++;
 		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "send mainMenu askForLoad save", "send mainMenu loadYes");
 		Assert.False(UICamera.allowInput);
 		Play.RunUntil(() => !HM_saveGameManager.instance.isLoading, 2f);
 		Assert.Equal("01_haunt", level);
-		Assert.Equal(42, HM_flashlight.instance.currentBatteryCapacity);
+		Assert.Equal(42, Play.Get<HM_flashlight>("flashlightPawn").currentBatteryCapacity);
 		Assert.Equal(difficulty.Hard, HM_settings.instance._difficulty);
 		Assert.Equal(new Vector3(3f, 0.9f, 4f), Play.Find("PLAYER").transform.position);
 		Assert.Equal(new[] { 1, 1, -1 }, new List<int> { 2, 4, 6 }.ConvertAll(i => switchManager.instance.getSwitchValue(i)));
@@ -245,8 +247,15 @@ public class MenuTests {
 		Assert.Equal(2, p.availableAdventureItems[8].count);
 		Assert.True(p.availableWeaponItems.ContainsKey(2) && p.availableFileItems.Count == 2);
 		Assert.False(p.isPaused);
+		Assert.True(Play.Find("hardOnly").activeSelf && !Play.Find("easyOnly").activeSelf);
+		Assert.Same(Play.Find("gunPawn"), p.availableWeaponItems[2].weaponPawn);
+		Assert.True(Play.Find("gunPawn").activeSelf);
+		Assert.Equal(Play.Find("SUN").transform, Play.Get<SunShafts>("Camera").sunTransform);
 		Play.Do("seconds 0.5");
 		Assert.Equal(1, loaded);
+		p.scared = 0.25f;
+		Play.Do("frames 1");
+		Assert.InRange(HM_ingameCamPostFXControl.instance.heartBeatSFX.volume, 0.23f, 0.27f);
 	}
 
 	[Theory] // job 7: Pause shows panel 0 with cursor and overlay; askForQuit/quitNo switch panels; Pause again or resumeGame resumes
@@ -269,11 +278,12 @@ public class MenuTests {
 		Assert.False(Screen.showCursor || pause.soFX.enabled || UICamera.allowInput);
 	}
 
-	[Fact] // job 7: quitYes goes through 00_reset (persistent objects destroyed) and 00_gameInit back to the main menu
+	[Fact] // job 7: quitYes goes through 00_reset (persistent objects and the switches destroyed) and 00_gameInit back to the main menu
 	public void QuitYesGoesBackToTheMainMenu () {
 		Play.NewGame();
+		Play.Do("send event_switches callMe switches");
 		Object[] kept = { Play.Find("PLAYER"), Play.Find("UI Root (2D)"), Play.Find("crosshair"), HM_DATA.instance, HM_screenFader.instance,
-			soundPlayer.instance, InputManager.instance, HM_3DHUD.instance };
+			soundPlayer.instance, InputManager.instance, HM_3DHUD.instance, switchManager.instance };
 		List<string> scenes = new List<string>();
 		Play.Do("press Escape", UI + "askForQuit", UI + "quitYes");
 		Play.RunUntil(() => {
@@ -284,6 +294,7 @@ public class MenuTests {
 		Assert.Equal(new[] { "01_haunt", "00_reset", "00_gameInit", "00_mainMenu" }, scenes);
 		Assert.All(kept, o => Assert.True(o == null));
 		Assert.True(Play.Find("PLAYER") == null && HM_DATA.instance != null);
+		Assert.Empty(switchManager.instance.switches);
 		Play.Do("frames 1");
 		Assert.NotNull(Music());
 	}

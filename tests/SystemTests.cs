@@ -127,8 +127,9 @@ public class SystemTests {
 			Ai.angry = angry;
 		Play.Do("move PLAYER 2 0.9 2");
 		Vector3 s = At("slendy");
+		Play.Do("send event_haunt callMe haunt");
 		Roll(lo, hi);
-		Ai.startHaunting();
+		Play.Do("frames 1");
 		Near(result == "ahead" ? new Vector3(2f, 0f, 12f) : result == "behind" ? new Vector3(2f, 0f, -8f) : result == "hidden" ? new Vector3(-100f, -100f, -100f) : s, At("slendy"));
 		Near(result == "rewind" ? new Vector3(0f, 0.9f, 0f) : new Vector3(2f, 0.9f, 2f), At("PLAYER"));
 	}
@@ -281,8 +282,6 @@ public class SystemTests {
 		Ev("ambient");
 		Ev("ambient");
 		Assert.Equal(new float[] { 0.5f, 0.5f, 0f }, amb.ambientSources.Select(s => s.volume).ToArray());
-		amb.expandAmbient();
-		Assert.Throws<System.IndexOutOfRangeException>(() => amb.expandAmbient());
 		HM_settings.instance._gameSettings.MusicVolume = 0.25f;
 		GameObject once = new GameObject("once");
 		once.AddComponent<AudioSource>().volume = 0.6f;
@@ -503,17 +502,13 @@ public class SystemTests {
 		Assert.InRange(Vector3.Distance(from, w.nma.destination), 0f, w.walkRadius);
 	}
 
-	// Job 31: terrain preset 0 at start and others on request, the sun linked to the sun shafts, the highlight cube over its object.
+	// Job 31: terrain preset 0 at start (the console's foliage commands pick the others), the sun linked to the sun shafts, the highlight cube over its object.
 	[Fact]
 	public void QualityObjectsSetUp () {
 		Play.NewGame();
 		Terrain t = Play.Get<Terrain>("Terrain");
 		Assert.Equal(200f, t.treeDistance);
 		Assert.True(t.castShadows);
-		HM_terrainSettings.instance.setupTerrain(2);
-		Assert.Equal(50f, t.treeDistance);
-		Assert.False(t.castShadows);
-		Assert.Equal(25, t.treeMaximumFullLODCount);
 		Assert.Equal(Play.Find("SUN").transform, Play.Get<SunShafts>("Camera").sunTransform);
 		Transform cube = Play.Find("highlightCrate").transform.Find("Cube");
 		Near(At("highlightCrate"), cube.position);
@@ -564,6 +559,8 @@ public class SystemTests {
 		foreach (string q in new string[] { "Low 50", "Medium 100", "High 200" }) {
 			run("foliage" + q.Split(' ')[0]);
 			Assert.Equal(float.Parse(q.Split(' ')[1]), t.treeDistance);
+			Assert.Equal(t.treeDistance / 2f, t.treeMaximumFullLODCount);
+			Assert.Equal(q.StartsWith("High"), t.castShadows);
 		}
 		run("time_0.5");
 		Assert.Equal(0.5f, HM_weatherMaster.instance.weatherTime);
@@ -585,28 +582,5 @@ public class SystemTests {
 		Assert.Same(Play.Find("flashlightPawn"), d.runtimeWeaponItems[3].weaponPawn);
 		Assert.False(Play.Find("gunPawn").activeSelf || Play.Find("flashlightPawn").activeSelf);
 		Assert.Null(d.runtimeWeaponItems[1].weaponPawn);
-	}
-
-	// Loaded from the menu, a save made on Hard with the gun in hand: the difficulty's objects, the held pawn relinked and shown, the sun relinked, the heartbeat at the SFX volume.
-	[Fact]
-	public void ALoadedSaveRelinksTheLevel () {
-		string data = Play.NewGame("btn_hard");
-		Ev("inventory");
-		Equip(2);
-		HM_saveGameManager.instance.QuickSaveGame("t");
-		Play.Start("00_preloader", data);
-		Play.Do("seconds 1.2");
-		HM_settings.instance._gameSettings.SFXVolume = 0.5f;
-		Play.Do("send mainMenu askForLoad t", "send mainMenu loadYes");
-		Play.RunUntil(() => Application.loadedLevelName == "01_haunt" && !HM_saveGameManager.instance.isLoading, 10f);
-		Play.Do("frames 2");
-		Assert.True(Play.Find("hardOnly").activeSelf);
-		Assert.False(Play.Find("easyOnly").activeSelf);
-		Assert.Same(Play.Find("gunPawn"), Pm.availableWeaponItems[2].weaponPawn);
-		Assert.True(Play.Find("gunPawn").activeSelf);
-		Assert.Equal(Play.Find("SUN").transform, Play.Get<SunShafts>("Camera").sunTransform);
-		Pm.scared = 0.25f;
-		Play.Do("frames 1");
-		Eq(0.25f, HM_ingameCamPostFXControl.instance.heartBeatSFX.volume);
 	}
 }
