@@ -50,6 +50,19 @@ public static class Build {
 		return Obj(name, parent, 0f, y, 0f).AddComponent<UIButtonKeys>();
 	}
 
+	// A menu button whose click sends functionName to target.
+	public static UIButtonKeys Button (string name, Transform parent, float y, GameObject target, string functionName) {
+		return Message(Button(name, parent, y), target, functionName);
+	}
+
+	// The button also sends functionName to target when clicked, after the click receivers it already has.
+	public static UIButtonKeys Message (UIButtonKeys b, GameObject target, string functionName) {
+		UIButtonMessage m = b.gameObject.AddComponent<UIButtonMessage>();
+		m.target = target;
+		m.functionName = functionName;
+		return b;
+	}
+
 	// Up and down arrows move through the buttons in this order.
 	public static void Link (params UIButtonKeys[] b) {
 		for (int i = 1; i < b.Length; i++) {
@@ -68,12 +81,14 @@ public static class Build {
 		return go.transform;
 	}
 
-	// A save list: its grid and first button (labels bL and date), which the menu reuses for the first save and copies for the others.
+	// A save list: its grid and first button (labels bL and date), which the menu reuses for the first save and copies for the others;
+	// a click on one asks for the save named on its bL.
 	public static UIButtonKeys SaveList (string name, Transform parent, out UIGrid grid) {
 		GameObject go = Obj(name, parent);
 		grid = go.AddComponent<UIGrid>();
 		go.AddComponent<UICenterOnChild>();
 		UIButtonKeys first = Button("state1", go.transform, 0f);
+		first.gameObject.AddComponent<UIButton_SaveState>();
 		Obj("bL", first.transform).AddComponent<UILabel>();
 		Obj("date", first.transform).AddComponent<UILabel>();
 		return first;

@@ -116,7 +116,7 @@ public static class Level {
 	static void Doors () {
 		Door("door_manual", 10f, doorType.Manual_full, doorTerminalType.Default, 0, 0);
 		Door("door_item", 20f, doorType.Manual_full, doorTerminalType.Item, 5, 0);
-		Door("door_switch", 30f, doorType.Manual_full, doorTerminalType.SwitchEqual, 3, 1);
+		Door("door_switch", 30f, doorType.Manual_full, doorTerminalType.SwitchEqual, 5, 1);
 		Door("door_auto", 40f, doorType.Automatic_full, doorTerminalType.Default, 0, 0);
 	}
 
@@ -218,6 +218,7 @@ public static class Level {
 		Pickup("pickup_battery", -20f, Act(actionType.AddItem, 8, 0));
 		Pickup("pickup_key", -25f, Act(actionType.AddItem, 5, 0));
 		Pickup("pickup_gun", -30f, Act(actionType.AddWeapon, 2, 0));
+		Pickup("pickup_crowbar", -35f, Act(actionType.AddWeapon, 1, 0));
 
 		GameObject cine = B.Obj("cinematicCamera", null, 0f, 5f, -5f);
 		Camera cineCam = cine.AddComponent<Camera>();

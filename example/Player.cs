@@ -116,7 +116,7 @@ public static class Player {
 		fileBook.closeSFX = B.Sound("bookClose", 0.5f);
 	}
 
-	// The pause menu; its buttons are driven with the host's send (resumeGame, askForQuit, quitYes...).
+	// The pause menu; each button sends its message to the menu script on the root.
 	static void Menu (ScreenOverlay overlay) {
 		GameObject root = B.Obj("UI Root (2D)", null);
 		root.AddComponent<simpleDontDestroy>();
@@ -133,20 +133,22 @@ public static class Player {
 		for (int i = 0; i < panels.Length; i++)
 			p[i] = B.Panel(menu.panelSockets, menuRoot.transform, panels[i], i);
 
-		UIButtonKeys resume = B.Button("resume", p[0], 0f);
-		B.Link(resume, B.Button("save", p[0], -50f), B.Button("quit", p[0], -100f));
-		B.Link(B.Button("quitYes", p[1], 0f), B.Button("quitNo", p[1], -50f));
-		B.Link(B.Button("overwriteYes", p[2], 0f), B.Button("overwriteNo", p[2], -50f));
+		UIButtonKeys resume = B.Button("resume", p[0], 0f, root, "resumeGame");
+		// save opens the save list (3) and refreshes it, staying paused (revealSaveGameMenu, the SaveGame action's call, toggles the pause).
+		UIButtonKeys save = B.Message(B.Button("save", p[0], -50f, root, "overwriteNo"), root, "generateSaveStateButtons");
+		B.Link(resume, save, B.Button("quit", p[0], -100f, root, "askForQuit"));
+		B.Link(B.Button("quitYes", p[1], 0f, root, "quitYes"), B.Button("quitNo", p[1], -50f, root, "quitNo"));
+		B.Link(B.Button("overwriteYes", p[2], 0f, root, "overwriteYes"), B.Button("overwriteNo", p[2], -50f, root, "overwriteNo"));
 		menu.selectOnStart = resume;
-		menu.selectOnEpisodeFinished = B.Button("toMainMenu", p[4], 0f);
+		menu.selectOnEpisodeFinished = B.Button("toMainMenu", p[4], 0f, root, "quitYes");
 
 		menu.saveGameLabel = B.Obj("saveName", p[3], 0f, 150f, 0f).AddComponent<UILabel>();
 		menu.saveGameLabel.text = "save";
-		UIButtonKeys newSave = B.Button("newSave", p[3], 100f);
+		UIButtonKeys newSave = B.Button("newSave", p[3], 100f, root, "createNewSave");
 		UIButtonKeys first = B.SaveList("saveGrid", p[3], out menu.loadButtonsGrid);
 		menu.firstButton = first.gameObject;
 		menu.selectIfGameStates = first;
-		menu.resumeSaveGameMenu = B.Button("back", p[3], -400f);
-		B.Link(newSave, first);
+		menu.resumeSaveGameMenu = B.Button("back", p[3], -400f, root, "resumeGame");
+		B.Link(newSave, first, menu.resumeSaveGameMenu);
 	}
 }

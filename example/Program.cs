@@ -15,11 +15,13 @@ using System.Text;
 //   axis NAME VALUE                      a project input axis (Mouse_X, Mouse_Y, MouseScroll, ControllerLS_X...)
 //   touch FINGER X Y PHASE | touch none  one touch (PHASE: Began, Moved, Stationary, Ended, Canceled), or none
 //   click OBJ                            an NGUI click through UICamera (ignored while UICamera.allowInput is false)
-//   send OBJ METHOD [ARG]                SendMessage, as a button or an animation event does (ARG: int, float or string by the method)
+//   choose OBJ ITEM                      pick an item of the object's UIPopupList (ignored while UICamera.allowInput is false)
+//   send OBJ METHOD [ARG]                SendMessage, as another script or an animation event does (ARG: int, float, string or an OBJ, by the method)
 //   move OBJ X Y Z                       set the world position
 //   aim OBJ                              turn the main camera (and the player) to look at the object
 //   set OBJ COMPONENT FIELD VALUE        a field or property (FIELD may be a path: _gameSettings.currentResolutonID)
 //   show OBJ [COMPONENT [FIELD]]         active flag, position, components, children / the component's fields / one value
+//                                        (on an Animation, FIELD may name a clip: its state)
 //   show scene | show screen             the loaded level and the root objects / the resolution and the cursor
 //   quit
 public static class Host {
@@ -106,7 +108,7 @@ public static class Host {
 					Print("  " + root.name + (root.activeSelf ? "" : " (inactive)"));
 			return;
 		}
-		if (w[0] != "click" && w[0] != "send" && w[0] != "move" && w[0] != "aim" && w[0] != "set" && w[0] != "show") {
+		if (w[0] != "click" && w[0] != "choose" && w[0] != "send" && w[0] != "move" && w[0] != "aim" && w[0] != "set" && w[0] != "show") {
 			Print("error: unknown command: " + w[0]);
 			return;
 		}
@@ -121,6 +123,18 @@ public static class Host {
 					Print("click ignored: UICamera.allowInput is false");
 				UICamera.Click(go);
 				break;
+			case "choose": {
+				UIPopupList list = go.GetComponent<UIPopupList>();
+				string item = string.Join(" ", w.GetRange(i, w.Count - i));
+				if (list == null || !list.items.Contains(item)) {
+					Print("error: no item " + item + " in " + go.name + (list != null ? " (" + string.Join(", ", list.items) + ")" : ""));
+					return;
+				}
+				if (!UICamera.allowInput)
+					Print("choose ignored: UICamera.allowInput is false");
+				list.Choose(item);
+				break;
+			}
 			case "send": Send(go, w[i], i + 1 < w.Count ? string.Join(" ", w.GetRange(i + 1, w.Count - i - 1)) : null); break;
 			case "move": go.transform.position = Vec(w[i] + "," + w[i + 1] + "," + w[i + 2]); break;
 			case "aim":
@@ -161,6 +175,10 @@ public static class Host {
 				object part = Part(go, w[i]);
 				if (part == null)
 					return;
+				if (i + 1 < w.Count && part is Animation && ((Animation)part)[w[i + 1]] != null) {
+					Print("  " + State(((Animation)part)[w[i + 1]]));
+					return;
+				}
 				if (i + 1 < w.Count) {
 					object v = Member(part, w[i + 1], null, false);
 					if (v is IDictionary) {
@@ -175,10 +193,15 @@ public static class Host {
 					return;
 				}
 				if (part.GetType().Assembly == typeof(Transform).Assembly) {
+					foreach (FieldInfo f in part.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+						Print("  " + f.Name + " = " + Text(f.GetValue(part), 1));
 					foreach (PropertyInfo p in part.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
 						// (material and materials would make the renderer its own copy, as in Unity)
 						if (p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && !p.Name.StartsWith("material"))
 							Print("  " + p.Name + " = " + Text(p.GetValue(part), 1));
+					if (part is Animation)
+						foreach (AnimationState s in (Animation)part)
+							Print("  " + State(s));
 					return;
 				}
 				for (Type ty = part.GetType(); ty != typeof(MonoBehaviour) && ty != typeof(Behaviour) && ty != typeof(Component) && ty != null; ty = ty.BaseType)
@@ -226,16 +249,26 @@ public static class Host {
 
 	// The object named by the words after the command (the longest run of words that names one); i: the next word.
 	static GameObject Find (List<string> w, out int i) {
-		List<GameObject> live = Engine.Objects();
 		for (i = w.Count; i > 1; i--) {
-			string q = string.Join(" ", w.GetRange(1, i - 1));
-			foreach (GameObject go in live) {
-				string p = PathOf(go);
-				if (p == q || p.EndsWith("/" + q))
-					return go;
-			}
+			GameObject go = Named(string.Join(" ", w.GetRange(1, i - 1)));
+			if (go != null)
+				return go;
 		}
 		return null;
+	}
+
+	// The first object, inactive ones too, with that name or path.
+	static GameObject Named (string q) {
+		foreach (GameObject go in Engine.Objects()) {
+			string p = PathOf(go);
+			if (p == q || p.EndsWith("/" + q))
+				return go;
+		}
+		return null;
+	}
+
+	static string State (AnimationState s) {
+		return s.name + ": time " + Text(s.time, 1) + ", speed " + Text(s.speed, 1) + ", weight " + Text(s.weight, 1) + ", enabled " + s.enabled;
 	}
 
 	// The object itself ("GameObject", "Transform") or its component of that type name.
@@ -327,20 +360,30 @@ public static class Host {
 		return "{" + string.Join(", ", parts) + "}";
 	}
 
-	// SendMessage to the object; the engine converts the text argument to each receiving method's parameter type.
+	// SendMessage to the object; a method that takes a GameObject gets the object ARG names, and the engine converts
+	// a text argument to each receiving method's parameter type.
 	static void Send (GameObject go, string method, string arg) {
-		bool found = false;
+		MethodInfo found = null;
 		foreach (Component c in go.GetComponents<Component>())
-			for (Type t = c.GetType(); t != null && !found; t = t.BaseType)
+			for (Type t = c.GetType(); t != null && found == null; t = t.BaseType)
 				foreach (MethodInfo mi in t.GetMethods(all | BindingFlags.DeclaredOnly))
-					found |= mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1);
-		if (!found) {
+					if (mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1))
+						found = mi;
+		if (found == null) {
 			Print("error: no " + method + (arg == null ? "()" : "(arg)") + " on " + go.name);
 			return;
 		}
+		object value = arg;
+		if (arg != null && found.GetParameters()[0].ParameterType == typeof(GameObject)) {
+			value = Named(arg);
+			if (value == null) {
+				Print("error: no object " + arg);
+				return;
+			}
+		}
 		if (!go.activeInHierarchy)
 			Print("error: " + go.name + " is inactive");
-		go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Writes to the console and to the command's log.

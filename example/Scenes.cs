@@ -114,7 +114,7 @@ public static class Scenes {
 		return w;
 	}
 
-	// The input presets HM_loadInputPreset loads by the InputType setting (0 PC, 1 XBOX).
+	// The input presets HM_loadInputPreset loads by the InputType setting (0 PC, 1 XBOX); TOUCH loads by LoadDefaultPreset.
 	static void Inputs () {
 		GameObject go = Build.Obj("InputManager", null);
 		InputManager im = go.AddComponent<InputManager>();
@@ -162,7 +162,17 @@ public static class Scenes {
 			Axis("moveX", axisType._ControllerLeftJoystickX, false, 0.2f),
 			Axis("moveY", axisType._ControllerLeftJoystickY, false, 0.2f)
 		};
-		im._presets = new List<inputPreset> { pc, xbox };
+		// TOUCH: Action on a button at the bottom right, move on a virtual joystick at the bottom left (a component of this object: InputManager rebuilds its children).
+		inputPreset touch = new inputPreset();
+		touch.presetName = "TOUCH";
+		inputDefinition action = Button("Action", buttonType._Touch, buttonFrequency._OnDown);
+		action._touchType = touchType._Region;
+		action.touchRegion = new Rect(0.85f, 0.7f, 0.1f, 0.15f);
+		action.touchTexture = Resources.Load("fInput_gui/touch_action") as Texture2D;
+		action.touchTextureActive = Resources.Load("fInput_gui/touch_action_active") as Texture2D;
+		fI_VirtualJoystick stick = go.AddComponent<fI_VirtualJoystick>();
+		touch._savedInputs = new List<inputDefinition> { action, Stick("moveX", axisType._VirtualJoystickX, stick), Stick("moveY", axisType._VirtualJoystickY, stick) };
+		im._presets = new List<inputPreset> { pc, xbox, touch };
 		im.iconKey_e = "fInput_gui/key_e";
 		im.iconKey_ESC = "fInput_gui/key_esc";
 		im.iconKey_backSpace = "fInput_gui/key_backspace";
@@ -199,26 +209,28 @@ public static class Scenes {
 		return d;
 	}
 
-	static inputDefinition Key (string name, KeyCode key, buttonFrequency f) {
+	// A button of that kind; the helpers below say which key, pad button or mouse button.
+	public static inputDefinition Button (string name, buttonType type, buttonFrequency f) {
 		inputDefinition d = Def(name, inputType._Button);
-		d._buttonType = buttonType._Keyboard;
+		d._buttonType = type;
 		d._buttonFrequency = f;
+		return d;
+	}
+
+	static inputDefinition Key (string name, KeyCode key, buttonFrequency f) {
+		inputDefinition d = Button(name, buttonType._Keyboard, f);
 		d.primaryKeyCode = key;
 		return d;
 	}
 
 	static inputDefinition Pad (string name, controllerKey key, buttonFrequency f) {
-		inputDefinition d = Def(name, inputType._Button);
-		d._buttonType = buttonType._Controller;
-		d._buttonFrequency = f;
+		inputDefinition d = Button(name, buttonType._Controller, f);
 		d._controllerKey = key;
 		return d;
 	}
 
 	static inputDefinition Mouse (string name, mouseButtons b) {
-		inputDefinition d = Def(name, inputType._Button);
-		d._buttonType = buttonType._Mouse;
-		d._buttonFrequency = buttonFrequency._OnDown;
+		inputDefinition d = Button(name, buttonType._Mouse, buttonFrequency._OnDown);
 		d._mouseButton = b;
 		return d;
 	}
@@ -228,6 +240,16 @@ public static class Scenes {
 		d._axisType = axis;
 		d.flippedAxis = flipped;
 		d.deadZone = deadZone;
+		return d;
+	}
+
+	// An axis of the virtual joystick, a fifth of the screen wide at the bottom left.
+	static inputDefinition Stick (string name, axisType axis, fI_VirtualJoystick stick) {
+		inputDefinition d = Axis(name, axis, false, 0f);
+		d._virtualJoystickType = virtualJoystickType._Joystick;
+		d._touchType = touchType._Region;
+		d.touchRegion = new Rect(0.1f, 0.9f, 0.2f, 0.3f);
+		d.virtualJoystickScript = stick;
 		return d;
 	}
 
@@ -278,25 +300,31 @@ public static class Scenes {
 		uiCam.AddComponent<UICamera>();
 		TMP_mainMenu menu = Build.Obj("mainMenu", root).AddComponent<TMP_mainMenu>();
 		menu.mainMenuBG = menuMusic;
+		GameObject m = menu.gameObject;
 
 		Transform main = Build.Obj("panel_main", root).transform;
 		main.gameObject.AddComponent<UIPanel>();
 		UIButtonKeys newGame = SetMenu("btn_newGame", main, 0f, 2);
-		Build.Link(newGame, SetMenu("btn_loadGame", main, -50f, 7), SetMenu("btn_options", main, -100f, 1), SetMenu("btn_quit", main, -150f, 3));
+		// btn_loadGame opens 7, then fills the save list, which opens 8 instead when there are no saves.
+		UIButtonKeys loadGame = Build.Message(SetMenu("btn_loadGame", main, -50f, 7), m, "generateSaveStateButtons");
+		Build.Link(newGame, loadGame, SetMenu("btn_options", main, -100f, 1), SetMenu("btn_quit", main, -150f, 3));
 		menu.selectIfCancel = newGame;
 		UICamera.selectedObject = newGame.gameObject;
 
-		// 1: options, with the resolution list (set _gameSettings.currentResolutonID, then send setResolution)
+		// 1: options, with the resolution list (its choice becomes _gameSettings.currentResolutonID, which btn_applyRes applies)
 		Transform options = Build.Panel(menu.panelSockets, root, "panel_options", 1);
 		UIPopupList popup = Build.Obj("resolutionList", options).AddComponent<UIPopupList>();
 		popup.textLabel = Build.Obj("label", popup.transform).AddComponent<UILabel>();
+		popup.gameObject.AddComponent<UIPopup_Resolution>();
+		popup.eventReceiver = popup.gameObject;
+		popup.functionName = "OnResolutionChosen";
 		if (HM_settings.instance != null) {
 			foreach (resolutionSetting r in HM_settings.instance.resolutions)
 				popup.items.Add(r.screenWidth + "x" + r.screenHeight);
 			popup.setSelection(HM_settings.instance._gameSettings.currentResolutonID);
 		}
 		menu.resPopupList = popup;
-		Build.Link(Build.Button("btn_applyRes", options, -50f), Build.Button("btn_storeSettings", options, -100f), SetMenu("btn_optionsBack", options, -150f, -1));
+		Build.Link(Build.Button("btn_applyRes", options, -50f, m, "setResolution"), Build.Button("btn_storeSettings", options, -100f), SetMenu("btn_optionsBack", options, -150f, -1));
 		options.Find("btn_storeSettings").gameObject.AddComponent<UIButton_StoreSettings>();
 
 		// 2: the episode carousel
@@ -314,9 +342,9 @@ public static class Scenes {
 		UIButton_Play playButton = play.gameObject.AddComponent<UIButton_Play>();
 		playButton.center = center;
 
-		// 3: quit (send mainMenu quitYes / quitNo)
+		// 3: quit
 		Transform quit = Build.Panel(menu.panelSockets, root, "panel_quit", 3);
-		Build.Link(Build.Button("btn_quitYes", quit, 0f), Build.Button("btn_quitNo", quit, -50f));
+		Build.Link(Build.Button("btn_quitYes", quit, 0f, m, "quitYes"), Build.Button("btn_quitNo", quit, -50f, m, "quitNo"));
 
 		// 4: difficulty, which starts the new game
 		Transform diff = Build.Panel(menu.panelSockets, root, "panel_difficulty", 4);
@@ -333,12 +361,12 @@ public static class Scenes {
 		Transform na = Build.Panel(menu.panelSockets, root, "panel_unavailable", 5);
 		playButton.selectIfNoEpisode = SetMenu("btn_unavailableBack", na, 0f, 2);
 
-		// 6: keep the new resolution? (send mainMenu acceptRes / restoreResolution)
+		// 6: keep the new resolution?
 		Transform accept = Build.Panel(menu.panelSockets, root, "panel_acceptRes", 6);
 		menu.resAcceptMenu = accept.gameObject.AddComponent<HM_resolutionAcceptMenu>();
-		Build.Link(Build.Button("btn_acceptRes", accept, 0f), Build.Button("btn_restoreRes", accept, -50f));
+		Build.Link(Build.Button("btn_acceptRes", accept, 0f, m, "acceptRes"), Build.Button("btn_restoreRes", accept, -50f, m, "restoreResolution"));
 
-		// 7: the save list (send mainMenu generateSaveStateButtons; send mainMenu askForLoad NAME)
+		// 7: the save list (a save's button asks to load it)
 		Transform load = Build.Panel(menu.panelSockets, root, "panel_load", 7);
 		UIButtonKeys first = Build.SaveList("loadGrid", load, out menu.loadButtonsGrid);
 		menu.firstButton = first.gameObject;
@@ -349,9 +377,9 @@ public static class Scenes {
 		Transform none = Build.Panel(menu.panelSockets, root, "panel_noSaves", 8);
 		menu.selectIfNoGameStates = SetMenu("btn_noSavesBack", none, 0f, -1);
 
-		// 9: load this save? (send mainMenu loadYes / loadNo)
+		// 9: load this save?
 		Transform ask = Build.Panel(menu.panelSockets, root, "panel_loadAsk", 9);
-		Build.Link(Build.Button("btn_loadYes", ask, 0f), Build.Button("btn_loadNo", ask, -50f));
+		Build.Link(Build.Button("btn_loadYes", ask, 0f, m, "loadYes"), Build.Button("btn_loadNo", ask, -50f, m, "loadNo"));
 	}
 
 	static UIButtonKeys SetMenu (string name, Transform parent, float y, int id) {

@@ -13,16 +13,6 @@ public class InputTests {
 		return Im.GetInputValue(name);
 	}
 
-	static inputDefinition Button (string name, buttonType type, buttonFrequency f) {
-		inputDefinition d = Scenes.Def(name, inputType._Button);
-		d._buttonType = type;
-		d._buttonFrequency = f;
-		d.primaryKeyCode = KeyCode.K;
-		d._mouseButton = mouseButtons.RMB;
-		d._controllerKey = controllerKey.B;
-		return d;
-	}
-
 	// This preset loaded in place of the PC one (once the game has started).
 	static void With (params inputDefinition[] inputs) {
 		Play.Do("frames 2");
@@ -93,8 +83,13 @@ public class InputTests {
 	public void ButtonsOnDownUpAndHeld () {
 		List<inputDefinition> defs = new List<inputDefinition>();
 		foreach (buttonType t in new buttonType[] { buttonType._Keyboard, buttonType._Mouse, buttonType._Controller })
-			foreach (buttonFrequency f in new buttonFrequency[] { buttonFrequency._OnDown, buttonFrequency._OnUp, buttonFrequency._Frame })
-				defs.Add(Button(t + "" + f, t, f));
+			foreach (buttonFrequency f in new buttonFrequency[] { buttonFrequency._OnDown, buttonFrequency._OnUp, buttonFrequency._Frame }) {
+				inputDefinition d = Scenes.Button(t + "" + f, t, f);
+				d.primaryKeyCode = KeyCode.K;
+				d._mouseButton = mouseButtons.RMB;
+				d._controllerKey = controllerKey.B;
+				defs.Add(d);
+			}
 		defs[0].secondaryKeyCode = KeyCode.L;
 		Play.Start();
 		With(defs.ToArray());
@@ -151,7 +146,7 @@ public class InputTests {
 	[Fact]
 	public void TouchButtonsAndVirtualJoystick () {
 		Play.Start();
-		inputDefinition down = Button("tDown", buttonType._Touch, buttonFrequency._OnDown), held = Button("tHeld", buttonType._Touch, buttonFrequency._Frame);
+		inputDefinition down = Scenes.Button("tDown", buttonType._Touch, buttonFrequency._OnDown), held = Scenes.Button("tHeld", buttonType._Touch, buttonFrequency._Frame);
 		foreach (inputDefinition d in new inputDefinition[] { down, held }) {
 			d._touchType = touchType._Region;
 			d.touchRegion = new Rect(0.5f, 0.5f, 0.2f, 0.2f);
@@ -184,6 +179,18 @@ public class InputTests {
 		Assert.Equal(0f, V("joyX"));
 	}
 
+	// The TOUCH preset: a touch on its button (bottom right) is Action; a drag up from the joystick's centre (bottom left) walks the player forward.
+	[Fact]
+	public void TouchPresetActsAndWalks () {
+		Play.NewGame();
+		Play.Do("send InputManager LoadDefaultPreset TOUCH", "frames 1", "touch 0 1152 162 Began", "frames 1");
+		Assert.Equal(1f, V("Action"));
+		Assert.NotNull(Play.Get<fI_TouchButton>("Action_guiObject"));
+		Play.Do("touch 1 256 180 Began", "frames 1", "touch 1 256 288 Moved", "seconds 1");
+		Assert.Equal(1f, V("moveY"), 2);
+		Assert.True(HM_playerManager.instance.transform.position.z > 1f);
+	}
+
 	// An unknown default preset or a missing runtime one keeps the bindings and logs; a remap by UpdateRuntimeInput is live once saved and loaded back through PlayerPrefs.
 	[Fact]
 	public void PresetsLoadSaveAndRemap () {
@@ -193,7 +200,7 @@ public class InputTests {
 		Assert.Contains("Can't load runtime preset: missing", Play.Do("send InputManager LoadRuntimePreset missing"));
 		Play.Do("press E");
 		Assert.Equal(1f, V("Action"));
-		inputDefinition f = Button("Action", buttonType._Keyboard, buttonFrequency._OnDown);
+		inputDefinition f = Scenes.Button("Action", buttonType._Keyboard, buttonFrequency._OnDown);
 		f.primaryKeyCode = KeyCode.F;
 		Assert.Contains("Can't overwrite inputDefinition: nope", Log(() => Im.UpdateRuntimeInput("nope", f)));
 		Im.UpdateRuntimeInput("Action", f);

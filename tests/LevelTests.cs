@@ -22,6 +22,14 @@ public class LevelTests {
 		return Do("show " + door + " HM_doorsMaster opened").Contains("True");
 	}
 
+	// At the code terminal, the code typed on its aimed buttons, then the check.
+	static void EnterCode (string code) {
+		Do("move PLAYER -10 0.9 9");
+		foreach (char digit in code)
+			Do("aim " + digit, "frames 1", "press E");
+		Do("seconds 0.4");
+	}
+
 	// Into the door's terminal a, aiming at its focus collider.
 	static void AtDoor (string door, float x) {
 		Do("move PLAYER " + x + " 0.9 8.5", "aim " + door + "_f", "frames 3");
@@ -352,35 +360,27 @@ public class LevelTests {
 		Assert.False(Opened("door_manual"));
 	}
 
-	// Locked without the gate key (item 5); with it the key is used up (switch 21 = 2) and the door opens.
-	[Fact]
-	public void ItemDoorNeedsItsItem () {
+	// Locked without the gate key (item 5) or the terminal's right code (switch 5 = 1); the key picked up is used up at the door (switch 21 = 2); then it opens.
+	[Theory]
+	[InlineData("door_item", 20f)]
+	[InlineData("door_switch", 30f)]
+	public void LockedDoorOpensWithItsItemOrSwitch (string door, float x) {
 		Begin();
-		AtDoor("door_item", 20f);
+		AtDoor(door, x);
 		Do("press E", "seconds 1.1");
 		Assert.Equal("Locked...", Dialog);
-		Assert.False(Opened("door_item"));
-		Do("move PLAYER -25 0.9 19", "aim pickup_key", "frames 3", "press E", "seconds 1.2");
-		Assert.Equal(1, Sw(21));
-		AtDoor("door_item", 20f);
-		Assert.False(Pm.availableAdventureItems.ContainsKey(5));
-		Assert.Equal(2, Sw(21));
+		Assert.False(Opened(door));
+		bool item = door == "door_item";
+		if (item)
+			Do("move PLAYER -25 0.9 19", "aim pickup_key", "frames 3", "press E", "seconds 1.2");
+		else
+			EnterCode(Play.Get<TextMesh>("codeDisplay").text);
+		Assert.Equal(1, Sw(item ? 21 : 5));
+		AtDoor(door, x);
+		if (item)
+			Assert.True(!Pm.availableAdventureItems.ContainsKey(5) && Sw(21) == 2);
 		Do("press E", "seconds 1.1");
-		Assert.True(Opened("door_item"));
-	}
-
-	[Fact]
-	public void SwitchDoorNeedsItsSwitchValue () {
-		Begin();
-		AtDoor("door_switch", 30f);
-		Do("press E", "seconds 1.1");
-		Assert.Equal("Locked...", Dialog);
-		Assert.False(Opened("door_switch"));
-		switchManager.instance.setSwitch(3, 1);
-		Do("move PLAYER 30 0.9 5", "frames 1");
-		AtDoor("door_switch", 30f);
-		Do("press E", "seconds 1.1");
-		Assert.True(Opened("door_switch"));
+		Assert.True(Opened(door));
 	}
 
 	// door_auto is Automatic_full; event_doors makes door_manual Automatic_open (ChangeDoorsPropereties).

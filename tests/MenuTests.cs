@@ -5,8 +5,6 @@ using Xunit;
 
 public class MenuTests {
 
-	const string UI = "send \"UI Root (2D)\" ";
-
 	static TMP_mainMenu menu { get { return TMP_mainMenu.instance; } }
 	static HM_ingameMenuNGUI pause { get { return HM_ingameMenuNGUI.instance; } }
 	static string level { get { return Application.loadedLevelName; } }
@@ -39,11 +37,11 @@ public class MenuTests {
 		Play.NewGame();
 		Play.Do("send event_save callMe save", "frames 2");
 		foreach (string n in names)
-			Play.Do("set saveName UILabel text " + n, UI + "createNewSave");
+			Play.Do("set saveName UILabel text " + n, "click newSave");
 	}
 
 	static void QuitToMainMenu () {
-		Play.Do(UI + "quitYes");
+		Play.Do("click quitYes");
 		Play.RunUntil(() => level == "00_mainMenu", 1f);
 		Play.Do("frames 2");
 	}
@@ -91,10 +89,10 @@ public class MenuTests {
 	[Fact] // quitNo hides the quit panel and stays; quitYes quits
 	public void QuitNoHidesAndQuitYesQuits () {
 		Menu();
-		Play.Do("click btn_quit", "seconds 1.8", "send mainMenu quitNo", "seconds 1.8");
+		Play.Do("click btn_quit", "seconds 1.8", "click btn_quitNo", "seconds 1.8");
 		Assert.Equal(0f, Alpha("panel_quit"));
 		Assert.False(Engine.quit);
-		Play.Do("send mainMenu quitYes");
+		Play.Do("click btn_quit", "click btn_quitYes");
 		Assert.True(Engine.quit);
 	}
 
@@ -151,21 +149,22 @@ public class MenuTests {
 		Assert.Equal(0f, HM_screenFader.instance.currentColor.a);
 	}
 
-	[Theory] // job 5: setResolution applies it and shows 6; acceptRes keeps it; 10 s without an answer restores the saved one
+	[Theory] // job 5: the list's choice, applied, shows 6 and counts; acceptRes keeps it; 10 s without an answer restores the saved one
 	[InlineData(true)]
 	[InlineData(false)]
 	public void ResolutionCountdown (bool accept) {
 		string data = Menu();
-		Play.Do("click btn_options", "set HM_settings HM_settings _gameSettings.currentResolutonID 3", "send mainMenu setResolution");
-		Assert.Equal(1920, Screen.width);
+		Play.Do("click btn_options", "choose resolutionList 1600x900", "click btn_applyRes");
+		Assert.Equal(1600, Screen.width);
 		Assert.Equal(6, menu.currMenu);
+		Assert.True(menu.resAcceptMenu.isCounting);
 		if (accept)
-			Play.Do("send mainMenu acceptRes");
+			Play.Do("click btn_acceptRes");
 		Play.Do("seconds 9.9");
-		Assert.Equal(1920, Screen.width);
+		Assert.Equal(1600, Screen.width);
 		Assert.Equal(accept ? 1 : 6, menu.currMenu);
 		Play.Do("seconds 0.2");
-		Assert.Equal(accept ? 1920 : 1280, Screen.width);
+		Assert.Equal(accept ? 1600 : 1280, Screen.width);
 		Assert.Equal(1, menu.currMenu);
 		Assert.Equal(!accept, File.Exists(Path.Combine(data, "settings.json")));
 		if (!accept)
@@ -197,17 +196,17 @@ public class MenuTests {
 	[Fact] // job 6: with no saves the load list opens menu 8
 	public void LoadListWithoutSavesOpensMenu8 () {
 		Menu();
-		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "seconds 1.8");
+		Play.Do("click btn_loadGame", "seconds 1.8");
 		Assert.Equal(8, menu.currMenu);
 		Assert.Equal(1f, Alpha("panel_noSaves"));
 		Assert.Equal("btn_noSavesBack", Selected());
 	}
 
-	[Fact] // job 6: the load list reuses the first button, then state2, state3, linked up and down; askForLoad, loadNo
+	[Fact] // job 6: the load list reuses the first button, then state2, state3, linked up and down; a save's button asks for it, loadNo
 	public void LoadListShowsSavesAndLoadNoClearsTheChoice () {
 		SaveAs("a", "b", "c");
 		QuitToMainMenu();
-		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "frames 1", "send mainMenu generateSaveStateButtons", "frames 1");
+		Play.Do("click btn_loadGame", "frames 1", "click btn_loadGame", "frames 1");
 		List<GameObject> b = menu.currentButtons;
 		Assert.Equal(new[] { "state1", "state2", "state3" }, b.ConvertAll(x => x.name));
 		Assert.Equal(new[] { "a", "b", "c" }, b.ConvertAll(x => x.transform.Find("bL").GetComponent<UILabel>().text));
@@ -215,10 +214,10 @@ public class MenuTests {
 		UIButtonKeys[] k = b.ConvertAll(x => x.GetComponent<UIButtonKeys>()).ToArray();
 		Assert.True(k[0].selectOnUp == null && k[0].selectOnDown == k[1] && k[1].selectOnUp == k[0] && k[1].selectOnDown == k[2] && k[2].selectOnUp == k[1] && k[2].selectOnDown == null);
 		Assert.Equal("state1", Selected());
-		Play.Do("send mainMenu askForLoad b");
+		Play.Do("click state2");
 		Assert.Equal(9, menu.currMenu);
 		Assert.Equal("b", HM_saveGameManager.instance.stateToLoad);
-		Play.Do("send mainMenu loadNo");
+		Play.Do("click btn_loadNo");
 		Assert.Equal(7, menu.currMenu);
 		Assert.Equal("", HM_saveGameManager.instance.stateToLoad);
 	}
@@ -228,12 +227,12 @@ public class MenuTests {
 		Play.NewGame("btn_hard");
 		Play.Do("set PLAYER HM_playerManager currentItem 3", "send PLAYER setItem", "seconds 1.5", "send event_switches callMe switches",
 			"send event_inventory callMe inventory", "seconds 0.5", "move PLAYER 3 0.9 4", "set flashlightPawn HM_flashlight currentBatteryCapacity 42",
-			"send event_save callMe save", "frames 2", UI + "createNewSave");
+			"send event_save callMe save", "frames 2", "click newSave");
 		QuitToMainMenu();
 		HM_settings.instance._difficulty = difficulty.Easy;
 		int loaded = 0;
 		HM_saveGameManager.instance.OnGameLoaded += () => loaded++;
-		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "send mainMenu askForLoad save", "send mainMenu loadYes");
+		Play.Do("click btn_loadGame", "click state1", "click btn_loadYes");
 		Assert.False(UICamera.allowInput);
 		Play.RunUntil(() => !HM_saveGameManager.instance.isLoading, 2f);
 		Assert.Equal("01_haunt", level);
@@ -249,9 +248,9 @@ public class MenuTests {
 		Assert.Equal(1, loaded);
 	}
 
-	[Theory] // job 7: Pause shows panel 0 with cursor and overlay; askForQuit/quitNo switch panels; Pause again or resumeGame resumes
+	[Theory] // job 7: Pause shows panel 0 with cursor and overlay, resume selected; Pause again or Return on resume resumes
 	[InlineData("press Escape")]
-	[InlineData(UI + "resumeGame")]
+	[InlineData("press Return")]
 	public void PauseMenuOpensAndResumes (string resume) {
 		Play.NewGame();
 		Play.Do("press Escape", "seconds 0.6");
@@ -259,23 +258,23 @@ public class MenuTests {
 		Assert.Equal(1f, Alpha("pause"));
 		Assert.True(Screen.showCursor && pause.soFX.enabled && UICamera.allowInput);
 		Assert.Equal("resume", Selected());
-		Play.Do(UI + "askForQuit", "seconds 0.6");
-		Assert.Equal(new[] { 0f, 1f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
-		Play.Do(UI + "quitNo", "seconds 0.6");
-		Assert.Equal(new[] { 1f, 0f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
 		Play.Do(resume, "seconds 0.6");
 		Assert.False(HM_playerManager.instance.isPaused);
 		Assert.Equal(0f, Alpha("pause"));
 		Assert.False(Screen.showCursor || pause.soFX.enabled || UICamera.allowInput);
 	}
 
-	[Fact] // job 7: quitYes goes through 00_reset (persistent objects destroyed) and 00_gameInit back to the main menu
+	[Fact] // job 7: quit asks (quitNo goes back to panel 0); quitYes goes through 00_reset (persistent objects destroyed) and 00_gameInit back to the main menu
 	public void QuitYesGoesBackToTheMainMenu () {
 		Play.NewGame();
 		Object[] kept = { Play.Find("PLAYER"), Play.Find("UI Root (2D)"), Play.Find("crosshair"), HM_DATA.instance, HM_screenFader.instance,
 			soundPlayer.instance, InputManager.instance, HM_3DHUD.instance };
 		List<string> scenes = new List<string>();
-		Play.Do("press Escape", UI + "askForQuit", UI + "quitYes");
+		Play.Do("press Escape", "click quit", "seconds 0.6");
+		Assert.Equal(new[] { 0f, 1f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
+		Play.Do("click quitNo", "seconds 0.6");
+		Assert.Equal(new[] { 1f, 0f }, new[] { Alpha("pause"), Alpha("quitConfirm") });
+		Play.Do("click quit", "click quitYes");
 		Play.RunUntil(() => {
 			if (scenes.Count == 0 || scenes[scenes.Count - 1] != level)
 				scenes.Add(level);
@@ -296,7 +295,7 @@ public class MenuTests {
 		Assert.Equal(3, pause.currMenu);
 		Assert.Equal(1f, Alpha("saveList"));
 		Assert.False(pause.firstButton.activeSelf);
-		Play.Do("set saveName UILabel text slot A", UI + "createNewSave", "set saveName UILabel text slot B", UI + "createNewSave", "frames 1");
+		Play.Do("set saveName UILabel text slot A", "click newSave", "set saveName UILabel text slot B", "click newSave", "frames 1");
 		Assert.Equal(new[] { "slot A", "slot B" }, Saves().ConvertAll(s => s.name));
 		Assert.True(pause.firstButton.activeSelf);
 		Assert.Equal("slot B", Play.Find("state2").transform.Find("bL").GetComponent<UILabel>().text);
@@ -309,16 +308,16 @@ public class MenuTests {
 		Assert.Equal("back", Selected());
 	}
 
-	[Fact] // job 8: askForOverwrite opens 2; overwriteNo (and then overwriteYes with no name) saves nothing; overwriteYes replaces it
+	[Fact] // job 8: a save's button asks to overwrite it (2); overwriteNo (and then overwriteYes with no name) saves nothing; overwriteYes replaces it
 	public void OverwriteReplacesTheSaveOnlyWhenAsked () {
 		SaveAs("save");
 		HM_settings.instance._difficulty = difficulty.Paranormal;
-		Play.Do(UI + "askForOverwrite save");
+		Play.Do("click state1");
 		Assert.Equal(2, pause.currMenu);
-		Play.Do(UI + "overwriteNo", UI + "overwriteYes");
+		Play.Do("click overwriteNo", "click overwriteYes");
 		Assert.Equal(3, pause.currMenu);
 		Assert.Equal(difficulty.Normal, Assert.Single(Saves())._difficulty);
-		Play.Do(UI + "askForOverwrite save", UI + "overwriteYes");
+		Play.Do("click state1", "click overwriteYes");
 		Assert.Equal(3, pause.currMenu);
 		Assert.Equal(difficulty.Paranormal, Assert.Single(Saves())._difficulty);
 	}

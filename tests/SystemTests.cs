@@ -319,6 +319,15 @@ public class SystemTests {
 		Assert.True(Pm.cinematicMode);
 	}
 
+	// The episode end's toMainMenu goes back to the main menu.
+	[Fact]
+	public void EpisodeEndGoesBackToTheMainMenu () {
+		Play.NewGame();
+		Ev("finish");
+		Play.Do("seconds 1", "click toMainMenu");
+		Play.RunUntil(() => Application.loadedLevelName == "00_mainMenu", 1f);
+	}
+
 	static string Achievements (string log) {
 		return string.Join(" ", Regex.Matches(log, @"Achievement unlocked: (\d+)").Select(m => m.Groups[1].Value));
 	}
@@ -354,11 +363,13 @@ public class SystemTests {
 		Play.Do("release W", "release LeftShift");
 	}
 
-	// Hit plays its clip and frees the hands at three quarters; use plays the left-hand switch and ends canUse; setCanUse/setCantUse/setViewTransform.
+	// Hit, with the level's crowbar picked up and equipped in the file book, plays its clip and frees the hands at three quarters;
+	// use plays the left-hand switch and ends canUse; setCanUse/setCantUse/setViewTransform.
 	[Fact]
 	public void HandsHitUseAndView () {
 		Play.NewGame();
-		Hands.animationType = "_crowbar";
+		Play.Do("move PLAYER -35 0.9 19", "aim pickup_crowbar", "frames 3", "press E", "seconds 1.2", "press Tab", "press RightArrow", "seconds 0.3", "press E", "seconds 1");
+		Assert.Equal("_crowbar", Hands.animationType);
 		Play.Do("send hands hit 1", "frames 1");
 		Assert.True(Hands.isFiring && Hands.pawnAnimation.IsPlaying("hit2_crowbar"));
 		Play.Do("seconds 0.5");
@@ -375,7 +386,7 @@ public class SystemTests {
 		Hands.setCantUse();
 		Hands.setViewTransform(null);
 		Assert.Null(HM_MouseLook.instance.alternateCamPos);
-		Hands.setViewTransform(desk);
+		Play.Do("send hands setViewTransform desk");
 		Assert.Equal(desk.transform, HM_MouseLook.instance.alternateCamPos);
 	}
 

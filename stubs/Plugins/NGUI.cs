@@ -87,14 +87,34 @@ public class UICamera : MonoBehaviour {
 	}
 }
 
+// A click sends functionName to target.
+public class UIButtonMessage : MonoBehaviour {
+	public GameObject target;
+	public string functionName;
+
+	void OnClick () {
+		target.SendMessage(functionName);
+	}
+}
+
+// The chosen item shows on textLabel; an item the user picks is also sent, as functionName's argument, to eventReceiver.
 public class UIPopupList : MonoBehaviour {
 	public List<string> items = new List<string>();
 	public string selection = "";
 	public UILabel textLabel;
+	public GameObject eventReceiver;
+	public string functionName;
 
 	public void setSelection (int index) {
 		if (index < 0 || index >= items.Count) return;
 		selection = items[index];
 		if (textLabel != null) textLabel.text = selection;
+	}
+
+	// stand-in's own: the host's pick of an item in the open list (ignored while UICamera.allowInput is off)
+	public void Choose (string item) {
+		if (!UICamera.allowInput || !items.Contains(item)) return;
+		setSelection(items.IndexOf(item));
+		if (eventReceiver != null) eventReceiver.SendMessage(functionName, selection);
 	}
 }
