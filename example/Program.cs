@@ -13,6 +13,7 @@ using System.Text;
 //   press KEY                            KEY down for one frame, then released (KeyCode name: E, Escape, Return, UpArrow, Mouse0...)
 //   hold KEY | release KEY               KEY down / up from the next frame on
 //   axis NAME VALUE                      a project input axis (Mouse_X, Mouse_Y, MouseScroll, ControllerLS_X...)
+//   tilt X Y Z                           the accelerometer's reading (Input.acceleration)
 //   touch FINGER X Y PHASE | touch none  one touch (PHASE: Began, Moved, Stationary, Ended, Canceled), or none
 //   click OBJ                            an NGUI click through UICamera (ignored while UICamera.allowInput is false)
 //   send OBJ METHOD [ARG]                SendMessage, as a button or an animation event does (ARG: int, float or string by the method)
@@ -79,6 +80,7 @@ public static class Host {
 			case "hold": Key(w[1], true); return;
 			case "release": Key(w[1], false); return;
 			case "axis": Input.SetAxis(w[1], float.Parse(w[2], inv)); return;
+			case "tilt": Input.SetAcceleration(Vec(w[1] + "," + w[2] + "," + w[3])); return;
 			case "quit": stop = true; return;
 			case "touch":
 				if (w[1] == "none") {

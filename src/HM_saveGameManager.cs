@@ -64,7 +64,11 @@ public class HM_saveGameManager : MonoBehaviour {
 			foreach (string file in Directory.GetFiles(folder, "*.sav"))
 				saveStates.Add(UnitySerializer.JSONDeserialize<saveStateRecord>(File.ReadAllText(file)));
 		}
-		saveStates.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		saveStates.Sort(byName);
+	}
+
+	static int byName (saveStateRecord a, saveStateRecord b) {
+		return string.CompareOrdinal(a.name, b.name);
 	}
 
 	// Saves the loaded level's state under that name, replacing a save of the same name.
@@ -117,7 +121,7 @@ public class HM_saveGameManager : MonoBehaviour {
 
 	void OnLevelWasLoaded (int level) {
 		if (pending != null && Application.loadedLevelName == pending.level) {
-			LevelSerializer.LoadLevelState(pending.data);
+			LevelSerializer.LoadLevelState(pending.data, notSaved);
 			Debug.Log("Loaded game: " + pending.name);
 			pending = null;
 		}

@@ -147,6 +147,18 @@ public class InputTests {
 		Assert.Equal(flipped ? -value : value, d._value, 4);
 	}
 
+	// The tilt the host feeds (Input.acceleration) drives the gyroscope axes.
+	[Fact]
+	public void TiltDrivesTheGyroscopeAxes () {
+		inputDefinition x = Scenes.Def("x", inputType._Axis), z = Scenes.Def("z", inputType._Axis);
+		x._axisType = axisType._GyroscopeX;
+		z._axisType = axisType._GyroscopeZ;
+		Play.Start();
+		With(x, z);
+		Play.Do("tilt 0.5 0 -0.25", "frames 1");
+		Assert.Equal(new float[] { 0.5f, -0.25f }, new float[] { V("x"), V("z") });
+	}
+
 	// A touch button over its screen region: on down when a finger begins in it; held while that finger stays down, even off the region; its fI_TouchButton. A virtual joystick: the touch's offset from its centre.
 	[Fact]
 	public void TouchButtonsAndVirtualJoystick () {

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json.Linq;
+using Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -247,6 +249,23 @@ public class MenuTests {
 		Assert.False(p.isPaused);
 		Play.Do("seconds 0.5");
 		Assert.Equal(1, loaded);
+	}
+
+	[Fact] // a save file edited to unlock ep_02 loads, and ep_02 stays locked: purchases are not part of a save
+	public void AnEditedSaveLeavesTheEpisodesLocked () {
+		SaveAs("save");
+		string file = Path.Combine(Application.persistentDataPath, "saves", "save.sav");
+		saveStateRecord record = UnitySerializer.JSONDeserialize<saveStateRecord>(File.ReadAllText(file));
+		JObject state = JObject.Parse(record.data);
+		state["HM_DLCManager"]["c"]["HM_DLCManager"] = JObject.Parse("{\"isEp02Available\": true}");
+		record.data = state.ToString();
+		File.WriteAllText(file, UnitySerializer.JSONSerialize(record));
+		QuitToMainMenu();
+		Play.Do("click btn_loadGame", "send mainMenu generateSaveStateButtons", "send mainMenu askForLoad save", "send mainMenu loadYes");
+		Play.RunUntil(() => !HM_saveGameManager.instance.isLoading, 2f);
+		QuitToMainMenu();
+		Play.Do("click btn_newGame", "click arrow_next", "click btn_play");
+		Assert.Equal(5, menu.currMenu);
 	}
 
 	[Theory] // job 7: Pause shows panel 0 with cursor and overlay; askForQuit/quitNo switch panels; Pause again or resumeGame resumes

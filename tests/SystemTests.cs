@@ -477,7 +477,7 @@ public class SystemTests {
 		Assert.Null(Play.Get<MeshRenderer>("decal_0").material.mainTexture);
 	}
 
-	// Job 30: AgentRandomWalk's roll: idle stands, walk and run head for a point within walkRadius at their speed; the clips blend toward the state.
+	// Job 30: AgentRandomWalk's roll: idle stands, walk and run head over the ground for a point within walkRadius at their speed; the clips blend toward the state.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -496,11 +496,30 @@ public class SystemTests {
 		Eq(state == 1 ? 1f : 0f, w.animation["walk"].weight);
 		Eq(state == 2 ? 1f : 0f, w.animation["run"].weight);
 		float moved = Vector3.Distance(from, w.transform.position);
+		Vector3 flat = w.nma.destination - from;
+		flat.y = 0f;
 		if (state == 0)
 			Assert.Equal(0f, moved);
-		else
-			Eq(Mathf.Min(w.nma.speed, Vector3.Distance(from, w.nma.destination)), moved, 0.1f);
-		Assert.InRange(Vector3.Distance(from, w.nma.destination), 0f, w.walkRadius);
+		else {
+			Eq(Mathf.Min(w.nma.speed, flat.magnitude), moved, 0.1f);
+			Assert.InRange(Vector3.Distance(from, w.nma.destination), 0f, w.walkRadius);
+		}
+	}
+
+	// Two minutes of wandering keep to the ground, whose top is at y 0.
+	[Fact]
+	public void WandererStaysOnTheGround () {
+		Play.NewGame();
+		Random.seed = 3;
+		Transform w = Play.Find("wanderer").transform;
+		Vector3 from = w.position;
+		float far = 0f;
+		for (int i = 0; i < 120; i++) {
+			Play.Do("seconds 1");
+			Eq(0f, w.position.y, 0.001f);
+			far = Mathf.Max(far, Vector3.Distance(from, w.position));
+		}
+		Assert.True(far > 5f);
 	}
 
 	// Job 31: terrain preset 0 at start and others on request, the sun linked to the sun shafts, the highlight cube over its object.

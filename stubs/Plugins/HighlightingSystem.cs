@@ -2,11 +2,10 @@
 using UnityEngine;
 
 public class HighlightableObject : MonoBehaviour {
-	public Color constantColor = Color.white;
 	public bool constantlyOn;
 
+	// The highlight's colour only tints what is drawn, and nothing is drawn here.
 	public void ConstantParams (Color color) {
-		constantColor = color;
 	}
 
 	public void ConstantOn () {

@@ -208,8 +208,8 @@ namespace Serialization {
 		}
 
 		// Applies a SerializeLevel string to the objects found at the same paths (fields, local position and rotation),
-		// then sends them OnDeserialized.
-		public static void LoadLevelState (string data) {
+		// then sends them OnDeserialized; behaviours of the skipped types are left as they are.
+		public static void LoadLevelState (string data, params Type[] skip) {
 			JObject level = JObject.Parse(data);
 			List<GameObject> restored = new List<GameObject>();
 			foreach (KeyValuePair<string, GameObject> p in Paths()) {
@@ -219,7 +219,7 @@ namespace Serialization {
 				Transform t = p.Value.transform;
 				t.localPosition = (Vector3)FromToken(o["p"], typeof(Vector3), null);
 				t.localRotation = (Quaternion)FromToken(o["r"], typeof(Quaternion), null);
-				foreach (KeyValuePair<string, MonoBehaviour> m in Behaviours(p.Value, Type.EmptyTypes)) {
+				foreach (KeyValuePair<string, MonoBehaviour> m in Behaviours(p.Value, skip)) {
 					JToken s = o["c"][m.Key];
 					if (s != null)
 						FromToken(s, m.Value.GetType(), m.Value);

@@ -5,8 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+// Default: the Animation's own mode. Once and Clamp are one mode: the state stops at its end.
+public enum WrapMode { Default, Once, Clamp = Once, Loop, PingPong, ClampForever }
+public enum PlayMode { StopSameLayer, StopAll }
 public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
 public class AnimationClip : Object {
@@ -88,7 +89,7 @@ public sealed class Animation : Behaviour, IEnumerable {
 	// Enables the state (its time kept) and stops or fades out the others of its layer (or all).
 	AnimationState Prepare (string animation, PlayMode mode, float fade) {
 		AnimationState s = this[animation];
-		if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return null; }
+		if (s == null) { Debug.LogWarning("No animation state named '" + animation + "' on " + name + ", nothing played."); return null; }
 		foreach (AnimationState o in states)
 			if (o != s && o.enabled && (mode == PlayMode.StopAll || o.layer == s.layer)) {
 				if (fade > 0f) o.FadeTo(0f, fade, true);
@@ -127,7 +128,7 @@ public sealed class AudioSource : Behaviour {
 	public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 	public float pitch = 1f, dopplerLevel = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, spread, pan, time;
 	public int priority = 128;
-	public bool loop, bypassEffects, playOnAwake = true;
+	public bool loop, bypassEffects;
 	public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 	[NonSerialized] bool playing;
 
@@ -135,8 +136,8 @@ public sealed class AudioSource : Behaviour {
 	public void Play () { if (clip != null) { playing = true; time = 0f; } }
 	public void Stop () { playing = false; time = 0f; }
 
-	// Scene-built and instantiated sources start as Unity's playOnAwake does.
-	internal void PlayOnAwake () { if (playOnAwake && enabled && gameObject.activeInHierarchy) Play(); }
+	// Scene-built and instantiated sources start playing when they wake enabled on an active object.
+	internal void PlayOnAwake () { if (enabled && gameObject.activeInHierarchy) Play(); }
 	internal void Advance (float dt) {
 		if (!isPlaying) return;
 		time += dt * Mathf.Abs(pitch);

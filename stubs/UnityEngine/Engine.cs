@@ -19,7 +19,7 @@ public static class Engine {
 	static List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 	static Dictionary<Type, Dictionary<string, MethodInfo>[]> methods = new Dictionary<Type, Dictionary<string, MethodInfo>[]>();
 
-	// Set by Application.Quit.
+	// The stand-in's own (host only): set by Application.Quit.
 	public static bool quit;
 
 	// The stand-in's own (host only): a scene builder by name.
@@ -51,6 +51,7 @@ public static class Engine {
 	// The stand-in's own (host only): every live object.
 	public static List<GameObject> Objects () { return objects.FindAll(g => !g.destroyed); }
 
+	// The stand-in's own (host only): that many frames, or the frames that make that much game time, unless the game quits.
 	public static void Run (int frames) { for (int i = 0; i < frames && !quit; i++) Step(); }
 	public static void RunSeconds (float seconds) { Run((int)Math.Ceiling(seconds / Time.fixedDeltaTime - 1e-4)); }
 
@@ -106,8 +107,8 @@ public static class Engine {
 
 	internal static void LoadLevel (string name, AsyncOperation op) {
 		if (!scenes.ContainsKey(name)) {
-			Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-			if (op != null) { op.isDone = true; op.progress = 1f; }
+			Debug.LogError("No scene called '" + name + "' is registered; nothing loaded.");
+			if (op != null) op.isDone = true;
 			return;
 		}
 		pendingLoad = name;
@@ -119,14 +120,13 @@ public static class Engine {
 			if (go.transform._parent == null && !go.keep) DestroyNow(go);
 		int start = objects.Count;
 		Application.loadedLevelName = name;
-		Application.loadedLevel = sceneNames.IndexOf(name);
 		scenes[name]();
 		for (int i = start; i < objects.Count; i++)
 			foreach (Component c in objects[i].components)
 				if (c is AudioSource s) s.PlayOnAwake();
 		foreach (MonoBehaviour m in Behaviours())
-			if (!m.destroyed && m.awoken && m._go.activeInHierarchy) Call(m, "OnLevelWasLoaded", Application.loadedLevel, true);
-		foreach (AsyncOperation op in pendingOps) { op.isDone = true; op.progress = 1f; }
+			if (!m.destroyed && m.awoken && m._go.activeInHierarchy) Call(m, "OnLevelWasLoaded", sceneNames.IndexOf(name), true);
+		foreach (AsyncOperation op in pendingOps) op.isDone = true;
 		pendingOps.Clear();
 	}
 
@@ -324,14 +324,12 @@ public static class Engine {
 
 public class AsyncOperation : YieldInstruction {
 	public bool isDone { get; internal set; }
-	public float progress { get; internal set; }
 }
 
 public sealed class Application {
 	public delegate void LogCallback (string condition, string stackTrace, LogType type);
 	static LogCallback logCallback;
 	public static string loadedLevelName { get; internal set; } = "";
-	public static int loadedLevel { get; internal set; } = -1;
 	public static string persistentDataPath { get; private set; } = "";
 
 	public static void LoadLevel (string name) { Engine.LoadLevel(name, null); }
@@ -354,7 +352,6 @@ public sealed class Application {
 		persistentDataPath = dataPath;
 		if (!string.IsNullOrEmpty(dataPath)) System.IO.Directory.CreateDirectory(dataPath);
 		loadedLevelName = "";
-		loadedLevel = -1;
 		logCallback = null;
 	}
 }

@@ -6,7 +6,7 @@ using System.Text.Json;
 
 namespace UnityEngine {
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 
 	public static class Debug {
 		static void Write (object m, LogType type) {
@@ -138,8 +138,8 @@ namespace UnityEngine {
 	}
 
 	public class GUIContent {
-		public string text, tooltip;
-		public GUIContent (string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+		public string text;
+		public GUIContent (string text, string tooltip) { this.text = text; }
 	}
 
 	public sealed class GUILayoutOption { }

@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine {
 
 public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+public enum PrimitiveType { Cube }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public class RequireComponent : Attribute {
@@ -65,7 +65,7 @@ public class Object {
 		return go != null ? Instantiate(original, go.transform.position, go.transform.rotation) : Instantiate(original, Vector3.zero, Quaternion.identity);
 	}
 	public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-		if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
+		if (original == null) throw new ArgumentException("Instantiate was given no object to copy.");
 		GameObject go = GameObjectOf(original);
 		if (go != null) return Engine.Clone(go, original, position, rotation);
 		Object o = original is Material mt ? new Material(mt) : original.CloneShallow();
@@ -151,7 +151,7 @@ public sealed class GameObject : Object {
 	public void SendMessage (string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 	public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 		if (!Engine.Send(this, methodName, value, value != null) && options == SendMessageOptions.RequireReceiver)
-			Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			Debug.LogError("Nothing on '" + name + "' receives the message " + methodName + ".");
 	}
 
 	public static GameObject Find (string name) {
@@ -169,8 +169,7 @@ public sealed class GameObject : Object {
 		GameObject go = new GameObject(type.ToString());
 		go.AddComponent<MeshFilter>().mesh = new Mesh();
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material();
-		if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-		else go.AddComponent<BoxCollider>();
+		go.AddComponent<BoxCollider>();
 		return go;
 	}
 }
@@ -210,7 +209,7 @@ public class MonoBehaviour : Behaviour {
 	public Coroutine StartCoroutine (IEnumerator routine) {
 		if (routine == null) return null;
 		if (!_go.activeInHierarchy) {
-			Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+			Debug.LogError("'" + name + "' is inactive, so it starts no coroutine.");
 			return null;
 		}
 		Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -221,7 +220,7 @@ public class MonoBehaviour : Behaviour {
 	public Coroutine StartCoroutine (string methodName, object value = null) {
 		MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
 		IEnumerator r = m == null ? null : Engine.Invoke(this, m, value) as IEnumerator;
-		if (r == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+		if (r == null) { Debug.LogError("'" + name + "' has no coroutine method " + methodName + "."); return null; }
 		Coroutine c = StartCoroutine(r);
 		if (c != null) c.methodName = methodName;
 		return c;

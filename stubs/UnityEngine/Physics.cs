@@ -64,7 +64,6 @@ public class SphereCollider : Collider {
 
 public sealed class Rigidbody : Component {
 	public Vector3 velocity;
-	public bool isKinematic;
 }
 
 public sealed class Physics {
@@ -96,6 +95,23 @@ public sealed class Physics {
 		return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
 	}
 
+	// Where a ray straight down from the point first meets a solid collider (not a trigger, none of skip's) within distance.
+	internal static bool Down (Vector3 from, float distance, GameObject skip, out Vector3 point) {
+		Vector3 down = new Vector3(0f, -1f, 0f), n;
+		float nearest = distance, t;
+		bool any = false;
+		foreach (Collider c in Colliders()) {
+			if (c.isTrigger || Owned(c.transform, skip)) continue;
+			if (c.Cast(from, down, out t, out n) && t <= nearest) { nearest = t; any = true; }
+		}
+		point = any ? from + down * nearest : from;
+		return any;
+	}
+	static bool Owned (Transform t, GameObject owner) {
+		for (; owner != null && t != null; t = t._parent) if (t.gameObject == owner) return true;
+		return false;
+	}
+
 	static List<Collider> Colliders () {
 		List<Collider> l = new List<Collider>();
 		foreach (GameObject go in Engine.objects)
@@ -111,7 +127,7 @@ public sealed class Physics {
 		foreach (GameObject go in Engine.objects.ToArray())
 			if (!go.destroyed && go.activeInHierarchy)
 				foreach (Component c in go.components.ToArray()) {
-					if (c is Rigidbody r && !r.isKinematic) go.transform.position += r.velocity * dt;
+					if (c is Rigidbody r) go.transform.position += r.velocity * dt;
 					else if (c is NavMeshAgent a && a.enabled) a.Walk(dt);
 				}
 		List<Collider> all = Colliders();
@@ -163,7 +179,7 @@ public sealed class Physics {
 	}
 }
 
-public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+public enum NavMeshPathStatus { PathComplete, PathInvalid }
 
 public sealed class NavMeshPath {
 	public NavMeshPathStatus status = NavMeshPathStatus.PathComplete;
@@ -174,16 +190,24 @@ public struct NavMeshHit {
 	public Vector3 position;
 }
 
+// The walkable surface is the top of the solid colliders (triggers are not walked on).
 public sealed class NavMesh {
+	// The surface under the point: where a ray straight down from it first meets a solid collider within maxDistance;
+	// false where none does (hit then holds the point itself).
 	public static bool SamplePosition (Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int allowedMask) {
-		hit = new NavMeshHit { position = sourcePosition };
-		return true;
+		Vector3 p;
+		bool found = Physics.Down(sourcePosition, maxDistance, null, out p);
+		hit = new NavMeshHit { position = p };
+		return found;
 	}
 }
 
-// Walks straight toward its destination at its speed, stopping within stoppingDistance.
+// Walks over the surface straight toward its destination's place on the plane, at its speed, stopping within stoppingDistance.
+// Each step keeps its height above the surface under it; it steps up at most half a metre, and not where no surface is.
 public sealed class NavMeshAgent : Behaviour {
-	public float speed = 3.5f, stoppingDistance;
+	const float climb = 0.5f;
+	public float speed = 3.5f;
+	internal float stoppingDistance;
 	public Vector3 velocity;
 	Vector3 dest;
 	bool has, stopped;
@@ -203,15 +227,17 @@ public sealed class NavMeshAgent : Behaviour {
 	internal void Walk (float dt) {
 		velocity = Vector3.zero;
 		if (!has || stopped) return;
-		Vector3 d = dest - transform.position;
+		Vector3 at = transform.position, d = dest - at, under, ahead;
+		d.y = 0f;
 		float left = d.magnitude - stoppingDistance;
 		if (left <= 1e-4f) return;
-		Vector3 dir = d / d.magnitude;
-		float step = Mathf.Min(speed * dt, left);
-		velocity = dir * (step / dt);
-		transform.position += dir * step;
-		Vector3 flat = new Vector3(dir.x, 0f, dir.z);
-		if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+		Vector3 dir = d / d.magnitude, to = at + dir * Mathf.Min(speed * dt, left);
+		if (!Physics.Down(at + Vector3.up * climb, Mathf.Infinity, gameObject, out under)) return;
+		if (!Physics.Down(new Vector3(to.x, under.y + climb, to.z), Mathf.Infinity, gameObject, out ahead)) return;
+		to.y += ahead.y - under.y;
+		velocity = (to - at) / dt;
+		transform.position = to;
+		transform.rotation = Quaternion.LookRotation(dir);
 	}
 }
 }
