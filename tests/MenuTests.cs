@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json.Linq;
+using Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -255,6 +257,23 @@ public class MenuTests {
 		p.scared = 0.25f;
 		Play.Do("frames 1");
 		Assert.InRange(HM_ingameCamPostFXControl.instance.heartBeatSFX.volume, 0.23f, 0.27f);
+	}
+
+	[Fact] // a save file edited to unlock ep_02 loads, and ep_02 stays locked: purchases are not part of a save
+	public void AnEditedSaveLeavesTheEpisodesLocked () {
+		SaveAs("save");
+		string file = Path.Combine(Application.persistentDataPath, "saves", "save.sav");
+		saveStateRecord record = UnitySerializer.JSONDeserialize<saveStateRecord>(File.ReadAllText(file));
+		JObject state = JObject.Parse(record.data);
+		state["HM_DLCManager"]["c"]["HM_DLCManager"] = JObject.Parse("{\"isEp02Available\": true}");
+		record.data = state.ToString();
+		File.WriteAllText(file, UnitySerializer.JSONSerialize(record));
+		QuitToMainMenu();
+		Play.Do("click btn_loadGame", "click state1", "click btn_loadYes");
+		Play.RunUntil(() => !HM_saveGameManager.instance.isLoading, 2f);
+		QuitToMainMenu();
+		Play.Do("click btn_newGame", "click arrow_next", "click btn_play");
+		Assert.Equal(5, menu.currMenu);
 	}
 
 	[Theory] // job 7: Pause shows panel 0 with cursor and overlay, resume selected; Pause again or Return on resume resumes
