@@ -14,11 +14,14 @@ public static class Level {
 	public static void Build () {
 		RenderSettings.skybox = new Material();
 		root = B.Obj("ROOT", null).transform;
+		// Before the objects whose HM_material looks it up at Start.
+		B.Obj("materialManager", null).AddComponent<HM_materialManager>().materials = new materialDefinition[] { Surface("wood"), Surface("metal"), Surface("earth") };
 		Material rim = new Material();
 		rim.SetColor("_RimColor", Color.black);
 		GameObject ground = B.Obj("Ground", root, 0f, -0.5f, 0f);
 		B.Box(ground, 400f, 1f, 400f, false);
 		ground.AddComponent<MeshRenderer>().sharedMaterial = rim;
+		ground.AddComponent<HM_material>().materialName = "earth";
 
 		Weather();
 		Stalker();
@@ -104,9 +107,12 @@ public static class Level {
 		ai.catchSFX = B.Sound("catch", 2f);
 		slendy.AddComponent<HM_fearToSlenderAgro>();
 
-		GameObject kill = B.Obj("killTrigger", slendy.transform, 0f, 1f, 0f);
+		// His body, feet to head: it leans with him when he looks at the player.
+		GameObject kill = B.Obj("killTrigger", slendy.transform, 0f, 1.1f, 0f);
 		kill.layer = stalkerLayer;
-		kill.AddComponent<SphereCollider>().isTrigger = true;
+		SphereCollider reach = kill.AddComponent<SphereCollider>();
+		reach.isTrigger = true;
+		reach.radius = 1.1f;
 		kill.AddComponent<HM_slendyAI_killHelper>().SAI = ai;
 
 		B.Obj("trickPoint", null, 0f, 0f, -40f);
@@ -182,7 +188,7 @@ public static class Level {
 		show.terminal = master;
 	}
 
-	// Scripted events: one of each trigger kind, and an OnCall list for each action (send EVENT callMe KEY).
+	// Scripted events: one of each trigger kind, and an OnCall list for each action but SaveGame (send EVENT callMe KEY).
 	static void Events () {
 		AudioClip siren = B.Sound("siren", 4f);
 		AudioClip whisper = B.Sound("whisper", 2f);
@@ -197,7 +203,12 @@ public static class Level {
 
 		// The main menu leaves the screen black: the level fades in.
 		On(B.Obj("event_fadeIn", null), actionCondition.OnStart, "", Fade(new Color(0f, 0f, 0f, 0f), 1f));
-		On(B.Obj("event_onStart", null), actionCondition.OnStart, "", Act(actionType.AddWeapon, 3, 0), Show(actionType.ShowIndication, "Find a way out.", "", 3f), Wait(2f), Act(actionType.SwitchAdd, 1, 1));
+		// Once: a load runs the OnStart lists' start check again, and switch 1 says the list has run.
+		actionInterface onStart = On(B.Obj("event_onStart", null), actionCondition.OnStart, "", Act(actionType.AddWeapon, 3, 0), Show(actionType.ShowIndication, "Find a way out.", "", 3f), Wait(2f), Act(actionType.SwitchAdd, 1, 1));
+		onStart.checkSwitch = true;
+		onStart.checkSwitchType = switchTestType.SwitchEqual;
+		onStart.switchIDToTrack = 1;
+		onStart.switchValue = 0;
 		On(Area("event_trigger", 0f, -10f), actionCondition.TriggerEnter, "", Dialog("Something moved in the dark."), Sound(actionType.PlaySound, whisper, 1f, false));
 		On(Area("event_leave", 0f, -20f), actionCondition.TriggerExit, "", Show(actionType.ShowHint, "to run", "Sprint", 2f));
 		On(B.Obj("event_switch", null), actionCondition.SwitchEqual, "", Dialog("The power is back."), Light(true)).switchIDToTrack = 2;
@@ -215,6 +226,10 @@ public static class Level {
 		GameObject radio = Area("radio", -20f, 10f);
 		Focus(radio, 0f, 0.5f, 0.5f, 0.5f);
 		On(radio, actionCondition.OnUse, "", Dialog("Only static."));
+		// The save point: Action on it, from inside its trigger, opens the save list.
+		GameObject savePoint = Area("savePoint", -15f, 10f);
+		Focus(savePoint, 0f, 0.5f, 0.5f, 0.5f);
+		On(savePoint, actionCondition.OnUse, "", Act(actionType.SaveGame, 0, 0));
 		Pickup("pickup_battery", -20f, Act(actionType.AddItem, 8, 0));
 		Pickup("pickup_key", -25f, Act(actionType.AddItem, 5, 0));
 		Pickup("pickup_gun", -30f, Act(actionType.AddWeapon, 2, 0));
@@ -260,7 +275,6 @@ public static class Level {
 		On(B.Obj("event_ambient", null), actionCondition.OnCall, "ambient", Act(actionType.ExpandAmbient, 0, 0));
 		On(B.Obj("event_pausePlayer", null), actionCondition.OnCall, "pausePlayer", Act(actionType.PausePlayer, 0, 0), Wait(2f), Act(actionType.UnpausePlayer, 0, 0));
 		On(B.Obj("event_fade", null), actionCondition.OnCall, "fade", Fade(Color.black, 1f), Dialog("Darkness."), Fade(new Color(0f, 0f, 0f, 0f), 1f));
-		On(B.Obj("event_save", null), actionCondition.OnCall, "save", Act(actionType.SaveGame, 0, 0));
 		On(B.Obj("event_doors", null), actionCondition.OnCall, "doors", Doors(GameObject.Find("door_manual"), doorType.Automatic_open));
 		On(B.Obj("event_finish", null), actionCondition.OnCall, "finish", Act(actionType.FinishEpisode, 0, 0));
 		On(B.Obj("event_achievement", null), actionCondition.OnCall, "achievement", Act(actionType.UnlockAchivement, 7, 0));
@@ -398,9 +412,6 @@ public static class Level {
 		B.Obj("lookTransform", desk.transform, 0f, 0.2f, -0.5f);
 		desk.AddComponent<HM_usableItem>();
 
-		GameObject materials = B.Obj("materialManager", null);
-		HM_materialManager manager = materials.AddComponent<HM_materialManager>();
-		manager.materials = new materialDefinition[] { Surface("wood"), Surface("metal") };
 		HM_decalManager decals = B.Obj("decalManager", null).AddComponent<HM_decalManager>();
 		decals.maxDecals = 3;
 		decals.decalMesh = new Mesh();
@@ -481,7 +492,8 @@ public static class Level {
 		m._name = name;
 		m._decalTexture = new Texture2D(4, 4);
 		m._decalTexture.name = "decal_" + name;
-		m._decalSound = m._footstepSound = m._fallSound = B.Sound("hit_" + name, 0.5f);
+		m._decalSound = m._fallSound = B.Sound("hit_" + name, 0.5f);
+		m._footstepSound = B.Sound("step_" + name, 0.3f);
 		GameObject impact = B.Obj("impact_" + name, null, 0f, -100f, 0f);
 		impact.AddComponent<ParticleSystem>();
 		m._impactParticle = impact;

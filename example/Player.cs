@@ -133,10 +133,9 @@ public static class Player {
 		for (int i = 0; i < panels.Length; i++)
 			p[i] = B.Panel(menu.panelSockets, menuRoot.transform, panels[i], i);
 
+		// The save list (3) opens only through the SaveGame action: the level's save point.
 		UIButtonKeys resume = B.Button("resume", p[0], 0f, root, "resumeGame");
-		// save opens the save list (3) and refreshes it, staying paused (revealSaveGameMenu, the SaveGame action's call, toggles the pause).
-		UIButtonKeys save = B.Message(B.Button("save", p[0], -50f, root, "overwriteNo"), root, "generateSaveStateButtons");
-		B.Link(resume, save, B.Button("quit", p[0], -100f, root, "askForQuit"));
+		B.Link(resume, B.Button("quit", p[0], -50f, root, "askForQuit"));
 		B.Link(B.Button("quitYes", p[1], 0f, root, "quitYes"), B.Button("quitNo", p[1], -50f, root, "quitNo"));
 		B.Link(B.Button("overwriteYes", p[2], 0f, root, "overwriteYes"), B.Button("overwriteNo", p[2], -50f, root, "overwriteNo"));
 		menu.selectOnStart = resume;

@@ -24,8 +24,14 @@ public static class Scenes {
 		Engine.RegisterScene("01_haunt", Level.Build);
 	}
 
-	// The first scene: the managers and the preloader, which opens the main menu after a second.
+	// The first scene: the managers that live for the whole run, those 00_reset destroys, and the preloader, which opens the main menu after a second.
 	static void Preloader () {
+		Build.Obj("HM_settings", null).AddComponent<HM_settings>();
+		Build.Obj("HM_saveGameManager", null).AddComponent<HM_saveGameManager>();
+		Build.Obj("HM_communityManager", null).AddComponent<HM_communityManager>();
+		GameObject dlc = Build.Obj("HM_DLCManager", null);
+		dlc.AddComponent<HM_DLCManager>();
+		dlc.AddComponent<simpleDontDestroy>();
 		Managers();
 		Build.Obj("preloader", null).AddComponent<preloader>();
 	}
@@ -36,29 +42,13 @@ public static class Scenes {
 		Build.Obj("gameInit", null).AddComponent<TMP_initGame>();
 	}
 
-	// The managers kept across scenes; one still alive is not built again.
+	// The managers TMP_gameReset destroys: sound, fader, item data with the switches, input and HUD.
 	static void Managers () {
-		if (HM_settings.instance == null)
-			Build.Obj("HM_settings", null).AddComponent<HM_settings>();
-		if (HM_saveGameManager.instance == null)
-			Build.Obj("HM_saveGameManager", null).AddComponent<HM_saveGameManager>();
-		if (HM_communityManager.instance == null)
-			Build.Obj("HM_communityManager", null).AddComponent<HM_communityManager>();
-		if (HM_DLCManager.instance == null) {
-			GameObject dlc = Build.Obj("HM_DLCManager", null);
-			dlc.AddComponent<HM_DLCManager>();
-			dlc.AddComponent<simpleDontDestroy>();
-		}
-		if (soundPlayer.instance == null)
-			Build.Obj("soundPlayer", null).AddComponent<soundPlayer>();
-		if (HM_screenFader.instance == null)
-			Build.Obj("HM_screenFader", null).AddComponent<HM_screenFader>();
-		if (HM_DATA.instance == null)
-			Data();
-		if (InputManager.instance == null)
-			Inputs();
-		if (HM_3DHUD.instance == null)
-			Hud();
+		Build.Obj("soundPlayer", null).AddComponent<soundPlayer>();
+		Build.Obj("HM_screenFader", null).AddComponent<HM_screenFader>();
+		Data();
+		Inputs();
+		Hud();
 	}
 
 	// Item data and the switches: each id is the item's index. Weapon 0 is the empty hands, 2 the gun, 3 the flashlight; item 8 the battery.
@@ -161,7 +151,8 @@ public static class Scenes {
 			Axis("moveX", axisType._ControllerLeftJoystickX, false, 0.2f),
 			Axis("moveY", axisType._ControllerLeftJoystickY, false, 0.2f)
 		};
-		// TOUCH: Action on a button at the bottom right, move on a virtual joystick at the bottom left (a component of this object: InputManager rebuilds its children).
+		// TOUCH: Action on a button at the bottom right, move on a virtual joystick at the bottom left (a component of this object: InputManager rebuilds its children),
+		// look by tilting the device.
 		inputPreset touch = new inputPreset();
 		touch.presetName = "TOUCH";
 		inputDefinition action = Button("Action", buttonType._Touch, buttonFrequency._OnDown);
@@ -170,7 +161,8 @@ public static class Scenes {
 		action.touchTexture = Resources.Load("fInput_gui/touch_action") as Texture2D;
 		action.touchTextureActive = Resources.Load("fInput_gui/touch_action_active") as Texture2D;
 		fI_VirtualJoystick stick = go.AddComponent<fI_VirtualJoystick>();
-		touch._savedInputs = new List<inputDefinition> { action, Stick("moveX", axisType._VirtualJoystickX, stick), Stick("moveY", axisType._VirtualJoystickY, stick) };
+		touch._savedInputs = new List<inputDefinition> { action, Stick("moveX", axisType._VirtualJoystickX, stick), Stick("moveY", axisType._VirtualJoystickY, stick),
+			Axis("lookX", axisType._GyroscopeX, false, 0f), Axis("lookY", axisType._GyroscopeY, false, 0f) };
 		im._presets = new List<inputPreset> { pc, xbox, touch };
 		im.iconKey_e = "fInput_gui/key_e";
 		im.iconKey_ESC = "fInput_gui/key_esc";
@@ -310,18 +302,14 @@ public static class Scenes {
 		menu.selectIfCancel = newGame;
 		UICamera.selectedObject = newGame.gameObject;
 
-		// 1: options, with the resolution list (its choice becomes _gameSettings.currentResolutonID, which btn_applyRes applies)
+		// 1: options, with the resolution list, HM_settings' resolutions in order (its choice becomes _gameSettings.currentResolutonID, which btn_applyRes applies)
 		Transform options = Build.Panel(menu.panelSockets, root, "panel_options", 1);
 		UIPopupList popup = Build.Obj("resolutionList", options).AddComponent<UIPopupList>();
 		popup.textLabel = Build.Obj("label", popup.transform).AddComponent<UILabel>();
 		popup.gameObject.AddComponent<UIPopup_Resolution>();
 		popup.eventReceiver = popup.gameObject;
 		popup.functionName = "OnResolutionChosen";
-		if (HM_settings.instance != null) {
-			foreach (resolutionSetting r in HM_settings.instance.resolutions)
-				popup.items.Add(r.screenWidth + "x" + r.screenHeight);
-			popup.setSelection(HM_settings.instance._gameSettings.currentResolutonID);
-		}
+		popup.items = new List<string> { "1280x720", "1366x768", "1600x900", "1920x1080" };
 		menu.resPopupList = popup;
 		Build.Link(Build.Button("btn_applyRes", options, -50f, m, "setResolution"), Build.Button("btn_storeSettings", options, -100f), SetMenu("btn_optionsBack", options, -150f, -1));
 		options.Find("btn_storeSettings").gameObject.AddComponent<UIButton_StoreSettings>();

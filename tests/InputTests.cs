@@ -142,18 +142,6 @@ public class InputTests {
 		Assert.Equal(flipped ? -value : value, d._value, 4);
 	}
 
-	// The tilt the host feeds (Input.acceleration) drives the gyroscope axes.
-	[Fact]
-	public void TiltDrivesTheGyroscopeAxes () {
-		inputDefinition x = Scenes.Def("x", inputType._Axis), z = Scenes.Def("z", inputType._Axis);
-		x._axisType = axisType._GyroscopeX;
-		z._axisType = axisType._GyroscopeZ;
-		Play.Start();
-		With(x, z);
-		Play.Do("tilt 0.5 0 -0.25", "frames 1");
-		Assert.Equal(new float[] { 0.5f, -0.25f }, new float[] { V("x"), V("z") });
-	}
-
 	// A touch button over its screen region: on down when a finger begins in it; held while that finger stays down, even off the region; its fI_TouchButton. A virtual joystick: the touch's offset from its centre.
 	[Fact]
 	public void TouchButtonsAndVirtualJoystick () {
@@ -191,7 +179,8 @@ public class InputTests {
 		Assert.Equal(0f, V("joyX"));
 	}
 
-	// The TOUCH preset: a touch on its button (bottom right) is Action; a drag up from the joystick's centre (bottom left) walks the player forward.
+	// The TOUCH preset: a touch on its button (bottom right) is Action; a drag up from the joystick's centre (bottom left) walks the player forward;
+	// the tilt the host feeds (Input.acceleration) turns the view.
 	[Fact]
 	public void TouchPresetActsAndWalks () {
 		Play.NewGame();
@@ -201,6 +190,10 @@ public class InputTests {
 		Play.Do("touch 1 256 180 Began", "frames 1", "touch 1 256 288 Moved", "seconds 1");
 		Assert.Equal(1f, V("moveY"), 2);
 		Assert.True(HM_playerManager.instance.transform.position.z > 1f);
+		Vector3 look = Camera.main.transform.eulerAngles;
+		Play.Do("tilt 0.5 -0.5 0", "frames 10");
+		Assert.Equal(new float[] { 0.5f, -0.5f }, new float[] { V("lookX"), V("lookY") });
+		Assert.True(Vector3.Angle(Camera.main.transform.forward, Quaternion.Euler(look) * Vector3.forward) > 1f);
 	}
 
 	// An unknown default preset or a missing runtime one keeps the bindings and logs; a remap by UpdateRuntimeInput is live once saved and loaded back through PlayerPrefs.

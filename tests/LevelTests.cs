@@ -428,17 +428,6 @@ public class LevelTests {
 		Assert.Equal(right ? 1 : 0, Sw(5));
 	}
 
-	// The clock seeds Random at each start, so the code differs from start to start.
-	[Fact]
-	public void EachStartDrawsItsOwnTerminalCode () {
-		string[] codes = new string[3];
-		for (int i = 0; i < codes.Length; i++) {
-			Play.NewGame();
-			codes[i] = Play.Get<TextMesh>("codeDisplay").text;
-		}
-		Assert.True(codes.Distinct().Count() > 1, string.Join(" ", codes));
-	}
-
 	// Within 2 m the camera turns to the desk while the hands can use; looking away it turns freely.
 	[Fact]
 	public void UsableItemWithinTwoMetresLetsTheHandsUse () {

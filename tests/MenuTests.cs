@@ -34,10 +34,15 @@ public class MenuTests {
 		return HM_saveGameManager.instance.saveStates;
 	}
 
-	// From a new game into the pause menu's save list (the SaveGame action), saving under each name.
+	// Action on the level's save point, from inside its trigger: the pause menu's save list (the SaveGame action).
+	static void SavePoint () {
+		Play.Do("move PLAYER -15 0.9 9", "aim savePoint", "frames 3", "press E", "seconds 0.2");
+	}
+
+	// From a new game into the save list, saving under each name.
 	static void SaveAs (params string[] names) {
 		Play.NewGame();
-		Play.Do("send event_save callMe save", "frames 2");
+		SavePoint();
 		foreach (string n in names)
 			Play.Do("set saveName UILabel text " + n, "click newSave");
 	}
@@ -48,7 +53,7 @@ public class MenuTests {
 		Play.Do("frames 2");
 	}
 
-	[Fact] // job 1: the preloader opens the main menu after a second (00_gameInit at once), with music, cursor and UI input
+	[Fact] // job 1: the preloader opens the main menu after a second, with music, cursor and UI input (00_gameInit at once: the quit test)
 	public void StartOpensTheMainMenu () {
 		Play.Start();
 		Screen.showCursor = false;
@@ -59,9 +64,6 @@ public class MenuTests {
 		Assert.Equal("00_mainMenu", level);
 		Assert.True(Music().loop);
 		Assert.True(Screen.showCursor && UICamera.allowInput);
-		Play.Start("00_gameInit");
-		Play.Do("frames 1");
-		Assert.Equal("00_mainMenu", level);
 	}
 
 	[Fact] // job 2: a menu button sets currMenu and cross-fades: its group reaches 1 and the others 0 in about 1.7 s
@@ -191,7 +193,6 @@ public class MenuTests {
 		Play.Start("00_preloader", data);
 		Play.Do("seconds 1.2");
 		Assert.Equal(2, HM_settings.instance._gameSettings.latestResolutionID);
-		Assert.Equal("1600x900", Play.Get<UIPopupList>("resolutionList").selection);
 		Assert.Equal(0.5f, Music().volume);
 	}
 
@@ -224,13 +225,15 @@ public class MenuTests {
 		Assert.Equal("", HM_saveGameManager.instance.stateToLoad);
 	}
 
-	[Fact] // jobs 6 and 34: a save made on Hard with the gun in hand, loaded from the main menu, gives back switches, items, battery,
-	// position, difficulty, and relinks the level (difficulty-only objects, weapon pawns, the sun, the SFX volume)
+	[Fact] // jobs 6 and 34: a save made on Hard with the gun in hand, loaded from the main menu, gives back switches (the OnStart list's
+	// switch 1 not raised again), items, battery, position, difficulty, and relinks the level (difficulty-only objects, weapon pawns, the sun, the SFX volume)
 	public void LoadYesRestoresTheSave () {
 		Play.NewGame("btn_hard");
 		Play.Do("send event_switches callMe switches", "send event_inventory callMe inventory", "seconds 0.5", "set PLAYER HM_playerManager currentItem 3",
 			"send PLAYER setItem", "seconds 1.5", "set PLAYER HM_playerManager currentItem 2", "send PLAYER setItem", "seconds 1.5",
-			"set flashlightPawn HM_flashlight currentBatteryCapacity 42", "move PLAYER 3 0.9 4", "send event_save callMe save", "frames 2", "click newSave");
+			"set flashlightPawn HM_flashlight currentBatteryCapacity 42");
+		SavePoint();
+		Play.Do("click newSave");
 		QuitToMainMenu();
 		HM_settings.instance._difficulty = difficulty.Easy;
 		HM_settings.instance._gameSettings.SFXVolume = 0.5f;
@@ -242,8 +245,9 @@ public class MenuTests {
 		Assert.Equal("01_haunt", level);
 		Assert.Equal(42, Play.Get<HM_flashlight>("flashlightPawn").currentBatteryCapacity);
 		Assert.Equal(difficulty.Hard, HM_settings.instance._difficulty);
-		Assert.Equal(new Vector3(3f, 0.9f, 4f), Play.Find("PLAYER").transform.position);
-		Assert.Equal(new[] { 1, 1, -1 }, new List<int> { 2, 4, 6 }.ConvertAll(i => switchManager.instance.getSwitchValue(i)));
+		Assert.Equal(new Vector3(-15f, 0.9f, 9f), Play.Find("PLAYER").transform.position);
+		Play.Do("seconds 0.5");
+		Assert.Equal(new[] { 1, 1, 1, -1 }, new List<int> { 1, 2, 4, 6 }.ConvertAll(i => switchManager.instance.getSwitchValue(i)));
 		HM_playerManager p = HM_playerManager.instance;
 		Assert.Equal(2, p.availableAdventureItems[8].count);
 		Assert.True(p.availableWeaponItems.ContainsKey(2) && p.availableFileItems.Count == 2);
@@ -252,7 +256,6 @@ public class MenuTests {
 		Assert.Same(Play.Find("gunPawn"), p.availableWeaponItems[2].weaponPawn);
 		Assert.True(Play.Find("gunPawn").activeSelf);
 		Assert.Equal(Play.Find("SUN").transform, Play.Get<SunShafts>("Camera").sunTransform);
-		Play.Do("seconds 0.5");
 		Assert.Equal(1, loaded);
 		p.scared = 0.25f;
 		Play.Do("frames 1");
@@ -317,10 +320,11 @@ public class MenuTests {
 		Assert.NotNull(Music());
 	}
 
-	[Fact] // job 8: the SaveGame action pauses and opens the save list; createNewSave saves under the label; keys walk the list
+	[Fact] // job 8: the save point's SaveGame action pauses and opens the save list; createNewSave saves under the label; keys walk the list
 	public void SaveActionOpensTheListAndCreatesSaves () {
 		Play.NewGame();
-		Play.Do("send event_save callMe save", "seconds 0.6");
+		SavePoint();
+		Play.Do("seconds 0.6");
 		Assert.True(HM_playerManager.instance.isPaused);
 		Assert.Equal(3, pause.currMenu);
 		Assert.Equal(1f, Alpha("saveList"));

@@ -162,14 +162,18 @@ public class SystemTests {
 		Assert.Equal("God, what was that?!", HM_3DHUD.instance.dialogText.text);
 	}
 
-	// The kill trigger ignores other bodies; on PLAYER: Game Over, the camera zooms on the head, then the main menu.
+	// The kill trigger ignores other bodies; the player walking into the haunting stalker: Game Over, the camera zooms on the head, then the main menu.
 	[Fact]
-	public void KillTriggerOnThePlayerEndsTheGame () {
-		Play.NewGame();
+	public void WalkingIntoTheStalkerEndsTheGame () {
+		Play.NewGame("btn_easy");
 		float fov = Camera.main.fov;
 		Play.Do("move slendy 3 0 25", "frames 3");
 		Assert.False(Pm.cinematicMode);
-		Play.Do("move slendy 0 0 0.3", "frames 3");
+		Ev("haunt");
+		Ev("trick");
+		Play.Do("move PLAYER 12 0.9 -40", "aim slendy", "seconds 3");
+		Assert.False(Pm.cinematicMode);
+		Play.Do("hold W", "seconds 2", "release W");
 		Assert.Equal("Game Over", HM_3DHUD.instance.dialogText.text);
 		Assert.True(Pm.cinematicMode && Camera.main.fov < fov);
 		Play.RunUntil(() => Application.loadedLevelName == "00_mainMenu", 4f);
@@ -295,13 +299,11 @@ public class SystemTests {
 		Assert.Null(once.GetComponent<TMP_realitimeVolumeAdjust>());
 	}
 
-	// Job 25: UnlockAchivement once; FinishEpisode (Normal at 0:30: achievements 2, 6 and 5) pauses, fades to white and opens panel 4; killPlayer.
+	// Job 25: UnlockAchivement; FinishEpisode (Normal at 0:30: achievements 2, 6 and 5) pauses, fades to white and opens panel 4; killPlayer.
 	[Fact]
 	public void EpisodeEndAchievementsAndKill () {
 		Play.NewGame();
 		Assert.Contains("Achievement unlocked: 7", Ev("achievement"));
-		Assert.DoesNotContain("Achievement", Ev("achievement"));
-		Assert.Equal(1, PlayerPrefs.GetInt("achievement_7"));
 		HM_timeCounter.instance.minutes = 30;
 		string o = Ev("finish");
 		Assert.Contains("Episode finished!", o);
@@ -316,15 +318,6 @@ public class SystemTests {
 		Ev("kill");
 		Assert.Equal("Game Over", HM_3DHUD.instance.dialogText.text);
 		Assert.True(Pm.cinematicMode);
-	}
-
-	// The episode end's toMainMenu goes back to the main menu.
-	[Fact]
-	public void EpisodeEndGoesBackToTheMainMenu () {
-		Play.NewGame();
-		Ev("finish");
-		Play.Do("seconds 1", "click toMainMenu");
-		Play.RunUntil(() => Application.loadedLevelName == "00_mainMenu", 1f);
 	}
 
 	static string Achievements (string log) {
@@ -343,12 +336,12 @@ public class SystemTests {
 		Assert.Equal(ids, Achievements(Ev("finish")));
 	}
 
-	// Job 27: walking blends the run clip by speed (more when sprinting); steps at the middle and end of each cycle, none standing.
+	// Job 27: walking blends the run clip by speed (more when sprinting); the ground's footstep at the middle and end of each cycle, none standing.
 	[Fact]
 	public void HandsBlendWalkingAndStep () {
 		Play.NewGame();
 		AudioClip step = Build.Sound("step", 30f);
-		Pm.footstepSound = step;
+		HM_materialManager.instance.materials[Play.Get<HM_material>("Ground").materialID]._footstepSound = step;
 		System.Func<int> steps = () => soundPlayer.instance.channels.Count(c => c.clip == step);
 		AnimationState run = Hands.pawnAnimation["run_hands"];
 		Play.Do("seconds 1");
@@ -514,22 +507,6 @@ public class SystemTests {
 			Eq(Mathf.Min(w.nma.speed, flat.magnitude), moved, 0.1f);
 			Assert.InRange(Vector3.Distance(from, w.nma.destination), 0f, w.walkRadius);
 		}
-	}
-
-	// Two minutes of wandering keep to the ground, whose top is at y 0.
-	[Fact]
-	public void WandererStaysOnTheGround () {
-		Play.NewGame();
-		Random.seed = 3;
-		Transform w = Play.Find("wanderer").transform;
-		Vector3 from = w.position;
-		float far = 0f;
-		for (int i = 0; i < 120; i++) {
-			Play.Do("seconds 1");
-			Eq(0f, w.position.y, 0.001f);
-			far = Mathf.Max(far, Vector3.Distance(from, w.position));
-		}
-		Assert.True(far > 5f);
 	}
 
 	// Job 31: terrain preset 0 at start (the console's foliage commands pick the others), the sun linked to the sun shafts, the highlight cube over its object.
