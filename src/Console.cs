@@ -200,7 +200,7 @@ public class Console : MonoBehaviour
 	    // With no object named "Terrain" the command only logs; the object is expected to carry a
 	    // Terrain component.
 	    if(Terrain != null){
-		UnityEngine.Terrain terrain = Terrain.GetComponent<UnityEngine.Terrain> ();
+		Terrain terrain = Terrain.GetComponent<Terrain> ();
 		terrain.treeDistance = 0;    // The distance at which trees stop rendering (meters).
 		terrain.detailObjectDistance = 0;    // Distance at which details such as grass stop being drawn.  Larger values can affect performance.
 	    }
@@ -208,7 +208,7 @@ public class Console : MonoBehaviour
 	    Debug.Log ("Turning on foliage.");
 	    GameObject Terrain = GameObject.Find("Terrain");
 	    if(Terrain != null){
-		UnityEngine.Terrain terrain = Terrain.GetComponent<UnityEngine.Terrain> ();
+		Terrain terrain = Terrain.GetComponent<Terrain> ();
 		terrain.treeDistance = 200;    // The distance at which trees stop rendering (meters).
 		terrain.detailObjectDistance = 44;    // Distance at which details such as grass stop being drawn.  Larger values can affect performance.
 	    }

@@ -26,7 +26,7 @@ public class HM_resolutionAcceptMenu : MonoBehaviour {
 	/// Leaving the menu with a resolution not yet accepted restores the saved one.
 	/// </summary>
 	void OnDestroy () {
-		if (!shouldRestore || HM_settings.instance == null)
+		if (!shouldRestore)
 			return;
 
 		gameSettings s = HM_settings.instance._gameSettings;
