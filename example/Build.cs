@@ -30,6 +30,14 @@ public static class Build {
 		return clip;
 	}
 
+	// A main camera's view: the renderers' visibility and the mouse-over ray read it, and the stalker's kill zooms its field of view.
+	public static Camera View (Camera cam) {
+		cam.fieldOfView = 60f;
+		cam.nearClipPlane = 0.3f;
+		cam.farClipPlane = 1000f;
+		return cam;
+	}
+
 	public static AudioClip Sound (string name, float length) {
 		AudioClip clip = new AudioClip();
 		clip.name = name;
@@ -86,6 +94,7 @@ public static class Build {
 	public static UIButtonKeys SaveList (string name, Transform parent, out UIGrid grid) {
 		GameObject go = Obj(name, parent);
 		grid = go.AddComponent<UIGrid>();
+		grid.cellHeight = 60f;
 		go.AddComponent<UICenterOnChild>();
 		UIButtonKeys first = Button("state1", go.transform, 0f);
 		first.gameObject.AddComponent<UIButton_SaveState>();

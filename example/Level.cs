@@ -106,7 +106,9 @@ public static class Level {
 
 		GameObject kill = B.Obj("killTrigger", slendy.transform, 0f, 1f, 0f);
 		kill.layer = stalkerLayer;
-		kill.AddComponent<SphereCollider>().isTrigger = true;
+		SphereCollider killSphere = kill.AddComponent<SphereCollider>();
+		killSphere.isTrigger = true;
+		killSphere.radius = 0.5f;
 		kill.AddComponent<HM_slendyAI_killHelper>().SAI = ai;
 
 		B.Obj("trickPoint", null, 0f, 0f, -40f);

@@ -30,7 +30,7 @@ public static class Player {
 
 		GameObject cam = B.Obj("Camera", player.transform, 0f, 0.7f, 0f);
 		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		B.View(cam.AddComponent<Camera>());
 		cam.AddComponent<HM_MouseLook>()._camPos = camPos;
 		AudioSource heart = cam.AddComponent<AudioSource>();
 		heart.clip = B.Sound("heartbeat", 1f);

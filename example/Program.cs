@@ -331,7 +331,8 @@ public static class Host {
 		return new Vector3(float.Parse(c[0], inv), float.Parse(c[1], inv), float.Parse(c[2], inv));
 	}
 
-	// A value as Unity prints it; engine objects by name, lists and dictionaries as their items, the game's data classes as their fields.
+	// A value as show prints it; engine objects by name, engine values by their own ToString, lists and dictionaries as their items,
+	// the game's data classes (and engine values with no ToString of their own, as Bounds) as their fields.
 	static string Text (object v, int depth) {
 		if (v is UnityEngine.Object) {
 			UnityEngine.Object o = (UnityEngine.Object)v;
@@ -355,7 +356,7 @@ public static class Host {
 			return "[" + string.Join(", ", parts) + "]";
 		}
 		Type t = v.GetType();
-		if (t.IsPrimitive || t.IsEnum || t.Namespace == "UnityEngine" || depth > 2 || v is Delegate)
+		if (t.IsPrimitive || t.IsEnum || t.Namespace == "UnityEngine" && t.GetMethod("ToString", Type.EmptyTypes).DeclaringType == t || depth > 2 || v is Delegate)
 			return Convert.ToString(v, inv);
 		foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			parts.Add(f.Name + ": " + Text(f.GetValue(v), depth + 1));

@@ -291,7 +291,7 @@ public static class Scenes {
 	static void MainMenu () {
 		GameObject cam = Build.Obj("Main Camera", null, 0f, 1f, -10f);
 		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		Build.View(cam.AddComponent<Camera>());
 
 		Transform root = Build.Obj("MenuRoot", null).transform;
 		GameObject uiCam = Build.Obj("UICamera", root);

@@ -2,8 +2,8 @@
 using UnityEngine;
 
 public class Vignetting : MonoBehaviour {
-	public float intensity = 0.375f;
-	public float blur = 0.1f;
+	public float intensity;
+	public float blur;
 }
 
 public class Shake : MonoBehaviour {

@@ -13,7 +13,7 @@ public class UILabel : MonoBehaviour {
 
 // Lays its active children out in a column, one cellHeight apart, in child order.
 public class UIGrid : MonoBehaviour {
-	public float cellHeight = 200f;
+	public float cellHeight;
 
 	void Start () {
 		Reposition();

@@ -15,16 +15,11 @@ public class DoNotSerializeAttribute : Attribute {}
 
 public static class RadicalRoutineExtensions {
 
-	// Runs the routine on a behaviour of that object (a plain runner is added when it has none).
+	// Runs the routine on the object's first behaviour.
 	public static Coroutine StartExtendedCoroutine (this GameObject go, IEnumerator routine) {
-		MonoBehaviour host = go.GetComponent<MonoBehaviour>();
-		if (host == null)
-			host = go.AddComponent<RadicalRoutineRunner>();
-		return host.StartCoroutine(routine);
+		return go.GetComponent<MonoBehaviour>().StartCoroutine(routine);
 	}
 }
-
-public class RadicalRoutineRunner : MonoBehaviour {}
 
 namespace Serialization {
 

@@ -5,10 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-// Default: the Animation's own mode. Once and Clamp are one mode: the state stops at its end.
-public enum WrapMode { Default, Once, Clamp = Once, Loop, PingPong, ClampForever }
-public enum PlayMode { StopSameLayer, StopAll }
-public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+// Once: the state stops at its end; ClampForever: it stays on its last frame.
+public enum WrapMode { Once, Loop, ClampForever }
+public enum AudioRolloffMode { Logarithmic, Linear }
 
 public class AnimationClip : Object {
 	public float length;
@@ -47,7 +46,6 @@ public class AnimationState {
 public sealed class Animation : Behaviour, IEnumerable {
 	internal List<AnimationState> states = new List<AnimationState>();
 	public AnimationClip clip;
-	public WrapMode wrapMode;
 
 	public AnimationState this[string name] {
 		get { foreach (AnimationState s in states) if (s.name == name) return s; return null; }
@@ -65,19 +63,19 @@ public sealed class Animation : Behaviour, IEnumerable {
 	public bool isPlaying { get { foreach (AnimationState s in states) if (s.enabled) return true; return false; } }
 	public bool IsPlaying (string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
-	public bool Play (PlayMode mode = PlayMode.StopSameLayer) { return clip != null && Play(clip.name, mode); }
-	public bool Play (string animation, PlayMode mode = PlayMode.StopSameLayer) {
-		AnimationState s = Prepare(animation, mode, 0f);
+	public bool Play () { return clip != null && Play(clip.name); }
+	public bool Play (string animation) {
+		AnimationState s = Prepare(animation, 0f);
 		if (s == null) return false;
 		s.weight = 1f;
 		s.fading = false;
 		return true;
 	}
-	public void CrossFade (string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) {
+	public void CrossFade (string animation, float fadeLength = 0.3f) {
 		AnimationState s = this[animation];
 		if (s == null) return;
 		if (!s.enabled) s.weight = 0f;
-		Prepare(animation, mode, fadeLength);
+		Prepare(animation, fadeLength);
 		s.FadeTo(1f, fadeLength, false);
 	}
 	public void Blend (string animation, float targetWeight = 1f, float fadeLength = 0.3f) {
@@ -86,12 +84,12 @@ public sealed class Animation : Behaviour, IEnumerable {
 		if (!s.enabled) { s.enabled = true; s.weight = 0f; }
 		s.FadeTo(targetWeight, fadeLength, false);
 	}
-	// Enables the state (its time kept) and stops or fades out the others of its layer (or all).
-	AnimationState Prepare (string animation, PlayMode mode, float fade) {
+	// Enables the state (its time kept) and stops or fades out the others of its layer.
+	AnimationState Prepare (string animation, float fade) {
 		AnimationState s = this[animation];
 		if (s == null) { Debug.LogWarning("No animation state named '" + animation + "' on " + name + ", nothing played."); return null; }
 		foreach (AnimationState o in states)
-			if (o != s && o.enabled && (mode == PlayMode.StopAll || o.layer == s.layer)) {
+			if (o != s && o.enabled && o.layer == s.layer) {
 				if (fade > 0f) o.FadeTo(0f, fade, true);
 				else o.Stop();
 			}
@@ -108,11 +106,10 @@ public sealed class Animation : Behaviour, IEnumerable {
 			}
 			if (!s.enabled) continue;
 			s.time += dt * s.speed;
-			WrapMode m = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-			if (m == WrapMode.Loop || m == WrapMode.PingPong) continue;
+			if (s.wrapMode == WrapMode.Loop) continue;
 			bool end = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
 			if (!end) continue;
-			if (m == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0f, s.length);
+			if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0f, s.length);
 			else s.Stop();
 		}
 	}
@@ -126,10 +123,10 @@ public sealed class AudioSource : Behaviour {
 	public AudioClip clip;
 	float _volume = 1f;
 	public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
-	public float pitch = 1f, dopplerLevel = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, spread, pan, time;
-	public int priority = 128;
+	public float pitch = 1f, dopplerLevel, minDistance, maxDistance, panLevel, spread, pan, time;
+	public int priority;
 	public bool loop, bypassEffects;
-	public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
+	public AudioRolloffMode rolloffMode;
 	[NonSerialized] bool playing;
 
 	public bool isPlaying { get { return playing && clip != null; } }
@@ -200,7 +197,7 @@ public class Renderer : Component {
 public class MeshRenderer : Renderer { }
 
 public sealed class Camera : Behaviour {
-	public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+	public float fieldOfView, nearClipPlane, farClipPlane;
 	public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 	public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 

@@ -10,7 +10,7 @@ namespace UnityEngine {
 
 	public static class Debug {
 		static void Write (object m, LogType type) {
-			string s = m == null ? "Null" : m.ToString();
+			string s = m == null ? "null" : m.ToString();
 			System.Console.WriteLine(type == LogType.Log ? s : type + ": " + s);
 			Application.Log(s, type);
 		}
@@ -115,21 +115,21 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public float emissionRate = 10f;
+		public float emissionRate;
 		public int particleCount;
 		public void Emit (int count) { particleCount += count; }
 	}
 
 	public class Terrain : Component {
-		public bool castShadows = true;
-		public float treeDistance = 5000f, detailObjectDistance = 80f, detailObjectDensity = 1f, treeBillboardDistance = 50f, treeCrossFadeLength = 5f;
-		public int treeMaximumFullLODCount = 50;
+		public bool castShadows;
+		public float treeDistance, detailObjectDistance, detailObjectDensity, treeBillboardDistance, treeCrossFadeLength;
+		public int treeMaximumFullLODCount;
 	}
 
 	public static class RenderSettings {
-		public static Color fogColor = Color.gray, ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-		public static float fogDensity = 0.01f;
-		public static Material skybox = new Material() { name = "Skybox" };
+		public static Color fogColor, ambientLight;
+		public static float fogDensity;
+		public static Material skybox;
 	}
 
 	public static class Gizmos {

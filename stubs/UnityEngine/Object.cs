@@ -11,8 +11,8 @@ public enum PrimitiveType { Cube }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public class RequireComponent : Attribute {
-	public Type m_Type0;
-	public RequireComponent (Type a) { m_Type0 = a; }
+	public Type type;
+	public RequireComponent (Type type) { this.type = type; }
 }
 
 public class YieldInstruction { }
@@ -47,7 +47,7 @@ public class Object {
 	public static implicit operator bool (Object o) { return !(o == null); }
 	public override bool Equals (object o) { return o == null ? destroyed : o is Object x && this == x; }
 	public override int GetHashCode () { return base.GetHashCode(); }
-	public override string ToString () { return name + " (" + GetType().FullName + ")"; }
+	public override string ToString () { return name; }
 	internal Object CloneShallow () { return (Object)MemberwiseClone(); }
 
 	public static void Destroy (Object obj, float t = 0f) {
@@ -82,7 +82,7 @@ public sealed class GameObject : Object {
 	public int layer;
 	public bool activeSelf { get; internal set; } = true;
 
-	public GameObject () : this("New Game Object") { }
+	public GameObject () : this("unnamed") { }
 	public GameObject (string name) {
 		this.name = name;
 		_transform = new Transform();
@@ -118,7 +118,7 @@ public sealed class GameObject : Object {
 	public T AddComponent<T> () where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent (Type type) {
 		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			if (r.m_Type0 != null && !r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+			if (r.type != null && !r.type.IsAbstract && GetComponent(r.type) == null) AddComponent(r.type);
 		Component c = (Component)Activator.CreateInstance(type, true);
 		c.gameObject = this;
 		components.Add(c);

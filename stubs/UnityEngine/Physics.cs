@@ -47,7 +47,7 @@ public class BoxCollider : Collider {
 
 public class SphereCollider : Collider {
 	public Vector3 center;
-	public float radius = 0.5f;
+	public float radius;
 	internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 	public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * WorldRadius); } }
 	internal override bool Cast (Vector3 o, Vector3 d, out float dist, out Vector3 normal) {
@@ -206,7 +206,7 @@ public sealed class NavMesh {
 // Each step keeps its height above the surface under it; it steps up at most half a metre, and not where no surface is.
 public sealed class NavMeshAgent : Behaviour {
 	const float climb = 0.5f;
-	public float speed = 3.5f;
+	public float speed;
 	internal float stoppingDistance;
 	public Vector3 velocity;
 	Vector3 dest;

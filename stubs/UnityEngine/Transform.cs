@@ -1,11 +1,9 @@
-// Stands in for the Unity engine (UnityEngine): Transform (local values composed through the parents) and Space.
+// Stands in for the Unity engine (UnityEngine): Transform (local values composed through the parents).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-
-public enum Space { World, Self }
 
 public class Transform : Component, IEnumerable {
 	[NonSerialized] internal Transform _parent;
@@ -82,8 +80,9 @@ public class Transform : Component, IEnumerable {
 		Vector3 d = worldPosition - position;
 		if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
 	}
-	public void Translate (Vector3 t, Space relativeTo = Space.Self) {
-		position += relativeTo == Space.Self ? TransformDirection(t) : t;
+	// Along the object's own axes.
+	public void Translate (Vector3 t) {
+		position += TransformDirection(t);
 	}
 }
 }
