@@ -229,7 +229,7 @@ public static class Level {
 		// The save point: Action on it, from inside its trigger, opens the save list.
 		GameObject savePoint = Area("savePoint", -15f, 10f);
 		Focus(savePoint, 0f, 0.5f, 0.5f, 0.5f);
-		On(savePoint, actionCondition.OnUse, "", Act(actionType.SaveGame, 0, 0));
+		On(savePoint, actionCondition.OnUse, "", Act(actionType.SaveGame, 0, 0)).fireUseAnimIfOnUse = false;
 		Pickup("pickup_battery", -20f, Act(actionType.AddItem, 8, 0));
 		Pickup("pickup_key", -25f, Act(actionType.AddItem, 5, 0));
 		Pickup("pickup_gun", -30f, Act(actionType.AddWeapon, 2, 0));

@@ -251,7 +251,7 @@ public class MenuTests {
 		HM_playerManager p = HM_playerManager.instance;
 		Assert.Equal(2, p.availableAdventureItems[8].count);
 		Assert.True(p.availableWeaponItems.ContainsKey(2) && p.availableFileItems.Count == 2);
-		Assert.False(p.isPaused);
+		Assert.False(p.isPaused || HM_pawnInterpolate.instance.isUsing);
 		Assert.True(Play.Find("hardOnly").activeSelf && !Play.Find("easyOnly").activeSelf);
 		Assert.Same(Play.Find("gunPawn"), p.availableWeaponItems[2].weaponPawn);
 		Assert.True(Play.Find("gunPawn").activeSelf);
@@ -260,6 +260,8 @@ public class MenuTests {
 		p.scared = 0.25f;
 		Play.Do("frames 1");
 		Assert.InRange(HM_ingameCamPostFXControl.instance.heartBeatSFX.volume, 0.23f, 0.27f);
+		Play.Do("press E", "seconds 0.2");
+		Assert.True(p.isPaused);
 	}
 
 	[Fact] // a save file edited to unlock ep_02 loads, and ep_02 stays locked: purchases are not part of a save

@@ -214,6 +214,15 @@ namespace Serialization {
 				Transform t = p.Value.transform;
 				t.localPosition = (Vector3)FromToken(o["p"], typeof(Vector3), null);
 				t.localRotation = (Quaternion)FromToken(o["r"], typeof(Quaternion), null);
+				// A saved behaviour that the object no longer has (one added at run time) is added again.
+				foreach (JProperty saved in ((JObject)o["c"]).Properties()) {
+					Type type = null;
+					foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+						if (type == null)
+							type = a.GetType(saved.Name);
+					if (type != null && Game(type) && p.Value.GetComponent(type) == null)
+						p.Value.AddComponent(type);
+				}
 				foreach (KeyValuePair<string, MonoBehaviour> m in Behaviours(p.Value, skip)) {
 					JToken s = o["c"][m.Key];
 					if (s != null)
