@@ -126,7 +126,8 @@ public class Console : MonoBehaviour
     command = GUILayout.TextField(command);
     // Works only because Awake sets eatKeyPressOnTextFieldFocus to false; otherwise Return would
     // not reach Input while the field has focus.
-    if (Input.GetKeyDown(KeyCode.Return))
+    // OnGUI runs more than once a frame; the cleared command is not run again.
+    if (Input.GetKeyDown(KeyCode.Return) && command != string.Empty)
     {
       exeCommand(command);
       command = string.Empty;

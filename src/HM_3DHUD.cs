@@ -220,15 +220,15 @@ public class HM_3DHUD : MonoBehaviour
 			calculateDialog = true;
 			showDialog = true;
 	
-			// Dialogue auto-hide timers are never cancelled; an older timer can hide a later
-			// dialogue early.
-			StartCoroutine(autHideDialog(hideAfter));
+			// hideDialog cancels the timer, so an older one cannot hide a later dialogue.
+			StartCoroutine("autHideDialog", hideAfter);
 		}
 		else return;
 	}
 	
 	public void hideDialog()
 	{
+		StopCoroutine("autHideDialog");
 		calculateDialog = true;
 		showDialog = false;
 	}

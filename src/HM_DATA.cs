@@ -108,7 +108,8 @@ public class HM_DATA : MonoBehaviour
 	private void OnDisable()
 	{
 		isListening = false;
-		HM_saveGameManager.instance.OnGameLoaded -= OnGameLoaded;
+		if(HM_saveGameManager.instance != null)
+			HM_saveGameManager.instance.OnGameLoaded -= OnGameLoaded;
 	}
 	
 	/// <summary>

@@ -23,8 +23,13 @@ public class HM_codeTerminalButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// Input is checked before the tick gate below, so a highlighted button can still be
-		// pressed while canTick is off.
+		// Input is checked before the tick gate below, so a button left highlighted when canTick
+		// goes off is cleared first and can no longer be pressed.
+		if(!canTick && amIHighlighted){
+			amIHighlighted = false;
+			ho.ConstantOff();
+		}
+
 		if(InputManager.instance.GetInputValue("Action") == 1){
 			
 			if(amIHighlighted){

@@ -83,6 +83,13 @@ public class HM_decalManager : MonoBehaviour {
 			// currentDecal starts at 0, so the first decal ever spawned is the first one reused.
 			Renderer decalToChange = decalRenderers [currentDecal];
 
+			// A decal destroyed with the object it was on is built again in its slot.
+			if (decalToChange == null) {
+				GameObject decal = new GameObject("decal_" + currentDecal);
+				decal.AddComponent<MeshFilter>().mesh = decalMesh;
+				decal.transform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
+				decalToChange = decalRenderers [currentDecal] = decal.AddComponent<MeshRenderer>();
+			}
 			
 			if (_parent != null) {
 				decalToChange.transform.parent = _parent;

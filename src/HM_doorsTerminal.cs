@@ -70,10 +70,12 @@ public class HM_doorsTerminal : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Leaving the trigger resets the state for any collider, not just the player.
+	/// The player leaving the trigger resets the state.
 	/// </summary>
 	void OnTriggerExit (Collider other) {
-		master.setState (0);
+		if (other.tag == "Player") {
+			master.setState (0);
+		}
 	}
 	
 	public void setup (doorTerminalType _type) {

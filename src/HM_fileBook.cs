@@ -252,9 +252,9 @@ public class HM_fileBook : MonoBehaviour {
 		
 		int z = 0;
 		
-		// Weapons fill the first slots, then adventure items; items beyond maxItems go past the
-		// end of the button list.
+		// Weapons fill the first slots, then adventure items; items beyond maxItems get no slot.
 		foreach (weaponItem _item in HM_playerManager.instance.availableWeaponItems.Values) {
+			if (z >= buttons.Count) break;
 			if (_item.name != "NONE") {
 				buttons[z].renderer.material.mainTexture = Resources.Load (_item.iconResource) as Texture2D;
 				
@@ -268,6 +268,7 @@ public class HM_fileBook : MonoBehaviour {
 		}
 		
 		foreach (adventureItem _item in HM_playerManager.instance.availableAdventureItems.Values) {
+			if (z >= buttons.Count) break;
 			
 			GameObject _button = buttons[z];
 			

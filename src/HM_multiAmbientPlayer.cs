@@ -47,9 +47,8 @@ public class HM_multiAmbientPlayer : MonoBehaviour {
 	
 	void OnGameLoaded () {
 		
-		// The range includes nextAmbientToPlay itself, so one layer past those already expanded is
-		// also turned up.
-		for (int i = 0; i <= nextAmbientToPlay; i ++) {
+		// Only the layers already expanded, those before nextAmbientToPlay, are turned up again.
+		for (int i = 0; i < nextAmbientToPlay; i ++) {
 			
 			ambientSources[i].volume = 1f * HM_settings.instance.getFloatSetting("SFXVolume");
 		

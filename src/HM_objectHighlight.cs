@@ -13,13 +13,12 @@ public class HM_objectHighlight : MonoBehaviour {
 		
 		highlightCube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		
+		// Scale comes from world bounds and is set before parenting, which keeps the world size.
+		highlightCube.transform.localScale = transform.renderer.bounds.size;
+		
 		highlightCube.transform.parent = transform;
 		
 		highlightCube.transform.position = transform.renderer.bounds.center;
-		
-		// Scale comes from world bounds while the cube is parented, so a scaled parent changes its
-		// final size.
-		highlightCube.transform.localScale = transform.renderer.bounds.size;
 		
 		highlightCube.renderer.material = Resources.Load("objectHighlightMaterial") as Material;
 		

@@ -496,6 +496,7 @@ public class HM_pawnInterpolate : MonoBehaviour {
 	/// </summary>
 	void OnDeserialized () {
 
+		isUsing = false;
 		isFiring = false;
 		changingItem = false;
 		

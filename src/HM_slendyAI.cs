@@ -42,6 +42,8 @@ public class HM_slendyAI : MonoBehaviour {
 	public HM_movementRecorder playerMovementRecorder;
 
 	public AudioSource mainNoiseSource;
+	// The noise before the volume setting, which scales it once a frame
+	float noiseVolume;
 	
 
 	/// <summary>
@@ -176,7 +178,7 @@ public class HM_slendyAI : MonoBehaviour {
 
 			howLongHeWatches += 5f * Time.deltaTime;
 
-			mainNoiseSource.volume += 2f * Time.deltaTime;
+			noiseVolume = Mathf.Clamp01(noiseVolume + 2f * Time.deltaTime);
 
 			Debug.Log("Player look at slendy " + howLongHeWatches + " units long.");
 
@@ -185,12 +187,12 @@ public class HM_slendyAI : MonoBehaviour {
 			// Any frame without a sighting resets the watch time to zero, so it has to be watched
 			// without a break.
 			howLongHeWatches = 0;
-			mainNoiseSource.volume -= 1f * Time.deltaTime;
+			noiseVolume = Mathf.Clamp01(noiseVolume - 1f * Time.deltaTime);
 
 		}
 
 		// apply volume setting to noise
-		mainNoiseSource.volume *= HM_playerManager.instance.settingsVolumeMultiplier;
+		mainNoiseSource.volume = noiseVolume * HM_playerManager.instance.settingsVolumeMultiplier;
 
 
 
@@ -201,7 +203,7 @@ public class HM_slendyAI : MonoBehaviour {
 			// almost touching the player.
 			seekDistance = 2;
 
-			if(_nma.path.status == NavMeshPathStatus.PathInvalid || _nma.path.status == NavMeshPathStatus.PathInvalid){
+			if(_nma.path.status == NavMeshPathStatus.PathInvalid || _nma.path.status == NavMeshPathStatus.PathPartial){
 
 				teleportFront(2f);
 			

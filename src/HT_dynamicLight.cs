@@ -31,6 +31,17 @@ public class HT_dynamicLight : MonoBehaviour {
 		}
 	}
 
+	// Start subscribes the first time; a lamp enabled again after OnDisable subscribes here.
+	void OnEnable(){
+
+		if(!isSun && _light != null){
+		
+			HM_weatherMaster.instance.OnLightUpdate += OnLightUpdate;
+		
+		}
+	
+	}
+
 	void OnDisable(){
 
 		if(!isSun){

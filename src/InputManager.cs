@@ -193,10 +193,10 @@ public class InputManager : MonoBehaviour
 				Rect calcTouchRect = new Rect(0,0,0, 0);
 				if(input._touchType == touchType._Region)
 				{	//normal calculation, translates the 0-1 values in a rect object
-					// touchRegion x and y are screen fractions, and the half width and half height
-					// are subtracted unscaled. Example on a 1000x500 screen with region (0.1, 0.9,
-					// 0.2, 0.1): x = 100 - 0.1 = 99.9 and y = 450 - 0.05 = 449.95.
-					calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
+					// touchRegion x and y are the centre in screen fractions, and half the pixel width
+					// and height are subtracted. Example on a 1000x500 screen with region (0.1, 0.9,
+					// 0.2, 0.1): x = 100 - 100 = 0 and y = 450 - 25 = 425.
+					calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - Screen.height*input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
 					// The width and height are then replaced with pixel sizes. In the example this
 					// gives 200x50.
 					calcTouchRect.width = Screen.width*input.touchRegion.width;
@@ -217,7 +217,7 @@ public class InputManager : MonoBehaviour
 				
 				calcTouchRect = input.touchRect;
 				// touchRect keeps a top-left origin, as Update does when it flips touch y, but
-				// pixelInset counts from the bottom. Example: 500 - 449.95 - 50 = 0.05.
+				// pixelInset counts from the bottom. Example: 500 - 425 - 50 = 25.
 				calcTouchRect.y = Screen.height - calcTouchRect.y - calcTouchRect.height*1;
 				buttonGUI.texture = input.touchTexture;
 				buttonGUI.pixelInset = calcTouchRect;
@@ -245,11 +245,11 @@ public class InputManager : MonoBehaviour
 							// The joystick rect flips y to a bottom origin here, while the touch
 							// pad rect below keeps it unflipped. initialize is given each one in
 							// these coordinates.
-							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height - (Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f), input.touchRegion.width, input.touchRegion.height);
+							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height - (Screen.height*input.touchRegion.y + Screen.height*input.touchRegion.height*0.5f), input.touchRegion.width, input.touchRegion.height);
 						}
 						else if(input._virtualJoystickType == virtualJoystickType._TouchPad)
 						{
-							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
+							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - Screen.height*input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
 						}
 						
 						calcTouchRect.width = Screen.width*input.touchRegion.width;
@@ -824,9 +824,8 @@ public class InputManager : MonoBehaviour
 			else if(input._inputType == inputType._Button  && input._buttonType == buttonType._Touch)
 			{
 				
-				// Every touch is tested in turn and each test overwrites _value. For _OnDown and
-				// _OnUp the last touch in the list decides the result, even if an earlier touch
-				// hit the rect.
+				// Every touch is tested in turn. For _OnDown and _OnUp the first touch that hits the
+				// rect sets 1 and ends the test, so a later touch elsewhere does not clear it.
 				if(Input.touchCount>0)
 				{	
 					foreach(Touch touch in Input.touches)
@@ -845,6 +844,7 @@ public class InputManager : MonoBehaviour
 								if(input.touchRect.Contains(touchcalc)  && touch.phase == TouchPhase.Began)
 								{
 									input._value = 1;
+									break;
 								}
 								else
 								{
@@ -861,6 +861,7 @@ public class InputManager : MonoBehaviour
 								if(input.touchRect.Contains(touchcalc)  && touch.phase == TouchPhase.Ended)
 								{
 									input._value = 1;
+									break;
 								}
 								else
 								{
@@ -1022,29 +1023,31 @@ public class InputManager : MonoBehaviour
 				{	//keep key pressed, the value is incremented as long as the button is pressed
 					// This ramps by fixedDeltaTime once per rendered frame, not per second. With
 					// 0.02 it takes 50 frames to go from 0 to 1. The primary key pushes toward +1,
-					// and if both keys are held the primary key wins.
+					// and if both keys are held the primary key wins. The ramp is kept in _keyValue,
+					// so the dead zone and sensitivity below do not feed back into it.
 					if(Input.GetKey(input.primaryKeyCode))
 					{
-						input._value+=Time.fixedDeltaTime;
-						if(input._value>1)
+						input._keyValue+=Time.fixedDeltaTime;
+						if(input._keyValue>1)
 						{
-							input._value = 1;
+							input._keyValue = 1;
 						}
 					}
 					else if(Input.GetKey(input.secondaryKeyCode))
 					{
-						input._value-=Time.fixedDeltaTime;
-						if(input._value<-1)
+						input._keyValue-=Time.fixedDeltaTime;
+						if(input._keyValue<-1)
 						{
-							input._value = -1;
+							input._keyValue = -1;
 						}
 					}
 					else
 					{
 						// On release the value moves 0.6 of the way to 0 each frame when
 						// fixedDeltaTime is 0.02. Example: 1, then 0.4, then 0.16.
-						input._value = Mathf.Lerp(input._value, 0, Time.fixedDeltaTime*30);
+						input._keyValue = Mathf.Lerp(input._keyValue, 0, Time.fixedDeltaTime*30);
 					}
+					input._value = input._keyValue;
 				}
 				else if(input._axisType == axisType._mouseScroll)
 				{	
@@ -1138,8 +1141,8 @@ public class InputManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the dictionary entry is replaced. _inputs, which Update and RestartInputs iterate,
-	/// keeps the previous object.
+	/// The entry is replaced both in the dictionary and in _inputs, which Update and RestartInputs
+	/// iterate.
 	/// </summary>
 	public void UpdateRuntimeInput(string key, inputDefinition input)
 	{
@@ -1149,6 +1152,7 @@ public class InputManager : MonoBehaviour
 		{
 			_inputsDict.Remove(key);
 			_inputsDict.Add(key, input);
+			_inputs[_inputs.IndexOf(_defineInput)] = input;
 		}
 		else
 		{
@@ -1647,7 +1651,7 @@ public class InputManager : MonoBehaviour
 				Rect calcTouchRect = new Rect(0,0,0, 0);
 				if(input._touchType == touchType._Region)
 				{	//normal calculation, translates the 0-1 values in a rect object
-					calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
+					calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - Screen.height*input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
 					calcTouchRect.width = Screen.width*input.touchRegion.width;
 					calcTouchRect.height = Screen.height*input.touchRegion.height;
 
@@ -1682,11 +1686,11 @@ public class InputManager : MonoBehaviour
 					{
 						if(input._virtualJoystickType == virtualJoystickType._Joystick)
 						{
-							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height - (Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f), input.touchRegion.width, input.touchRegion.height);
+							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height - (Screen.height*input.touchRegion.y + Screen.height*input.touchRegion.height*0.5f), input.touchRegion.width, input.touchRegion.height);
 						}
 						else if(input._virtualJoystickType == virtualJoystickType._TouchPad)
 						{
-							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
+							calcTouchRect = new Rect(Screen.width*input.touchRegion.x - Screen.width*input.touchRegion.width*0.5f, Screen.height*input.touchRegion.y - Screen.height*input.touchRegion.height*0.5f, input.touchRegion.width, input.touchRegion.height);
 						}
 						
 						calcTouchRect.width = Screen.width*input.touchRegion.width;

@@ -750,7 +750,7 @@ public class actionInterface : MonoBehaviour {
 		if (currAction.action == actionType.FinishEpisode) {
 			// Unlock achivements
 			if (HM_settings.instance._difficulty == difficulty.Easy)
-				HM_communityManager.instance.submitAchivement(2);
+				HM_communityManager.instance.submitAchivement(1);
 			
 			if (HM_settings.instance._difficulty == difficulty.Normal)
 				HM_communityManager.instance.submitAchivement(2);

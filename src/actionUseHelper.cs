@@ -109,11 +109,14 @@ public class actionUseHelper : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Leaving drops the highlight, but setCantUse is not called on this path.
+	/// Leaving drops the highlight and, when it was on, the use pose.
 	/// </summary>
 	void OnTriggerExit (Collider other) {
 		if (other.name == "PLAYER") {
 			canPick = false;
+			if (amIHighlighted) {
+				HM_pawnInterpolate.instance.setCantUse();
+			}
 			amIHighlighted = false;
             ho.ConstantOff();
 		}

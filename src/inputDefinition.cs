@@ -20,6 +20,8 @@ public class inputDefinition {
 	public KeyCode secondaryKeyCode = KeyCode.None;
 
 	public float _value;
+	// A key axis's ramp, before the dead zone and sensitivity
+	public float _keyValue;
 	public bool flippedAxis;
 	public float deadZone;
 	public float sensitivity = 1f;

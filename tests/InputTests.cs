@@ -118,6 +118,10 @@ public class InputTests {
 		Assert.Equal(0.98f, V("moveX"), 3);
 		Play.Do("release A", "frames 2");
 		Assert.Equal(0.98f * 0.16f, V("moveX"), 3);
+		Im.GetInputObject("moveX").deadZone = 0.05f;
+		Im.GetInputObject("moveX").sensitivity = 0.5f;
+		Play.Do("hold D", "frames 60");
+		Assert.Equal(0.5f, V("moveX"), 3);
 	}
 
 	// Axes: values inside the dead zone are 0 and outside it unscaled; then times the sensitivity; flipped negates only the value read; the left trigger's half (the right one's: the presets test's Fire).
@@ -162,8 +166,9 @@ public class InputTests {
 		Play.Do("frames 1");
 		fI_TouchButton b = Play.Get<fI_TouchButton>("tDown_guiObject");
 		Assert.Equal("tDown", b.key);
-		Assert.Equal(new Rect(639.9f, 216.1f, 256f, 144f).ToString(), b.GetComponent<GUITexture>().pixelInset.ToString());
-		Play.Do("touch 0 700 300 Began", "frames 1");
+		Assert.Equal(new Rect(512f, 288f, 256f, 144f).ToString(), b.GetComponent<GUITexture>().pixelInset.ToString());
+		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(700f, 300f), phase = TouchPhase.Began }, new Touch { fingerId = 1, position = new Vector2(100f, 100f), phase = TouchPhase.Began });
+		Play.Do("frames 1");
 		Assert.Equal(new float[] { 1f, 1f }, new float[] { V("tDown"), V("tHeld") });
 		Play.Do("frames 1");
 		Assert.Equal(new float[] { 0f, 1f }, new float[] { V("tDown"), V("tHeld") });
@@ -171,9 +176,9 @@ public class InputTests {
 		Assert.Equal(1f, V("tHeld"));
 		Play.Do("touch none", "frames 1");
 		Assert.Equal(0f, V("tHeld"));
-		Play.Do("touch 1 511.9 468.1 Began", "frames 2");
+		Play.Do("touch 1 384 360 Began", "frames 2");
 		Assert.Equal(0.5f, V("joyX"), 3);
-		Play.Do("touch 1 1000 468.1 Moved", "frames 2");
+		Play.Do("touch 1 1000 360 Moved", "frames 2");
 		Assert.Equal(1f, V("joyX"));
 		Play.Do("touch none", "frames 2");
 		Assert.Equal(0f, V("joyX"));
@@ -184,10 +189,10 @@ public class InputTests {
 	[Fact]
 	public void TouchPresetActsAndWalks () {
 		Play.NewGame();
-		Play.Do("send InputManager LoadDefaultPreset TOUCH", "frames 1", "touch 0 1152 162 Began", "frames 1");
+		Play.Do("send InputManager LoadDefaultPreset TOUCH", "frames 1", "touch 0 1088 216 Began", "frames 1");
 		Assert.Equal(1f, V("Action"));
 		Assert.NotNull(Play.Get<fI_TouchButton>("Action_guiObject"));
-		Play.Do("touch 1 256 180 Began", "frames 1", "touch 1 256 288 Moved", "seconds 1");
+		Play.Do("touch 1 128 72 Began", "frames 1", "touch 1 128 180 Moved", "seconds 1");
 		Assert.Equal(1f, V("moveY"), 2);
 		Assert.True(HM_playerManager.instance.transform.position.z > 1f);
 		Vector3 look = Camera.main.transform.eulerAngles;
@@ -209,6 +214,8 @@ public class InputTests {
 		f.primaryKeyCode = KeyCode.F;
 		Assert.Contains("Can't overwrite inputDefinition: nope", Log(() => Im.UpdateRuntimeInput("nope", f)));
 		Im.UpdateRuntimeInput("Action", f);
+		Play.Do("press F");
+		Assert.Equal(1f, V("Action"));
 		Play.Do("send InputManager SaveRuntimePreset remap", "send InputManager LoadDefaultPreset XBOX", "send InputManager LoadRuntimePreset remap", "press F");
 		Assert.Equal(1f, V("Action"));
 		Play.Do("press E");

@@ -86,7 +86,9 @@ public class LevelTests {
 		Do("move PLAYER -20 0.9 11", "aim radio", "frames 3");
 		Assert.True(ho.constantlyOn);
 		Assert.Equal("to use", HM_3DHUD.instance.hintText.text);
-		Do("press E", "seconds 0.3");
+		Do("move PLAYER -20 0.9 12.2", "aim radio", "frames 2");
+		Assert.False(HM_pawnInterpolate.instance.canUse);
+		Do("move PLAYER -20 0.9 11", "aim radio", "frames 3", "press E", "seconds 0.3");
 		Assert.Equal("Only static.", Dialog);
 		Assert.True(HM_pawnInterpolate.instance.isUsing);
 	}
@@ -225,6 +227,8 @@ public class LevelTests {
 	[Fact]
 	public void FileBookOpensByInventoryInputButNotWhilePausedOrInACinematic () {
 		Begin();
+		for (int i = 0; i < 12; i++)
+			Pm.availableAdventureItems[100 + i] = new adventureItem { ID = 100 + i };
 		Do("press Tab");
 		Assert.True(Book.opened);
 		Do("press Tab");
@@ -416,6 +420,8 @@ public class LevelTests {
 		Assert.Matches("^[0-9]{4}$", code);
 		if (!right)
 			code = (code[0] == '9' ? "0" : "9") + code.Substring(1);
+		Do("move PLAYER -10 0.9 9", "aim 5", "frames 1", "move PLAYER -10 0.9 5", "frames 2", "press E");
+		Assert.Equal("", terminal.enteredCode);
 		Do("move PLAYER -10 0.9 9");
 		foreach (char digit in code) {
 			Do("aim " + digit, "frames 1", "press E");

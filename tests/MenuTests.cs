@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Serialization;
 using UnityEngine;
@@ -231,7 +232,8 @@ public class MenuTests {
 		Play.NewGame("btn_hard");
 		Play.Do("send event_switches callMe switches", "send event_inventory callMe inventory", "seconds 0.5", "set PLAYER HM_playerManager currentItem 3",
 			"send PLAYER setItem", "seconds 1.5", "set PLAYER HM_playerManager currentItem 2", "send PLAYER setItem", "seconds 1.5",
-			"set flashlightPawn HM_flashlight currentBatteryCapacity 42");
+			"set flashlightPawn HM_flashlight currentBatteryCapacity 42", "send event_ambient callMe ambient");
+		Play.Get<actionInterface>("savePoint").fireUseAnimIfOnUse = true;
 		SavePoint();
 		Play.Do("click newSave");
 		QuitToMainMenu();
@@ -252,6 +254,7 @@ public class MenuTests {
 		Assert.Equal(2, p.availableAdventureItems[8].count);
 		Assert.True(p.availableWeaponItems.ContainsKey(2) && p.availableFileItems.Count == 2);
 		Assert.False(p.isPaused || HM_pawnInterpolate.instance.isUsing);
+		Assert.Equal(new float[] { 0.5f, 0f, 0f }, HM_multiAmbientPlayer.instance.ambientSources.Select(s => s.volume));
 		Assert.True(Play.Find("hardOnly").activeSelf && !Play.Find("easyOnly").activeSelf);
 		Assert.Same(Play.Find("gunPawn"), p.availableWeaponItems[2].weaponPawn);
 		Assert.True(Play.Find("gunPawn").activeSelf);

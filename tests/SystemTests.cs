@@ -98,6 +98,7 @@ public class SystemTests {
 	[Fact]
 	public void StalkerHauntsWatchesAndCloses () {
 		Play.NewGame();
+		HM_settings.instance._gameSettings.SFXVolume = 0.5f;
 		Play.Do("move slendy 8 0 -28", "aim slendy");
 		Assert.Contains("SLendy is tricking!", Ev("haunt"));
 		Assert.True(Ai.isChasing && Ai.isTrickLotteryActive);
@@ -106,6 +107,7 @@ public class SystemTests {
 		float d = Vector3.Distance(At("slendy"), At("PLAYER"));
 		Assert.DoesNotContain("tricking", Play.Do("seconds 6.5"));
 		Assert.True(Vector3.Distance(At("slendy"), At("PLAYER")) < d - 15f);
+		Eq(0.5f, Ai.mainNoiseSource.volume);
 		Assert.Contains("tricking", Play.Do("seconds 0.5"));
 		Ev("unhaunt");
 		Assert.False(Ai.isChasing || Ai.isTrickLotteryActive);
@@ -235,9 +237,12 @@ public class SystemTests {
 		Same(Color.black, Play.Get<MeshRenderer>("lamp_0").materials[0].GetColor("_Emission"));
 		Ev("lightsOn");
 		Same(Color.Lerp(a.dynamicLightsColor, b.dynamicLightsColor, t), lamp.color);
+		Play.Find("lamp_0").SetActive(false);
+		Play.Find("lamp_0").SetActive(true);
 		Ev("weather");
 		Play.Do("seconds 1");
 		t = w.weatherTime;
+		Same(Color.Lerp(b.dynamicLightsColor, c.dynamicLightsColor, t), lamp.color);
 		Eq(0.2f, t, 0.05f);
 		Eq(Mathf.Lerp(b.sunDensity, c.sunDensity, t), sun.intensity);
 		Eq(t, c.ambientSFX.volume);
@@ -326,6 +331,7 @@ public class SystemTests {
 
 	// FinishEpisode's achievements: the difficulty's, 6 within 30 minutes, 5 within 2 hours (Normal at 0:30: the test above).
 	[Theory]
+	[InlineData("btn_easy", 0, 31, "1 5")]
 	[InlineData("btn_normal", 0, 31, "2 5")]
 	[InlineData("btn_hard", 1, 59, "3 5")]
 	[InlineData("btn_paranormal", 2, 0, "4")]
@@ -478,6 +484,10 @@ public class SystemTests {
 		HM_decalManager.instance.spawnDecal(Vector3.zero, Vector3.up, null, null);
 		Assert.Equal(HM_decalManager.instance.transform, Play.Find("decal_0").transform.parent);
 		Assert.Null(Play.Get<MeshRenderer>("decal_0").material.mainTexture);
+		Object.Destroy(wall);
+		Play.Do("frames 1");
+		HM_decalManager.instance.spawnDecal(Vector3.one, Vector3.up, null, null);
+		Near(new Vector3(1f, 1.02f, 1f), At("decal_1"));
 	}
 
 	// Job 30: AgentRandomWalk's roll: idle stands, walk and run head over the ground for a point within walkRadius at their speed; the clips blend toward the state.
@@ -521,6 +531,11 @@ public class SystemTests {
 		Near(At("highlightCrate"), cube.position);
 		Assert.Equal(Vector3.one, cube.localScale);
 		Assert.NotNull(cube.renderer.sharedMaterial);
+		GameObject wide = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		wide.transform.localScale = new Vector3(2f, 1f, 1f);
+		wide.AddComponent<HM_objectHighlight>();
+		Play.Do("frames 1");
+		Assert.Equal(Vector3.one, wide.transform.Find("Cube").localScale);
 	}
 
 	[Theory]

@@ -179,7 +179,7 @@ public sealed class Physics {
 	}
 }
 
-public enum NavMeshPathStatus { PathComplete, PathInvalid }
+public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
 
 public sealed class NavMeshPath {
 	public NavMeshPathStatus status = NavMeshPathStatus.PathComplete;
