@@ -201,7 +201,7 @@ public class InputTests {
 		Assert.True(Vector3.Angle(Camera.main.transform.forward, Quaternion.Euler(look) * Vector3.forward) > 1f);
 	}
 
-	// An unknown default preset or a missing runtime one keeps the bindings and logs; a remap by UpdateRuntimeInput is live once saved and loaded back through PlayerPrefs.
+	// An unknown default preset or a missing runtime one keeps the bindings and logs; a remap by UpdateRuntimeInput is live at once, and again once saved and loaded back through PlayerPrefs.
 	[Fact]
 	public void PresetsLoadSaveAndRemap () {
 		Play.Start();
