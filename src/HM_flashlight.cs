@@ -99,7 +99,7 @@ public class HM_flashlight : MonoBehaviour {
 	}
 
 	public void executeReload () {
-		currentBatteryCapacity = 100;
+		currentBatteryCapacity = batteryCapacity;
 		reloading = false;
 	}
 

@@ -59,12 +59,12 @@ public class HM_ingameCamPostFXControl : MonoBehaviour {
 		
 		if (time >= interpolationPeriod) {
 			
-			float var = HM_playerManager.instance.scared;
+			float scared = HM_playerManager.instance.scared;
 			
 			// viLerp sweeps between 0 and 1 to pulse the vignette; at scared 1 intensity swings
 			// between 21.85 and 6.85.
-			vi.intensity = Mathf.Lerp (minVi + (maxVi * var), minVi, viLerp);
-			vi.blur = Mathf.Lerp (0f + (5f * var), 0f, viLerp);
+			vi.intensity = Mathf.Lerp (minVi + (maxVi * scared), minVi, viLerp);
+			vi.blur = Mathf.Lerp (0f + (5f * scared), 0f, viLerp);
 			
 			// The pause look overrides the fear values for this tick.
 			if (HM_playerManager.instance.isPaused) {
@@ -97,10 +97,10 @@ public class HM_ingameCamPostFXControl : MonoBehaviour {
 				
 			}
 			
-			shake.maxOffset = var * 0.005f;
+			shake.maxOffset = scared * 0.005f;
 			
 			// Heartbeat reaches full volume at scared 0.5, scaled by the saved SFX volume.
-			heartBeatSFX.volume = (var * 2f) * settingsVolumeMultiplier;
+			heartBeatSFX.volume = (scared * 2f) * settingsVolumeMultiplier;
 			
 			time = 0f;
 			

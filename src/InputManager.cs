@@ -1167,8 +1167,7 @@ public class InputManager : MonoBehaviour
 	{
 		// The whole dictionary is serialized, and the result is stored in PlayerPrefs under the
 		// preset name, replacing any earlier record with that name.
-		string saveLevelPath = Serialization.UnitySerializer.JSONSerialize(_inputsDict);
-		PlayerPrefs.SetString(name, saveLevelPath);
+		PlayerPrefs.SetString(name, Serialization.UnitySerializer.JSONSerialize(_inputsDict));
 	}
 
 	public void LoadRuntimePreset(string name)
@@ -1180,7 +1179,7 @@ public class InputManager : MonoBehaviour
 		}
 		
 		string deserializedString = PlayerPrefs.GetString(name);
-		Dictionary<string, inputDefinition> thisInspires 
+		Dictionary<string, inputDefinition> loadedInputs 
 			= Serialization.UnitySerializer.JSONDeserialize<Dictionary<string, inputDefinition>>(deserializedString);
 		
 		// The current bindings are cleared only after the record is found and deserialized, so a
@@ -1188,12 +1187,12 @@ public class InputManager : MonoBehaviour
 		_inputsDict.Clear();
 		_inputs.Clear();
 		
-		foreach(string key in thisInspires.Keys)
+		foreach(string key in loadedInputs.Keys)
 		{
 			// Entries are keyed again by _inputName rather than by the stored key, so two entries
 			// with the same _inputName throw here.
-			_inputsDict.Add(thisInspires[key]._inputName, thisInspires[key]);
-			_inputs.Add(thisInspires[key]);
+			_inputsDict.Add(loadedInputs[key]._inputName, loadedInputs[key]);
+			_inputs.Add(loadedInputs[key]);
 		}
 		
 		RestartInputs();
