@@ -404,7 +404,7 @@ public static class Level {
 		return a;
 	}
 
-	// Everything else the jobs need: usable item, enemies, decals, wanderer, terrain, water, highlight,
+	// Everything else: usable item, enemies, decals, wanderer, terrain, water, highlight,
 	// difficulty-only objects, time counter, ambient layers, volume adjust, console, input hints.
 	static void Props () {
 		GameObject desk = B.Obj("desk", root, 0f, 1f, -30f);

@@ -1,4 +1,4 @@
-// Job 26: InputManager's buttons, axes, touch, virtual joystick and presets, HM_loadInputPreset, HM_displayIfInput and fI_TouchButton, played through the host.
+// InputManager's buttons, axes, touch, virtual joystick and presets, HM_loadInputPreset, HM_displayIfInput and fI_TouchButton, played through the host.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -37,7 +37,7 @@ public class InputTests {
 		return w.ToString();
 	}
 
-	// Job 26: the PC preset's keys, mouse and axes in the level; InputType 1 loads the XBOX preset on the next frame (dead zone, flipped and trigger axes), 0 the PC one again.
+	// The PC preset's keys, mouse and axes in the level; InputType 1 loads the XBOX preset on the next frame (dead zone, flipped and trigger axes), 0 the PC one again.
 	[Fact]
 	public void PresetsFollowTheInputTypeSetting () {
 		Play.NewGame();

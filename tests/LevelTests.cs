@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 19: scripted events, object, switch, sound and HUD actions, inventory, file book, cinematics, doors, code terminal, usable items.
+// Scripted events, object, switch, sound and HUD actions, inventory, file book, cinematics, doors, code terminal, usable items.
 public class LevelTests {
 
 	static string Do (params string[] c) { return Play.Do(c); }

@@ -54,7 +54,7 @@ public class MenuTests {
 		Play.Do("frames 2");
 	}
 
-	[Fact] // job 1: the preloader opens the main menu after a second, with music, cursor and UI input (00_gameInit at once: the quit test)
+	[Fact] // the preloader opens the main menu after a second, with music, cursor and UI input (00_gameInit at once: the quit test)
 	public void StartOpensTheMainMenu () {
 		Play.Start();
 		Screen.showCursor = false;
@@ -67,7 +67,7 @@ public class MenuTests {
 		Assert.True(Screen.showCursor && UICamera.allowInput);
 	}
 
-	[Fact] // job 2: a menu button sets currMenu and cross-fades: its group reaches 1 and the others 0 in about 1.7 s
+	[Fact] // a menu button sets currMenu and cross-fades: its group reaches 1 and the others 0 in about 1.7 s
 	public void MenuButtonCrossFadesPanelGroups () {
 		Menu();
 		Play.Do("click btn_options", "seconds 1.8");
@@ -101,7 +101,7 @@ public class MenuTests {
 		Assert.True(Engine.quit);
 	}
 
-	[Fact] // job 3: the arrows cycle ep_01..ep_06 and wrap both ways
+	[Fact] // the arrows cycle ep_01..ep_06 and wrap both ways
 	public void EpisodeArrowsWrapBothWays () {
 		Menu();
 		UICenterOnChild center = Play.Get<UICenterOnChild>("episodes");
@@ -130,7 +130,7 @@ public class MenuTests {
 		Assert.Equal("ep_0" + (next + 1), HM_settings.instance.levelToLoad);
 	}
 
-	[Fact] // job 4: a difficulty stores it, hides the panels, fades out with UI input off, loads 00_playerInit, then the level
+	[Fact] // a difficulty stores it, hides the panels, fades out with UI input off, loads 00_playerInit, then the level
 	public void DifficultyButtonStartsTheEpisode () {
 		Menu();
 		Play.Do("click btn_newGame", "click btn_play", "click btn_hard");
@@ -154,7 +154,7 @@ public class MenuTests {
 		Assert.Equal(0f, HM_screenFader.instance.currentColor.a);
 	}
 
-	[Theory] // job 5: the list's choice, applied, shows 6 and counts; acceptRes keeps it; 10 s without an answer restores the saved one
+	[Theory] // the list's choice, applied, shows 6 and counts; acceptRes keeps it; 10 s without an answer restores the saved one
 	[InlineData(true)]
 	[InlineData(false)]
 	public void ResolutionCountdown (bool accept) {
@@ -197,7 +197,7 @@ public class MenuTests {
 		Assert.Equal(0.5f, Music().volume);
 	}
 
-	[Fact] // job 6: with no saves the load list opens menu 8
+	[Fact] // with no saves the load list opens menu 8
 	public void LoadListWithoutSavesOpensMenu8 () {
 		Menu();
 		Play.Do("click btn_loadGame", "seconds 1.8");
@@ -206,7 +206,7 @@ public class MenuTests {
 		Assert.Equal("btn_noSavesBack", Selected());
 	}
 
-	[Fact] // job 6: the load list reuses the first button, then state2, state3, linked up and down; a save's button asks for it, loadNo
+	[Fact] // the load list reuses the first button, then state2, state3, linked up and down; a save's button asks for it, loadNo
 	public void LoadListShowsSavesAndLoadNoClearsTheChoice () {
 		SaveAs("a", "b", "c");
 		QuitToMainMenu();
@@ -226,7 +226,7 @@ public class MenuTests {
 		Assert.Equal("", HM_saveGameManager.instance.stateToLoad);
 	}
 
-	[Fact] // jobs 6 and 34: a save made on Hard with the gun in hand, loaded from the main menu, gives back switches (the OnStart list's
+	[Fact] // a save made on Hard with the gun in hand, loaded from the main menu, gives back switches (the OnStart list's
 	// switch 1 not raised again), items, battery, position, difficulty, and relinks the level (difficulty-only objects, weapon pawns, the sun, the SFX volume)
 	public void LoadYesRestoresTheSave () {
 		Play.NewGame("btn_hard");
@@ -284,7 +284,7 @@ public class MenuTests {
 		Assert.Equal(5, menu.currMenu);
 	}
 
-	[Theory] // job 7: Pause shows panel 0 with cursor and overlay, resume selected; Pause again or Return on resume resumes
+	[Theory] // Pause shows panel 0 with cursor and overlay, resume selected; Pause again or Return on resume resumes
 	[InlineData("press Escape")]
 	[InlineData("press Return")]
 	public void PauseMenuOpensAndResumes (string resume) {
@@ -300,7 +300,7 @@ public class MenuTests {
 		Assert.False(Screen.showCursor || pause.soFX.enabled || UICamera.allowInput);
 	}
 
-	[Fact] // job 7: quit asks (quitNo goes back to panel 0); quitYes goes through 00_reset (persistent objects and the switches destroyed) and 00_gameInit back to the main menu
+	[Fact] // quit asks (quitNo goes back to panel 0); quitYes goes through 00_reset (persistent objects and the switches destroyed) and 00_gameInit back to the main menu
 	public void QuitYesGoesBackToTheMainMenu () {
 		Play.NewGame();
 		Play.Do("send event_switches callMe switches");
@@ -325,7 +325,7 @@ public class MenuTests {
 		Assert.NotNull(Music());
 	}
 
-	[Fact] // job 8: the save point's SaveGame action pauses and opens the save list; createNewSave saves under the label; keys walk the list
+	[Fact] // the save point's SaveGame action pauses and opens the save list; createNewSave saves under the label; keys walk the list
 	public void SaveActionOpensTheListAndCreatesSaves () {
 		Play.NewGame();
 		SavePoint();
@@ -347,7 +347,7 @@ public class MenuTests {
 		Assert.Equal("back", Selected());
 	}
 
-	[Fact] // job 8: a save's button asks to overwrite it (2); overwriteNo (and then overwriteYes with no name) saves nothing; overwriteYes replaces it
+	[Fact] // a save's button asks to overwrite it (2); overwriteNo (and then overwriteYes with no name) saves nothing; overwriteYes replaces it
 	public void OverwriteReplacesTheSaveOnlyWhenAsked () {
 		SaveAs("save");
 		HM_settings.instance._difficulty = difficulty.Paranormal;

@@ -1,4 +1,4 @@
-// Jobs 20 to 25 and 27 to 34 (flashlight, stalker, fear, weather, ambient, episode end, hands, health, decals, agents, quality, console, item data), played through the host.
+// Flashlight, stalker, fear, weather, ambient, episode end, hands, health, decals, agents, quality, console, item data, played through the host.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -51,7 +51,7 @@ public class SystemTests {
 		}
 	}
 
-	// Job 20: the scroll steps the power, intensity follows power and battery, no drain in pause; low-battery hint only with a battery held; Reload.
+	// The scroll steps the power, intensity follows power and battery, no drain in pause; low-battery hint only with a battery held; Reload.
 	[Fact]
 	public void FlashlightPowerBatteryAndReload () {
 		Play.NewGame();
@@ -94,7 +94,7 @@ public class SystemTests {
 		Eq(seconds, Time.time - t, 0.03f);
 	}
 
-	// Job 21: haunting by action; watched within 30 m, fear, noise and watch time rise and a long look brings it close; tricks every 7 s; unhaunt.
+	// Haunting by action; watched within 30 m, fear, noise and watch time rise and a long look brings it close; tricks every 7 s; unhaunt.
 	[Fact]
 	public void StalkerHauntsWatchesAndCloses () {
 		Play.NewGame();
@@ -193,7 +193,7 @@ public class SystemTests {
 		Eq(0.05f, Ai.angry - a, 0.002f);
 	}
 
-	// Job 22: vignette and blur pulse between calm and fear values, shake and heartbeat follow fear; the pause look when paused.
+	// Vignette and blur pulse between calm and fear values, shake and heartbeat follow fear; the pause look when paused.
 	[Fact]
 	public void FearDrivesCameraEffects () {
 		Play.NewGame();
@@ -216,7 +216,7 @@ public class SystemTests {
 		Assert.Equal(5f, fx.vi.blur);
 	}
 
-	// Job 23: the presets blend by weatherTime; lamps take the light colour, off and on; changeWeatherTarget restarts toward the storm.
+	// The presets blend by weatherTime; lamps take the light colour, off and on; changeWeatherTarget restarts toward the storm.
 	[Fact]
 	public void WeatherBlendsPresetsAndPowersLamps () {
 		Play.NewGame("btn_hard");
@@ -281,7 +281,7 @@ public class SystemTests {
 		Assert.Equal(thunder, soundPlayer.instance.channels.Exists(ch => ch.clip.name == "thunder"));
 	}
 
-	// Job 24: every layer plays from the start, expandAmbient raises the next to the SFX volume (a fourth has none); TMP_realitimeVolumeAdjust.
+	// Every layer plays from the start, expandAmbient raises the next to the SFX volume (a fourth has none); TMP_realitimeVolumeAdjust.
 	[Fact]
 	public void AmbientLayersAndVolumeAdjust () {
 		Play.NewGame();
@@ -304,7 +304,7 @@ public class SystemTests {
 		Assert.Null(once.GetComponent<TMP_realitimeVolumeAdjust>());
 	}
 
-	// Job 25: UnlockAchivement; FinishEpisode (Normal at 0:30: achievements 2, 6 and 5) pauses, fades to white and opens panel 4; killPlayer.
+	// UnlockAchivement; FinishEpisode (Normal at 0:30: achievements 2, 6 and 5) pauses, fades to white and opens panel 4; killPlayer.
 	[Fact]
 	public void EpisodeEndAchievementsAndKill () {
 		Play.NewGame();
@@ -342,7 +342,7 @@ public class SystemTests {
 		Assert.Equal(ids, Achievements(Ev("finish")));
 	}
 
-	// Job 27: walking blends the run clip by speed (more when sprinting); the ground's footstep at the middle and end of each cycle, none standing.
+	// Walking blends the run clip by speed (more when sprinting); the ground's footstep at the middle and end of each cycle, none standing.
 	[Fact]
 	public void HandsBlendWalkingAndStep () {
 		Play.NewGame();
@@ -402,7 +402,7 @@ public class SystemTests {
 		Assert.False(Hands.isUsing);
 	}
 
-	// Job 27: the gun fires while its clip lasts (a decal with the wall's texture), reloads a partial clip from what ammunition is left.
+	// The gun fires while its clip lasts (a decal with the wall's texture), reloads a partial clip from what ammunition is left.
 	[Fact]
 	public void PistolFiresAndReloads () {
 		Play.NewGame();
@@ -424,7 +424,7 @@ public class SystemTests {
 		Assert.False(Hands.isReloading);
 	}
 
-	// Job 28: shots at the barrel: at half health the wounded renderer shows; at zero its remains appear in its place and it hides.
+	// Shots at the barrel: at half health the wounded renderer shows; at zero its remains appear in its place and it hides.
 	[Fact]
 	public void GunWoundsAndDestroysTheBarrel () {
 		Play.NewGame();
@@ -466,7 +466,7 @@ public class SystemTests {
 		Assert.True(Vector3.Distance(At("ghoul"), At("PLAYER")) < Vector3.Distance(g, At("PLAYER")) - 1f);
 	}
 
-	// Job 29: decals take the material's texture, sound and particles up to maxDecals, then the oldest moves; no material, no texture.
+	// Decals take the material's texture, sound and particles up to maxDecals, then the oldest moves; no material, no texture.
 	[Fact]
 	public void DecalsSpawnThenRecycleTheOldest () {
 		Play.NewGame();
@@ -490,7 +490,7 @@ public class SystemTests {
 		Near(new Vector3(1f, 1.02f, 1f), At("decal_1"));
 	}
 
-	// Job 30: AgentRandomWalk's roll: idle stands, walk and run head over the ground for a point within walkRadius at their speed; the clips blend toward the state.
+	// AgentRandomWalk's roll: idle stands, walk and run head over the ground for a point within walkRadius at their speed; the clips blend toward the state.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -519,7 +519,7 @@ public class SystemTests {
 		}
 	}
 
-	// Job 31: terrain preset 0 at start (the console's foliage commands pick the others), the sun linked to the sun shafts, the highlight cube over its object.
+	// Terrain preset 0 at start (the console's foliage commands pick the others), the sun linked to the sun shafts, the highlight cube over its object.
 	[Fact]
 	public void QualityObjectsSetUp () {
 		Play.NewGame();
@@ -547,7 +547,7 @@ public class SystemTests {
 		Assert.Equal(quality, Play.Get<WaterBase>("water").waterQuality);
 	}
 
-	// Job 32: difficulty-only objects hide unless the difficulty is listed (on Hard after a load: the last test).
+	// Difficulty-only objects hide unless the difficulty is listed (on Hard after a load: the last test).
 	[Fact]
 	public void DifficultyOnlyObjects () {
 		Play.NewGame("btn_easy");
@@ -555,7 +555,7 @@ public class SystemTests {
 		Assert.True(Play.Find("easyOnly").activeSelf);
 	}
 
-	// Job 33: the level's console removes itself at Start; one added now runs each command on its object before its own Start; unknown ones warn.
+	// The level's console removes itself at Start; one added now runs each command on its object before its own Start; unknown ones warn.
 	[Fact]
 	public void ConsoleCommandsActOnTheirObjects () {
 		Play.NewGame();
@@ -592,7 +592,7 @@ public class SystemTests {
 		Assert.Null(Play.Find("myConsole"));
 	}
 
-	// Job 34: HM_DATA's tables by id; after the level loads, weapon pawns are found by name and hidden.
+	// HM_DATA's tables by id; after the level loads, weapon pawns are found by name and hidden.
 	[Fact]
 	public void ItemDataTablesAndWeaponPawns () {
 		Play.NewGame();
