@@ -24,19 +24,19 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, string[]> prefs;
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath ?? "", "PlayerPrefs.json"); } }
-		static Dictionary<string, string[]> P {
+		static Dictionary<string, string[]> Entries {
 			get {
 				if (prefs == null) prefs = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath)) : new Dictionary<string, string[]>();
 				return prefs;
 			}
 		}
-		static void Set (string key, string type, string v) { P[key] = new[] { type, v }; Save(); }
-		static string Get (string key, string type) { string[] e; return P.TryGetValue(key, out e) && e[0] == type ? e[1] : null; }
+		static void Set (string key, string type, string v) { Entries[key] = new[] { type, v }; Save(); }
+		static string Get (string key, string type) { string[] e; return Entries.TryGetValue(key, out e) && e[0] == type ? e[1] : null; }
 		public static void SetString (string key, string v) { Set(key, "s", v); }
 		public static void SetInt (string key, int v) { Set(key, "i", v.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static string GetString (string key, string defaultValue = "") { return Get(key, "s") ?? defaultValue; }
 		public static int GetInt (string key, int defaultValue = 0) { string s = Get(key, "i"); return s == null ? defaultValue : int.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
-		public static bool HasKey (string key) { return P.ContainsKey(key); }
+		public static bool HasKey (string key) { return Entries.ContainsKey(key); }
 		public static void Save () {
 			if (prefs == null) return;
 			string dir = Path.GetDirectoryName(FilePath);

@@ -210,13 +210,13 @@ public sealed class NavMeshAgent : Behaviour {
 	internal float stoppingDistance;
 	public Vector3 velocity;
 	Vector3 dest;
-	bool has, stopped;
+	bool hasDestination, stopped;
 	NavMeshPath _path = new NavMeshPath();
 
 	public Vector3 destination { get { return dest; } set { SetDestination(value); } }
 	public bool SetDestination (Vector3 target) {
 		dest = target;
-		has = true;
+		hasDestination = true;
 		stopped = false;
 		_path = new NavMeshPath { corners = new[] { transform.position, target } };
 		return true;
@@ -226,7 +226,7 @@ public sealed class NavMeshAgent : Behaviour {
 
 	internal void Walk (float dt) {
 		velocity = Vector3.zero;
-		if (!has || stopped) return;
+		if (!hasDestination || stopped) return;
 		Vector3 at = transform.position, d = dest - at, under, ahead;
 		d.y = 0f;
 		float left = d.magnitude - stoppingDistance;
